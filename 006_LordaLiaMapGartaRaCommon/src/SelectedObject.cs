@@ -1,0 +1,31 @@
+using System;
+namespace LordaLia.Map.GartaRa.Common
+{
+    public class SelectedObject
+    {
+        public SelectedObject(int type, string data)
+        {
+            Type = type;
+            Data = data;
+        }
+
+        public int Type { get; }
+        public string Data { get; } = string.Empty;
+        /// <summary>
+        /// Equal when both type and data match, with ordinal string comparison.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            if(!(obj is SelectedObject so))
+                return false;
+            return so.Type == Type && so.Data == Data;
+        }
+
+        public override int GetHashCode()
+        {
+            // Reference-based hash differs for objects Equals treats as equal, so hashed
+            // collections will not match them.
+            return base.GetHashCode();
+        }
+    }
+}

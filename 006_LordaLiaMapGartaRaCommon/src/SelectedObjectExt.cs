@@ -1,0 +1,57 @@
+using SharpMap.Data;
+using SharpMap.Layers;
+using System;
+using System.Collections.Generic;
+using TmLayers;
+
+namespace LordaLia.Map.GartaRa.Common
+{
+    /// <summary>
+    /// Расширенный класс данных для выделеленных на карте объектов
+    /// </summary>
+    public sealed class SelectedObjectExt
+    {
+        private SelectedObjectExt()
+        { }
+
+        /// <summary>
+        /// Создание данных
+        /// </summary>
+        /// <param name="type">Статика объекта</param>
+        /// <param name="selLayer">Слой с объектом</param>
+        public SelectedObjectExt(StaticTypeEnum type, ITmBaseLayer selLayer, string data, List<(ILayer layer, FeatureDataRow fr)> fdRows)
+        {
+            // Null data becomes empty so the nested equality compares strings rather than null.
+            var d = data ?? string.Empty;
+            SelectedObject = new SelectedObject((int)type, d);
+            SelectedLayer = selLayer;
+            FDRows = fdRows;
+        }
+
+        /// <summary>
+        /// Тип статики объекта
+        /// </summary>
+        public SelectedObject SelectedObject { get; }
+
+        public ITmBaseLayer SelectedLayer { get; }
+
+        public List<(ILayer layer, FeatureDataRow fr)> FDRows { get; }
+        /// <summary>
+        /// Equal when layer names and the nested selected object match; FDRows are not compared,
+        /// and two null layers count as the same layer.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            if (!(obj is SelectedObjectExt otherSoe))
+                return false;
+            return otherSoe.SelectedLayer?.LayerName == this.SelectedLayer?.LayerName && otherSoe.SelectedObject.Equals(this.SelectedObject);
+        }
+
+        public override int GetHashCode()
+        {
+            // Reference-based hash, so hashed collections will not find equal instances created
+            // separately.
+            return base.GetHashCode();
+        }
+    }
+}
