@@ -7,9 +7,13 @@ using System.IO;
 using System.Text;
 using System.Security.Cryptography;
 
-namespace AppCopyUpdater
+namespace LordaLia.Update.Client
 {
-    internal class AppUpdateInfo
+    /// <summary>
+    /// The info file AppUpdateInfo.dat of an update: written by the update client (002) beside the
+    /// downloaded files, read back by it and by AppCopyUpdater (001), which compiles this same file.
+    /// </summary>
+    public class AppUpdateInfo
     {
         public enum InstallationTypeEnum
         {
@@ -41,8 +45,9 @@ namespace AppCopyUpdater
                     updateInfo.AppId = xeItem == null ? string.Empty : xeItem.Value;
                     xeItem = xeAppUpdateInfo.Element("AppVersion");
                     updateInfo.AppVersion = new Version(xeItem == null ? "0.0.0.0" : xeItem.Value);
-                    // Данная версия апдейтера всегда копирует файлы
-                    updateInfo.InstallationType = InstallationTypeEnum.Copy;
+                    // Без элемента - копирование, как всегда устанавливает данная версия апдейтера
+                    xeItem = xeAppUpdateInfo.Element("InstallationType");
+                    updateInfo.InstallationType = xeItem == null ? (int)InstallationTypeEnum.Copy : int.Parse(xeItem.Value);
                     xeItem = xeAppUpdateInfo.Element("StartupFile");
                     updateInfo.StartupFile = xeItem == null ? string.Empty : xeItem.Value;
                     xeItem = xeAppUpdateInfo.Element("StartupFileParams");
@@ -57,6 +62,8 @@ namespace AppCopyUpdater
                     updateInfo.Size = xeItem == null ? 0 : long.Parse(xeItem.Value);
                     xeItem = xeAppUpdateInfo.Element("AdminRequired");
                     updateInfo.AdminRequired = xeItem != null && bool.Parse(xeItem.Value);
+                    xeItem = xeAppUpdateInfo.Element("Files");
+                    updateInfo.Files = xeItem?.Elements("File").Select(p => p.Value).ToList();
                 }
             }
             catch
@@ -91,7 +98,7 @@ namespace AppCopyUpdater
             }
         }
 
-        public InstallationTypeEnum InstallationType
+        public int InstallationType
         {
             get
             {
@@ -222,7 +229,7 @@ namespace AppCopyUpdater
                 new XElement("AppVersion", _appVersion.ToString()),
                 new XElement("InstallationType", ((int)_installationType).ToString()),
                 new XElement("StartupFile", _startupFile),
-                new XElement("StartupFileParams", string.Join("#", _startupFileParams)),
+                _startupFileParams == null ? null : new XElement("StartupFileParams", string.Join("#", _startupFileParams)),
                 new XElement("AdminRequired", _adminRequired.ToString()),
                 new XElement("DateCreated", _dateCreated.ToString("yyyy-MM-dd"), System.Globalization.CultureInfo.InvariantCulture),
                 new XElement("Description", _description),
@@ -249,6 +256,27 @@ namespace AppCopyUpdater
         public bool IsInfoOnly()
         {
             return _files == null || _files.Count == 0;
+        }
+
+        /// <summary>
+        /// No update: the answer carried no file list at all.
+        /// </summary>
+        public bool IsEmpty()
+        {
+            return _files == null;
+        }
+
+        /// <summary>
+        /// Only the description of an update, its files not downloaded.
+        /// </summary>
+        public bool IsInfo()
+        {
+            return IsEmpty() == false && _files.Count == 0;
+        }
+
+        public void SaveXDocument(bool sign, string path)
+        {
+            ToXDocument(sign).Save(path);
         }
 
         public string GetHash()
@@ -294,7 +322,7 @@ namespace AppCopyUpdater
         public string ToStringInstallationType()
         {
             string installationType;
-            switch (this.InstallationType)
+            switch ((InstallationTypeEnum)this.InstallationType)
             {
                 case InstallationTypeEnum.Full:
                     installationType = "Полная";
@@ -318,7 +346,7 @@ namespace AppCopyUpdater
         #region Fields
         private string _appId;
         private Version _appVersion;
-        private InstallationTypeEnum _installationType;
+        private int _installationType;
         private string _startupFile;
         private string[] _startupFileParams;
         private bool _adminRequired = true;

@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
+using LordaLia.Update.Client;
 
 namespace AppCopyUpdater
 {

@@ -87,7 +87,7 @@ namespace LordaLia.Update.AppUpdateClient
         { }
 
         public ClientUpdater(Action<string> logSave, string updateRootFolder, bool verifyExecutableSign, string serviceUri = "", string endPointName = "")
-            : this(logSave, new Installer(updateRootFolder, true, new MsgLocalizer()),
+            : this(logSave, new Installer(updateRootFolder, verifyExecutableSign, new MsgLocalizer()),
                           verifyExecutableSign, serviceUri, endPointName)
         { }
 
@@ -281,7 +281,7 @@ namespace LordaLia.Update.AppUpdateClient
             }
             if (result.Error != Client.UpdateReceivingResultEnum.Ok)
             {
-                _logSave.Invoke("GetUpdate \tError: " + _updater.LastErrorMessage);
+                _logSave.Invoke("GetUpdate \tError: " + result.ErrorMessage);
             }
             return result;
         }

@@ -50,8 +50,9 @@ namespace LordaLia.Update.AppUpdateClient
       get => _cultureName;
       set
       {
-        // A culture without messages is ignored, keeping the previous name and dictionary.
-        if (_xDoc == null || _cultureName == value)
+        // A culture without messages, or the nameless invariant one, is ignored, keeping the previous
+        // name and dictionary.
+        if (_xDoc == null || string.IsNullOrEmpty(value) || _cultureName == value)
         {
           return;
         }

@@ -6,7 +6,7 @@ using LordaLia.Map.GartaRa.Common;
 namespace LordaLia.Map.TMSymbolizers
 {
     /// <summary>
-    /// Maps an integer junction attribute to a style. With AttributeIsMask set and a non-Normal
+    /// Maps an integer junction attribute to a style. With AttributeIsMask set and a non-None
     /// junction type, the attribute packs 4-bit fields and only the field for that type is looked
     /// up.
     /// </summary>
@@ -16,7 +16,7 @@ namespace LordaLia.Map.TMSymbolizers
         private Dictionary<int, SharpMap.Styles.IStyle> _styleMap;
         private string _attributeName;
         private bool _attributeIsMask;
-        private JunctionEnum _currentJunctionType = JunctionEnum.Normal;
+        private JunctionEnum _currentJunctionType = JunctionEnum.None;
 
 
         /// <summary>
@@ -98,11 +98,11 @@ namespace LordaLia.Map.TMSymbolizers
             // Throws if the attribute text is not an integer, so non-numeric columns cannot be
             // themed.
             var attribute_value = int.Parse(attributeString);
-            if (_attributeIsMask && _currentJunctionType != JunctionEnum.Normal)
+            if (_attributeIsMask && _currentJunctionType != JunctionEnum.None)
             {
                 var shiftCount = GetBitShiftCountByJunctionType(_currentJunctionType);
                 // Takes four bits at the type's offset. Example: value 0x35 (0b110101) with
-                // JunctionDot (shift 4) gives 0b0011 = 3.
+                // ByTraction (shift 4) gives 0b0011 = 3.
                 attribute_value = (attribute_value >> shiftCount) & 0b1111;
             }
             // Keys that are not in the map, including mask fields with no style, get the default
@@ -134,13 +134,13 @@ namespace LordaLia.Map.TMSymbolizers
         }
 
         /// <summary>
-        /// Field offsets are 2, 4 and 6; any other type, Normal included, throws.
+        /// Field offsets are 2, 4 and 6; any other type, None included, throws.
         /// </summary>
         private int GetBitShiftCountByJunctionType(JunctionEnum type)
         {
-            if (type == JunctionEnum.JunctionBorder) return 2;
-            if (type == JunctionEnum.JunctionDot) return 4;
-            if (type == JunctionEnum.JunctionLine) return 6;
+            if (type == JunctionEnum.ByType) return 2;
+            if (type == JunctionEnum.ByTraction) return 4;
+            if (type == JunctionEnum.ByWidth) return 6;
             throw new ArgumentOutOfRangeException($"Junction theme cant operate with type {(int)type}");
         }
     }

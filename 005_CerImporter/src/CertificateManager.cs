@@ -204,6 +204,11 @@ static class CertificateManager
 
     private static void SetKeyPermissionEveryone(X509Certificate2 certificate)
     {
+        // Key container ACLs exist only on Windows.
+        if (Environment.OSVersion.Platform != PlatformID.Win32NT) {
+            return;
+        }
+
         RSACryptoServiceProvider privateKey = certificate.PrivateKey as RSACryptoServiceProvider;
 
         if (privateKey != null) {

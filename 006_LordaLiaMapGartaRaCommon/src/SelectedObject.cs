@@ -3,13 +3,13 @@ namespace LordaLia.Map.GartaRa.Common
 {
     public class SelectedObject
     {
-        public SelectedObject(int type, string data)
+        public SelectedObject(StaticTypeEnum type, string data)
         {
             Type = type;
             Data = data;
         }
 
-        public int Type { get; }
+        public StaticTypeEnum Type { get; }
         public string Data { get; } = string.Empty;
         /// <summary>
         /// Equal when both type and data match, with ordinal string comparison.

@@ -2,7 +2,7 @@ using SharpMap.Data;
 using SharpMap.Layers;
 using System;
 using System.Collections.Generic;
-using TmLayers;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 
 namespace LordaLia.Map.GartaRa.Common
 {
@@ -19,11 +19,11 @@ namespace LordaLia.Map.GartaRa.Common
         /// </summary>
         /// <param name="type">Статика объекта</param>
         /// <param name="selLayer">Слой с объектом</param>
-        public SelectedObjectExt(StaticTypeEnum type, ITmBaseLayer selLayer, string data, List<(ILayer layer, FeatureDataRow fr)> fdRows)
+        public SelectedObjectExt(StaticTypeEnum type, ITmBaseLayer selLayer, string data, List<(ILayer layer, FeatureDataRow Row)> fdRows)
         {
             // Null data becomes empty so the nested equality compares strings rather than null.
             var d = data ?? string.Empty;
-            SelectedObject = new SelectedObject((int)type, d);
+            SelectedObject = new SelectedObject(type, d);
             SelectedLayer = selLayer;
             FDRows = fdRows;
         }
@@ -35,7 +35,7 @@ namespace LordaLia.Map.GartaRa.Common
 
         public ITmBaseLayer SelectedLayer { get; }
 
-        public List<(ILayer layer, FeatureDataRow fr)> FDRows { get; }
+        public List<(ILayer layer, FeatureDataRow Row)> FDRows { get; }
         /// <summary>
         /// Equal when layer names and the nested selected object match; FDRows are not compared,
         /// and two null layers count as the same layer.

@@ -1,5 +1,5 @@
 using System.Drawing;
-using TmLayers;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 
 namespace LordaLia.Map.GartaRa.Common
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using LordaLia.Tariff.AbstractContracts;
 
 namespace LordaLia.Tariff.TariffProviderContracts
 {

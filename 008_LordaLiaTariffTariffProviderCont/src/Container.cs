@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using LordaLia.Tariff.AbstractContracts;
 
 namespace LordaLia.Tariff.TariffProviderContracts
 {

@@ -72,6 +72,8 @@ namespace LordaLia.Tariff.TariffProviderContracts
         High = 2,
         [EnumMember]
         Passenger = 3,
+        [EnumMember]
+        Standard = 4,
     }
 
     [DataContract]
@@ -84,6 +86,10 @@ namespace LordaLia.Tariff.TariffProviderContracts
         [EnumMember]
         Containerload = 2,
         [EnumMember]
-        Small = 3
+        Small = 3,
+        [EnumMember]
+        Via_lines = 4,
+        /// <summary>No dispatch type chosen: the same value as Empty, outside the data contract.</summary>
+        Default = Empty
     }
 }

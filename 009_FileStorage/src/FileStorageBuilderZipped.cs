@@ -30,7 +30,7 @@ namespace FileStorage
                     {
                         using (BinaryReader fssReader = new BinaryReader(fssStream, Encoding.UTF8))
                         {
-                            using (FileStream fcsStream = new FileStream(Path.Combine(targetPath, tmpFileName), FileMode.Create))
+                            using (FileStream fcsStream = new FileStream(tmpFileName, FileMode.Create))
                             {
                                 using (GZipStream fcsGZip = new GZipStream(fcsStream, CompressionMode.Compress, false))
                                 {
@@ -54,6 +54,7 @@ namespace FileStorage
                 catch (Exception e)
                 {
                     message = e.Message;
+                    result = false;
                 }
             }
             return result;

@@ -35,6 +35,7 @@ namespace FileStorage
 
         private List<IFileStorage> _storageItems = new List<IFileStorage>();
         private char[] _dirSeparator = new char[] { Path.DirectorySeparatorChar };
+        private static readonly string _sep = Path.DirectorySeparatorChar.ToString();
 
 
         protected FileStorageManager() { }
@@ -44,9 +45,9 @@ namespace FileStorage
             try
             {
                 _storageDirectory = Path.GetFullPath(storageDirectory);
-                if (!_storageDirectory.EndsWith(@"\"))
+                if (!_storageDirectory.EndsWith(_sep))
                 {
-                    _storageDirectory += @"\";
+                    _storageDirectory += _sep;
                 }
                 _storageDirectoryLower = _storageDirectory.ToLower();
                 _storageNameLower = Path.GetFileName(Path.GetDirectoryName(_storageDirectoryLower));
@@ -145,9 +146,9 @@ namespace FileStorage
             {
                 filePath = Path.GetFullPath(filePath);
                 string fpath = Path.GetDirectoryName(filePath).ToLower();
-                if (!fpath.EndsWith(@"\"))
+                if (!fpath.EndsWith(_sep))
                 {
-                    fpath += @"\";
+                    fpath += _sep;
                 }
                 if (fpath.StartsWith(_storageDirectoryLower))
                 {
@@ -155,7 +156,7 @@ namespace FileStorage
                     {
                         fpath = fpath.Substring(_storageDirectoryLower.Length);
                         string[] drs = fpath.Split(_dirSeparator, StringSplitOptions.RemoveEmptyEntries);
-                        var fstorage = _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
+                        var fstorage = drs.Length == 0 ? null : _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
                         if (fstorage != null)
                         {
                             finfo = fstorage.GetFileInfo(filePath);
@@ -184,9 +185,9 @@ namespace FileStorage
             {
                 dirPath = Path.GetFullPath(dirPath);
                 string fpath = dirPath.ToLower();
-                if (!fpath.EndsWith(@"\"))
+                if (!fpath.EndsWith(_sep))
                 {
-                    fpath += @"\";
+                    fpath += _sep;
                 }
                 if (_storageDirectoryLower == fpath)
                 {
@@ -207,7 +208,7 @@ namespace FileStorage
                     {
                         fpath = fpath.Substring(_storageDirectoryLower.Length);
                         string[] drs = fpath.Split(_dirSeparator, StringSplitOptions.RemoveEmptyEntries);
-                        var fstorage = _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
+                        var fstorage = drs.Length == 0 ? null : _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
                         if (fstorage != null)
                         {
                             res = fstorage.GetFilesInfo(dirPath, option);
@@ -236,9 +237,9 @@ namespace FileStorage
             {
                 dirPath = Path.GetFullPath(dirPath);
                 string fpath = dirPath.ToLower();
-                if (!fpath.EndsWith(@"\"))
+                if (!fpath.EndsWith(_sep))
                 {
-                    fpath += @"\";
+                    fpath += _sep;
                 }
                 if (_storageDirectoryLower == fpath)
                 {
@@ -259,7 +260,7 @@ namespace FileStorage
                     {
                         fpath = fpath.Substring(_storageDirectoryLower.Length);
                         string[] drs = fpath.Split(_dirSeparator, StringSplitOptions.RemoveEmptyEntries);
-                        var fstorage = _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
+                        var fstorage = drs.Length == 0 ? null : _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
                         if (fstorage != null)
                         {
                             res = fstorage.GetFilesInfo(dirPath, fileExtension, option);
@@ -288,9 +289,9 @@ namespace FileStorage
             {
                 dirPath = Path.GetFullPath(dirPath);
                 string fpath = dirPath.ToLower();
-                if (!fpath.EndsWith(@"\"))
+                if (!fpath.EndsWith(_sep))
                 {
-                    fpath += @"\";
+                    fpath += _sep;
                 }
                 if (_storageDirectoryLower == fpath)
                 {
@@ -311,7 +312,7 @@ namespace FileStorage
                     {
                         fpath = fpath.Substring(_storageDirectoryLower.Length);
                         string[] drs = fpath.Split(_dirSeparator, StringSplitOptions.RemoveEmptyEntries);
-                        var fstorage = _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
+                        var fstorage = drs.Length == 0 ? null : _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
                         if (fstorage != null)
                         {
                             res = fstorage.GetFiles(dirPath, option);
@@ -354,9 +355,9 @@ namespace FileStorage
             {
                 filePath = Path.GetFullPath(filePath);
                 string fpath = Path.GetDirectoryName(filePath).ToLower();
-                if (!fpath.EndsWith(@"\"))
+                if (!fpath.EndsWith(_sep))
                 {
-                    fpath += @"\";
+                    fpath += _sep;
                 }
                 if (fpath.StartsWith(_storageDirectoryLower))
                 {
@@ -364,7 +365,7 @@ namespace FileStorage
                     {
                         fpath = fpath.Substring(_storageDirectoryLower.Length);
                         string[] drs = fpath.Split(_dirSeparator, StringSplitOptions.RemoveEmptyEntries);
-                        var storageItem = _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
+                        var storageItem = drs.Length == 0 ? null : _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
                         if (storageItem != null)
                         {
                             fstream = storageItem.GetFile(filePath);
@@ -393,9 +394,9 @@ namespace FileStorage
             {
                 dirPath = Path.GetFullPath(dirPath);
                 string fpath = dirPath.ToLower();
-                if (!fpath.EndsWith(@"\"))
+                if (!fpath.EndsWith(_sep))
                 {
-                    fpath += @"\";
+                    fpath += _sep;
                 }
                 if (_storageDirectoryLower == fpath)
                 {
@@ -416,7 +417,7 @@ namespace FileStorage
                     {
                         fpath = fpath.Substring(_storageDirectoryLower.Length);
                         string[] drs = fpath.Split(_dirSeparator, StringSplitOptions.RemoveEmptyEntries);
-                        var fstorage = _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
+                        var fstorage = drs.Length == 0 ? null : _storageItems.FirstOrDefault(p => p.StorageNameLower == drs[0]);
                         if (fstorage != null)
                         {
                             res = fstorage.GetDirectories(dirPath, option);

@@ -173,7 +173,9 @@ namespace BribeRel
             // create log folder
             Directory.CreateDirectory(path);
 
-            // The following part adds access for all users 
+            // The following part adds access for all users (folder ACLs exist only on Windows)
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return;
             var everyone = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null)
                                                   , FileSystemRights.FullControl
                                                   , InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit
@@ -216,7 +218,9 @@ namespace BribeRel
 
         private void SetFileAccessToEveryoneAsNeeded(string pathFileName)
         {
-            // set file access for Everyone
+            // set file access for Everyone (file ACLs exist only on Windows)
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return;
             var everyone = File.GetAccessControl(pathFileName, AccessControlSections.Access)
                                             .GetAccessRules(true, true, typeof(SecurityIdentifier))
                                             .Cast<FileSystemAccessRule>().FirstOrDefault(p => p.IdentityReference.Value == "S-1-1-0");
@@ -229,6 +233,7 @@ namespace BribeRel
 
                 var s = File.GetAccessControl(pathFileName);
                 s.AddAccessRule(f);
+                File.SetAccessControl(pathFileName, s);
             }
         }
     }

@@ -321,7 +321,7 @@ namespace LordaLia.SelmeRio
             CalcResult<int> res = await App.VmCalc.ClientCalculationCountAsync(clientId).ConfigureAwait(true);
             this.btnUsedValueRefresh.Enabled = true;
             // On a failed request the displayed usage is left unchanged.
-            if (res.Result != CalcResultEnum.Ok) return;
+            if (res.Result != ResultCalculationEnum.Ok) return;
             //nastavim novou kapacitu
             var mod = (ModuleCons)_mngMan.GetModule(ModulesTypeEnum.Cons);
             mod.CurrentCount = res.Context;

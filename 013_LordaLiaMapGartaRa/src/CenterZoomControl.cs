@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using LordaLia.Map.GartaRa.Common;
-using LordaLia.Map.GartaRa.Common.TmLayers;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 
 namespace LordaLia.Map.GartaRa
 {
@@ -30,8 +30,8 @@ namespace LordaLia.Map.GartaRa
             _shCntrl = shCntrl;
             _extRes = extRes;
             // Set the center-zoom image layer & initialize.
-            var (image, origin) = _extRes.GetImage(LayerImageEnum.CenterZoomImage);
-            _lrZoomImage = _shCntrl.LayerIconCreate(StaticTypeEnum.CenterZoomImageLayer, image, origin, null);
+            var (image, origin) = _extRes.GetImage(LayerImageEnum.Center);
+            _lrZoomImage = _shCntrl.LayerIconCreate(StaticTypeEnum.MapIcons, image, origin, null);
             var provider = (_lrZoomImage.DataSource as SharpMap.Data.Providers.GeometryFeatureProvider);
             var features = provider.Features;
             // Exactly one empty feature row is added here; SetCenter always overwrites Rows[0], so
@@ -126,7 +126,7 @@ namespace LordaLia.Map.GartaRa
             if (_lrZoomImage.Parent == null)
             {
                 // Find/create the center-zoom layer group.
-                var la = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.CenterZoomImageLayer);
+                var la = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.MapIcons);
                 // Add the image to the layer group.
                 _lrZoomImage.Parent = la;
                 la.Layers.Add(_lrZoomImage);

@@ -88,8 +88,8 @@ namespace LordaLia.Map.GartaRa
             // 20000개 정도로 충분히 클 것으로 추정됨
             var layerIdxs = new Dictionary<string, MStation>(2_0__000);
 
-            var stnEnumString = StaticTypeEnum.Stn.ToString();
-            // Only child elements named like the Stn enum member and carrying both esr and
+            var stnEnumString = StaticTypeEnum.Station.ToString();
+            // Only child elements named like the Station enum member and carrying both esr and
             // layerName are kept. Others are skipped silently.
             foreach (XmlNode layerIdxNode in root.ChildNodes)
             {
@@ -136,7 +136,7 @@ namespace LordaLia.Map.GartaRa
         /// with a missing attribute, an unknown name or a non-integer priority are skipped without
         /// error.
         /// </summary>
-        internal static List<(StaticTypeEnum, int)> ParseDrawPriority(string configFolder)
+        internal static List<(StaticTypeEnum StaticType, int Drawpriority)> ParseDrawPriority(string configFolder)
         {
             var configFilePath = Path.Combine(configFolder, ConfigFileName);
 
@@ -180,9 +180,9 @@ namespace LordaLia.Map.GartaRa
             var groupingTypeStr = groupingSettingsNode.Attributes["type"].Value;
             // Throws if the type attribute is not a GroupingTypeEnum name. The attribute itself is
             // required, or the indexer access above throws.
-            Enum.Parse(typeof(GroupingTypeEnum), groupingTypeStr);
+            var groupingType = (GroupingTypeEnum)Enum.Parse(typeof(GroupingTypeEnum), groupingTypeStr);
 
-            data = new GroupingSettingsData(default(GroupingTypeEnum));
+            data = new GroupingSettingsData(groupingType);
             foreach (XmlNode groupingNode in groupingSettingsNode.ChildNodes)
             {
                 // Each entry must name exactly one image source, either disk or storage.
@@ -314,7 +314,7 @@ namespace LordaLia.Map.GartaRa
                 if (layerTypeEnum is not null)
                     layer.LayerType = (LayerTypeEnum)layerTypeEnum;
                 else
-                    layer.LayerType = LayerTypeEnum.UnknownLayerType;
+                    layer.LayerType = LayerTypeEnum.Unknown;
             }
             else if (parentLayer is not null)
             {
@@ -323,7 +323,7 @@ namespace LordaLia.Map.GartaRa
 
             if (node.Attributes["staticKey"] is not null)
             {
-                // Keys are matched exactly and case-sensitively. An unrecognised key becomes None,
+                // Keys are matched exactly and case-sensitively. An unrecognised key becomes Unknown,
                 // which later fails validation.
                 layer.StaticType = StaticKeyCorrection(node.Attributes["staticKey"].Value);
             }
@@ -389,24 +389,24 @@ namespace LordaLia.Map.GartaRa
             {
                 "selected" => StaticTypeEnum.Selected,
                 "highlight" => StaticTypeEnum.Highlight,
-                "stn" => StaticTypeEnum.Stn,
-                "stnConn" => StaticTypeEnum.StnConn,
-                "stnInv" => StaticTypeEnum.StnInv,
-                "stnLabel" => StaticTypeEnum.StnLabel,
+                "stn" => StaticTypeEnum.Station,
+                "stnConn" => StaticTypeEnum.StationConnections,
+                "stnInv" => StaticTypeEnum.UnvisStn,
+                "stnLabel" => StaticTypeEnum.StationLabel,
                 "routeLabel" => StaticTypeEnum.RouteLabel,
                 "routeIcons" => StaticTypeEnum.RouteIcons,
                 "route" => StaticTypeEnum.Route,
                 "mapIcons" => StaticTypeEnum.MapIcons,
-                "objGroup" => StaticTypeEnum.ObjectGroup,
+                "objGroup" => StaticTypeEnum.Grouping,
                 "simpleMapObjectLabel" => StaticTypeEnum.SimpleMapObjectLabel,
                 "complexMapObjectLabel" => StaticTypeEnum.ComplexMapObjectLabel,
                 "simpleMapObject" => StaticTypeEnum.SimpleMapObject,
                 "complexMapObject" => StaticTypeEnum.ComplexMapObject,
-                "backgroundComplexMapObject" => StaticTypeEnum.BackgroudComplexMapObject,
+                "backgroundComplexMapObject" => StaticTypeEnum.BackgroundComplexMapObject,
                 "countryLabel" => StaticTypeEnum.CountryLabel,
                 "water" => StaticTypeEnum.Water,
                 "border" => StaticTypeEnum.Border,
-                _ => StaticTypeEnum.None,
+                _ => StaticTypeEnum.Unknown,
             };
         }
 
@@ -416,7 +416,7 @@ namespace LordaLia.Map.GartaRa
             // child layers but names no shape source, or when it names a disk folder together with
             // a disk file or a storage dir together with a storage file. Only one of folder or
             // file may be given per source kind.
-            if (layer.StaticType == StaticTypeEnum.None ||
+            if (layer.StaticType == StaticTypeEnum.Unknown ||
                 layer.Template_id != 0 && string.IsNullOrWhiteSpace(layer.Shapes_diskFolder) && string.IsNullOrWhiteSpace(layer.Shape_diskFile) && string.IsNullOrWhiteSpace(layer.Shapes_storageDir) && string.IsNullOrWhiteSpace(layer.Shape_storageFile) ||
                 childCount == 0 && string.IsNullOrWhiteSpace(layer.Shapes_diskFolder) && string.IsNullOrWhiteSpace(layer.Shape_diskFile) && string.IsNullOrWhiteSpace(layer.Shapes_storageDir) && string.IsNullOrWhiteSpace(layer.Shape_storageFile) ||
                 (!string.IsNullOrWhiteSpace(layer.Shapes_diskFolder) || !string.IsNullOrWhiteSpace(layer.Shapes_storageDir)) && (childCount > 0 && !((!string.IsNullOrWhiteSpace(layer.Shapes_diskFolder) || !string.IsNullOrWhiteSpace(layer.Shape_diskFile)) ^ (!string.IsNullOrWhiteSpace(layer.Shapes_storageDir) && !string.IsNullOrWhiteSpace(layer.Shape_storageFile)))) ||

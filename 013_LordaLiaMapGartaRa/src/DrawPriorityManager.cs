@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SharpMap.Layers;
 using LordaLia.Map.GartaRa.Common;
-using LordaLia.Map.GartaRa.Common.TmLayers;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 
 namespace LordaLia.Map.GartaRa
 {
@@ -30,7 +30,7 @@ namespace LordaLia.Map.GartaRa
                 // Each static type gets a single root group; a second config entry with the same
                 // type makes Dictionary.Add throw.
                 var rootLayer = new TmLayerGroup(string.Format("Root_{0}_{1}", staticType, draw), staticType, true, true);
-                if (rootLayer.StaticType == StaticTypeEnum.MutableVectorAnnotations)
+                if (rootLayer.StaticType == StaticTypeEnum.Selected)
                     rootLayer.Editable = false;
 
                 // Background groups are made non-editable and non-selectable by click before they
@@ -66,9 +66,9 @@ namespace LordaLia.Map.GartaRa
         private bool IsBackGroundLayer(ILayer layer)
         {
             return layer is ITmBaseLayer tmlayer
-                    && (tmlayer.StaticType == StaticTypeEnum.IlliBackground
-                    || tmlayer.StaticType == StaticTypeEnum.LowerBackgound
-                    || tmlayer.StaticType == StaticTypeEnum.BackNumber);
+                    && (tmlayer.StaticType == StaticTypeEnum.Water
+                    || tmlayer.StaticType == StaticTypeEnum.Border
+                    || tmlayer.StaticType == StaticTypeEnum.CountryLabel);
         }
 
     }

@@ -31,7 +31,7 @@ namespace LordaLia.Map.GartaRa
         /// <summary>
         /// An unknown image type returns a tuple with a null Icon and a (0,0) offset.
         /// </summary>
-        public (Image Icon, Point IconOffset) GetImage(LayerImageEnum imageType)
+        public (Image image, Point offset) GetImage(LayerImageEnum imageType)
         {
             if (_images.TryGetValue(imageType, out var img))
                 return img;
@@ -44,18 +44,18 @@ namespace LordaLia.Map.GartaRa
         /// </summary>
         public Cursor GetRouteInputStateCursor(InputRouteStateEnum state)
         {
-            if (state == InputRouteStateEnum.RouteDisplay) return _cursors[CursorEnum.MousePointer];
-            else if (state == InputRouteStateEnum.RouteRedlineEditingActive) return _cursors[CursorEnum.EditRouteCursor];
-            else if (state == InputRouteStateEnum.RouteRedlinePlotting) return _cursors[CursorEnum.PlotRouteCursor];
+            if (state == InputRouteStateEnum.RouteBegin) return _cursors[CursorEnum.RouteBegin];
+            else if (state == InputRouteStateEnum.RouteVia) return _cursors[CursorEnum.RouteVia];
+            else if (state == InputRouteStateEnum.RouteEnd) return _cursors[CursorEnum.RouteEnd];
             return Cursors.Default;
         }
 
         /// <summary>
-        /// Throws KeyNotFoundException if CenterZoomCursor was not supplied.
+        /// Throws KeyNotFoundException if the Center cursor was not supplied.
         /// </summary>
         public Cursor GetCenterZoomCursor()
         {
-            return _cursors[CursorEnum.CenterZoomCursor];
+            return _cursors[CursorEnum.Center];
         }
 
 

@@ -7,7 +7,7 @@ using System.Text;
 using GeoAPI.Geometries;
 
 using LordaLia.Map.GartaRa.Common;
-using LordaLia.Map.GartaRa.Common.TmLayers;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 
 using SharpMap.Data;
 using SharpMap.Layers;
@@ -36,7 +36,7 @@ namespace LordaLia.Map.GartaRa
 			// parallel with it.
 			MapObjMaxVisible = settings.Zoom[0];
 
-			_hostLayer = _shCntr.PriorManager.GetRootLayer(StaticTypeEnum.GroupingLayers);
+			_hostLayer = _shCntr.PriorManager.GetRootLayer(StaticTypeEnum.Grouping);
 
 			for (var idx = 0; idx < zooms.Count; idx++)
 			{
@@ -81,7 +81,7 @@ namespace LordaLia.Map.GartaRa
 
 			var result = gLayer.FindObject(wgs84Location, pixelWidth, pixelHeight);
 			if ((result != null)
-				&& (result.SelectedObject.Type == StaticTypeEnum.Group))
+				&& (result.SelectedObject.Type == StaticTypeEnum.Grouping))
 			{
 				var objId = result.SelectedObject.Data;
 				foreach (GroupingItem it in _groupingItems)
@@ -126,7 +126,7 @@ namespace LordaLia.Map.GartaRa
 					throw new ApplicationException("GroupingItem: Image is null.");
 				}
 
-				_grLayer = new(GetUniqLayerName(), false, doubleClickEnabled: true)
+				_grLayer = new(GetUniqLayerName(), false, clickSelectable: true)
 				{
 					MinVisible = _zoomMin,
 					MaxVisible = _zoomMax,
@@ -470,15 +470,15 @@ namespace LordaLia.Map.GartaRa
 			private Envelope GetObjEnvelope(Coordinate objCoord)
 			{
 				var objEnv = new Envelope(objCoord);
-				if (_groupType == GroupingTypeEnum.Grid)
+				if (_groupType == GroupingTypeEnum.Pixel)
 				{
 					objEnv.ExpandBy(_widthDelta, _heightDelta);
 				}
-				else if (_groupType == GroupingTypeEnum.PixelsDistance)
+				else if (_groupType == GroupingTypeEnum.ImgAndPixel)
 				{
 					objEnv.ExpandBy(_pixelWidth * (_groupImage.Width + _groupingValue), _pixelHeight * (_groupImage.Height + _groupingValue));
 				}
-				else if (_groupType == GroupingTypeEnum.ObjectsDistance)
+				else if (_groupType == GroupingTypeEnum.Percent)
 				{
 					// Both axes scale from the width delta, so the vertical range ignores the
 					// pixel aspect ratio.

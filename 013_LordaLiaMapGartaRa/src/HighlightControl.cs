@@ -4,15 +4,13 @@ using LordaLia.Map.TMSymbolizers;
 using System.Collections.Generic;
 using System.Drawing;
 using LordaLia.Map.GartaRa.Common;
-using LordaLia.Map.GartaRa.Common.TmLayers;
-using static LordaLia.Map.GartaRa.Common.MapObjects.DBManager.MapObjectManager;
-using static LordaLia.Map.GartaRa.Common.MapObjects.BusinessLogic.DataCalculator;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 
 namespace LordaLia.Map.GartaRa
 {
     /// <summary>
     /// Keeps two temporary point layers, one for arbitrary positions and one for stations, attached
-    /// under the Temp root layer only while something is highlighted.
+    /// under the Highlight root layer only while something is highlighted.
     /// </summary>
     internal sealed class HighlightControl
     {
@@ -35,21 +33,21 @@ namespace LordaLia.Map.GartaRa
             var image = extRes.GetImage(LayerImageEnum.Highlight);
             var highlightZoomSymboliezer = new TMZoomSpecificPointSympolizer(highlightZoomSettings, image.Item2)
             { SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None };
-            _lrHighlight = new TmVectorLayer($"{LayerImageEnum.Highlight}", StaticTypeEnum.Temp, false, false) { Style = { PointSymbolizer = highlightZoomSymboliezer } };
+            _lrHighlight = new TmVectorLayer($"{LayerImageEnum.Highlight}", StaticTypeEnum.Highlight, false, false) { Style = { PointSymbolizer = highlightZoomSymboliezer } };
             // Each layer gets its own symbolizer instance, and both must be registered so their
             // zoom-dependent sizing follows map zoom changes.
             zoomNotifier.RegisterTarget(highlightZoomSymboliezer);
 
             // highlight layer for stations
-            image = extRes.GetImage(LayerImageEnum.HighlightStn);
+            image = extRes.GetImage(LayerImageEnum.FoundStations);
             highlightZoomSymboliezer = new TMZoomSpecificPointSympolizer(highlightZoomSettings, image.Item2)
             { SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None };
-            _lrStnHighlight = new TmVectorLayer($"{LayerImageEnum.HighlightStn}", StaticTypeEnum.Temp, false, false) { Style = { PointSymbolizer = highlightZoomSymboliezer } };
+            _lrStnHighlight = new TmVectorLayer($"{LayerImageEnum.FoundStations}", StaticTypeEnum.Highlight, false, false) { Style = { PointSymbolizer = highlightZoomSymboliezer } };
             zoomNotifier.RegisterTarget(highlightZoomSymboliezer);
 
             // Layers are not attached here; the highlight methods attach them on demand and
             // ClearHighlights detaches them.
-            _root = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.Temp);
+            _root = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.Highlight);
         }
 
         public void HighlightPosition(List<(PointF position, string toolTip)> points)

@@ -4,7 +4,7 @@ using SharpMap.Layers;
 using System;
 using System.Xml;
 using LordaLia.Map.GartaRa.Common;
-using LordaLia.Map.GartaRa.Common.TmLayers;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 
 namespace LordaLia.Map.GartaRa
 {
@@ -57,7 +57,7 @@ namespace LordaLia.Map.GartaRa
             {   // non-permanent layer - no indexes
                 // Only Station layers produce entries; every other static type is skipped
                 // silently.
-                if (layer.StaticType == StaticTypeEnum.None) return;
+                if (layer.StaticType == StaticTypeEnum.Unknown) return;
 
                 if (layer.StaticType == StaticTypeEnum.Station)
                 {

@@ -12,7 +12,7 @@ namespace LordaLia.Map.GartaRa
     using global::SharpMap.Layers;
     using global::SharpMap.Rendering.Symbolizer;
     using LordaLia.Map.GartaRa.Common;
-    using LordaLia.Map.GartaRa.Common.TmLayers;
+    using static LordaLia.Map.GartaRa.Common.TmLayers;
     using LordaLia.Map.TMSymbolizers;
 
     public sealed class MapObjControl
@@ -47,8 +47,8 @@ namespace LordaLia.Map.GartaRa
         internal MapObjControl(SharpControl shCntrl) {
             _shCntrl = shCntrl;
             // Both root layers are fetched once here and reused for the lifetime of this object.
-            _rootSimple = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.MapObjSimple);
-            _rootComplex = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.MapObjComplexByClass);
+            _rootSimple = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.SimpleMapObject);
+            _rootComplex = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.ComplexMapObject);
         }
 
         // Добавляет простые объекты (одиночные) и/или сложные объекты (ломанные)
@@ -295,7 +295,7 @@ namespace LordaLia.Map.GartaRa
             if (sData.IsSimpleStyle) {
                 Pen p1 = new Pen(sData.BackColor);
                 return CreateLayerMapObject(
-                    StaticTypeEnum.MapObjSimple,
+                    StaticTypeEnum.SimpleMapObject,
                     false,
                     sData.Selectable,
                     sData.Selectable,
@@ -314,7 +314,7 @@ namespace LordaLia.Map.GartaRa
             // Сложный объект с активацией отображения в зависимости от идентификатора класса
             if (sData.Selectable) {
                 return CreateLayerMapObject(
-                    StaticTypeEnum.MapObjComplexByClass,
+                    StaticTypeEnum.ComplexMapObject,
                     false,
                     false,
                     true,
@@ -331,7 +331,7 @@ namespace LordaLia.Map.GartaRa
 
             // Сложный объект
             return CreateLayerMapObject(
-                StaticTypeEnum.MapObjComplex,
+                StaticTypeEnum.BackgroundComplexMapObject,
                 false,
                 false,
                 false,
@@ -354,10 +354,10 @@ namespace LordaLia.Map.GartaRa
         /// <param name="sData"></param>
         private void SelectedObjClear(List<SingleRemoveObjData> sData) {
             SelectedObject? selObj = _shCntrl.SelectedObject?.SelectedObject;
-            // Only selections of MapObjSimple or MapObjComplexByClass type are checked. A
+            // Only selections of SimpleMapObject or ComplexMapObject type are checked. A
             // selection of any other type is left as it is.
-            if (selObj == null || (selObj.Type != (int)StaticTypeEnum.MapObjSimple &&
-                selObj.Type != (int)StaticTypeEnum.MapObjComplexByClass)) {
+            if (selObj == null || (selObj.Type != StaticTypeEnum.SimpleMapObject &&
+                selObj.Type != StaticTypeEnum.ComplexMapObject)) {
                 return;
             }
 

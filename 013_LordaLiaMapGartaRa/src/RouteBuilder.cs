@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using LordaLia.Map.GartaRa.Common;
-using LordaLia.Map.GartaRa.Common.TmLayers;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 
 namespace LordaLia.Map.GartaRa
 {
@@ -20,10 +20,10 @@ namespace LordaLia.Map.GartaRa
 		private readonly TmVectorLayer _lrEsrTo;
 		private readonly TmVectorLayer _lrEsrVia;
 		/// <summary>
-		/// NoInput means no click handler is attached. The state setter attaches and detaches it
+		/// None means no click handler is attached. The state setter attaches and detaches it
 		/// only when entering or leaving this value.
 		/// </summary>
-		private InputRouteStateEnum _routeInputState = InputRouteStateEnum.NoInput;
+		private InputRouteStateEnum _routeInputState = InputRouteStateEnum.None;
 
 		private string _esrFrom;
 		private string _esrTo;
@@ -46,16 +46,16 @@ namespace LordaLia.Map.GartaRa
 			_localizer = localizer;
 			// One group and its three icon layers are created once and reused for every build.
 			// Only their contents and their attachment to the map change.
-			_lrGroupRout = new TmLayerGroup(StaticTypeEnum.MapRouteEsr, false, false);
+			_lrGroupRout = new TmLayerGroup(StaticTypeEnum.RouteIcons, false, false);
 
-			var idf = _extRes.GetImage(LayerImageEnum.MapRouteStart);
-			_lrEsrFrom = _shCntrl.LayerIconCreate(StaticTypeEnum.MapRouteEsr, idf.image, idf.offset, _lrGroupRout);
+			var idf = _extRes.GetImage(LayerImageEnum.RouteBegin);
+			_lrEsrFrom = _shCntrl.LayerIconCreate(StaticTypeEnum.RouteIcons, idf.image, idf.offset, _lrGroupRout);
 
-			idf = _extRes.GetImage(LayerImageEnum.MapRouteEnd);
-			_lrEsrTo = _shCntrl.LayerIconCreate(StaticTypeEnum.MapRouteEsr, idf.image, idf.offset, _lrGroupRout);
+			idf = _extRes.GetImage(LayerImageEnum.RouteEnd);
+			_lrEsrTo = _shCntrl.LayerIconCreate(StaticTypeEnum.RouteIcons, idf.image, idf.offset, _lrGroupRout);
 
-			idf = _extRes.GetImage(LayerImageEnum.MapRouteVia);
-			_lrEsrVia = _shCntrl.LayerIconCreate(StaticTypeEnum.MapRouteEsr, idf.image, idf.offset, _lrGroupRout);
+			idf = _extRes.GetImage(LayerImageEnum.RouteVia);
+			_lrEsrVia = _shCntrl.LayerIconCreate(StaticTypeEnum.RouteIcons, idf.image, idf.offset, _lrGroupRout);
 		}
 
 		public InputRouteStateEnum RouteInputState
@@ -65,13 +65,13 @@ namespace LordaLia.Map.GartaRa
 			{
 				if (_routeInputState == value) return;
 				//нажали кнопку первый раз, создаем алгоритм реакции на ЛКМ
-				if (_routeInputState == InputRouteStateEnum.NoInput) _shCntrl.MouseClick += shCntrl_MouseClick;
+				if (_routeInputState == InputRouteStateEnum.None) _shCntrl.MouseClick += shCntrl_MouseClick;
 				_routeInputState = value;
 				//корректируем значок курсора
 				_shCntrl.Cursor = _extRes.GetRouteInputStateCursor(_routeInputState);
 				// Leaving input mode detaches the handler but keeps the group on the map, so the
 				// markers stay visible until Clear.
-				if (_routeInputState == InputRouteStateEnum.NoInput)
+				if (_routeInputState == InputRouteStateEnum.None)
 				{
 					_shCntrl.MouseClick -= shCntrl_MouseClick;
 				}
@@ -82,7 +82,7 @@ namespace LordaLia.Map.GartaRa
 					//ничего не срабатывает, так как слой еще в дереве. Может быть другой вариант, когда отменяется полное
 					//построение маршрута. В этом случае необходимо удалить слой (либо, очистив слой, переинициализировать построитель
 					//маршрута)
-					TmLayerGroup rootLayer = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.RelatedToExcludeUser);
+					TmLayerGroup rootLayer = _shCntrl.PriorManager.GetRootLayer(StaticTypeEnum.RouteIcons);
 					// The group is reattached after Clear has detached it, so each new build
 					// starts on the map again.
 					_lrGroupRout.Parent = rootLayer;
@@ -106,7 +106,7 @@ namespace LordaLia.Map.GartaRa
 		{
 			// Input mode is ended first so the click handler is gone before the layers are
 			// emptied.
-			RouteInputState = InputRouteStateEnum.NoInput;
+			RouteInputState = InputRouteStateEnum.None;
 			// False means the group was not on the map, so there was nothing to clear.
 			if (_lrGroupRout.Parent == null) return false;
 			_lrGroupRout.Parent.Layers.Remove(_lrGroupRout);
@@ -152,7 +152,7 @@ namespace LordaLia.Map.GartaRa
 				_shCntrl.LayerIconRemoveStations(_lrEsrVia, new List<string> { esr });
 				_esrVia.Remove(esr);
 				//чтобы одинарный щелчок по транзитной вписанной станции, сразу ее и удалял, отменяем остальную обработку
-				if (_routeInputState == InputRouteStateEnum.AddingWayStn) return;
+				if (_routeInputState == InputRouteStateEnum.RouteVia) return;
 			}
 			//если станция была обозначена одной из конечных, то ее необходимо удалить и сменить метку, если она была последней
 			else if (_esrFrom == esr) //удаляем начальную станцию
@@ -161,7 +161,7 @@ namespace LordaLia.Map.GartaRa
 				_lrEsrFrom.Clear();
 				_esrFrom = null;
 				// Clicking the current start in start mode only removes it and does not re-add it.
-				if (_routeInputState == InputRouteStateEnum.AddingRouteStart) //если была реакция на клик по станции, выходим
+				if (_routeInputState == InputRouteStateEnum.RouteBegin) //если была реакция на клик по станции, выходим
 				{
 					_shCntrl.RefreshMapImage();
 					return;
@@ -171,14 +171,14 @@ namespace LordaLia.Map.GartaRa
 			{
 				_lrEsrTo.Clear();
 				_esrTo = null;
-				if (_routeInputState == InputRouteStateEnum.AddingRouteEnd) //если была реакция на клик по станции, выходим
+				if (_routeInputState == InputRouteStateEnum.RouteEnd) //если была реакция на клик по станции, выходим
 				{
 					_shCntrl.RefreshMapImage();
 					return;
 				}
 			}
 
-			if (_routeInputState == InputRouteStateEnum.AddingRouteStart)
+			if (_routeInputState == InputRouteStateEnum.RouteBegin)
 			{
 				if (_esrFrom != null)
 				{
@@ -191,13 +191,13 @@ namespace LordaLia.Map.GartaRa
 				// marker layer stay in step.
 				if (_shCntrl.LayerIconAddStations(_lrEsrFrom, new List<string> { esr }, _localizer.COM_RouteStart)) _esrFrom = esr;
 				//если получилось добавить иконку и конечная станция определена, после вставки ЕСР ручной режим отменяем
-				if (_esrTo != null) RouteInputState = InputRouteStateEnum.NoInput; else RouteInputState = InputRouteStateEnum.AddingRouteEnd;
+				if (_esrTo != null) RouteInputState = InputRouteStateEnum.None; else RouteInputState = InputRouteStateEnum.RouteEnd;
 			}
-			else if (_routeInputState == InputRouteStateEnum.AddingWayStn)
+			else if (_routeInputState == InputRouteStateEnum.RouteVia)
 			{
 				if (_shCntrl.LayerIconAddStations(_lrEsrVia, new List<string> { esr }, _localizer.COM_RouteVia)) _esrVia.Add(esr);
 			}
-			else if (_routeInputState == InputRouteStateEnum.AddingRouteEnd)
+			else if (_routeInputState == InputRouteStateEnum.RouteEnd)
 			{
 				if (_esrTo != null)
 				{
@@ -206,7 +206,7 @@ namespace LordaLia.Map.GartaRa
 					_esrTo = null;
 				}
 				if (_shCntrl.LayerIconAddStations(_lrEsrTo, new List<string> { esr }, _localizer.COM_RouteEnd)) _esrTo = esr;
-				if (_esrFrom != null) RouteInputState = InputRouteStateEnum.NoInput; else RouteInputState = InputRouteStateEnum.AddingRouteStart;
+				if (_esrFrom != null) RouteInputState = InputRouteStateEnum.None; else RouteInputState = InputRouteStateEnum.RouteBegin;
 			}
 		}
 	}

@@ -8,7 +8,7 @@ using SharpMap.Data;
 using SharpMap.Data.Providers;
 using SharpMap.Layers;
 using LordaLia.Map.GartaRa.Common;
-using LordaLia.Map.GartaRa.Common.TmLayers;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 
 namespace LordaLia.Map.GartaRa
 {
@@ -46,13 +46,13 @@ namespace LordaLia.Map.GartaRa
 			// recolour, zoom and remove.
 			string routeId = lrgRout.LayerName;
 
-			var idf = _extRes.GetImage(LayerImageEnum.MapRouteStart);
-			TmVectorLayer lrEsrFrom = _shCntrl.LayerIconCreate(StaticTypeEnum.MapRouteEsr, idf.image, idf.offset, lrgRout);
+			var idf = _extRes.GetImage(LayerImageEnum.RouteBegin);
+			TmVectorLayer lrEsrFrom = _shCntrl.LayerIconCreate(StaticTypeEnum.RouteIcons, idf.image, idf.offset, lrgRout);
 			_shCntrl.LayerIconAddStations(lrEsrFrom, new List<string> { route.StnFrom }, _localizer.COM_RouteStart);
 			lrEsrFrom.CacheExtent = true;
 
-			idf = _extRes.GetImage(LayerImageEnum.MapRouteEnd);
-			TmVectorLayer lrEsrTo = _shCntrl.LayerIconCreate(StaticTypeEnum.MapRouteEsr, idf.image, idf.offset, lrgRout);
+			idf = _extRes.GetImage(LayerImageEnum.RouteEnd);
+			TmVectorLayer lrEsrTo = _shCntrl.LayerIconCreate(StaticTypeEnum.RouteIcons, idf.image, idf.offset, lrgRout);
 			_shCntrl.LayerIconAddStations(lrEsrTo, new List<string> { route.StnTo }, _localizer.COM_RouteEnd);
 			lrEsrTo.CacheExtent = true;
 
@@ -60,8 +60,8 @@ namespace LordaLia.Map.GartaRa
 			// share one icon layer with different captions.
 			if (route.ViaStns.Count > 0 || route.BorderStns.Count > 0)
 			{
-				idf = _extRes.GetImage(LayerImageEnum.MapRouteVia);
-				TmVectorLayer lrEsrVia = _shCntrl.LayerIconCreate(StaticTypeEnum.MapRouteEsr, idf.image, idf.offset, lrgRout);
+				idf = _extRes.GetImage(LayerImageEnum.RouteVia);
+				TmVectorLayer lrEsrVia = _shCntrl.LayerIconCreate(StaticTypeEnum.RouteIcons, idf.image, idf.offset, lrgRout);
 				if (route.ViaStns.Count > 0)
 				{
 					_shCntrl.LayerIconAddStations(lrEsrVia, route.ViaStns, _localizer.COM_RouteVia);

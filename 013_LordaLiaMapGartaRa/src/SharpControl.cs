@@ -120,7 +120,7 @@ namespace LordaLia.Map.GartaRa
             _mBox.MouseHover += MBox_MouseHover;
             _miniMap.MiniMapChanged += MiniMap_MiniMapChanged;
 
-            State = MapControlStateEnum.Configured;
+            State = MapControlStateEnum.OK;
 
             var currentCulture = System.Threading.Thread.CurrentThread.CurrentUICulture.Name;
             _localizer = Localizer.GetLocalizer(currentCulture);
@@ -202,14 +202,14 @@ namespace LordaLia.Map.GartaRa
                     return;
                 switch (_currentJunction)
                 {
-                    case JunctionEnum.OfEuropianStandard:
+                    case JunctionEnum.ByRoad:
                         _junctionTheme.AttributeName = "rway_kod";
                         _junctionTheme.CurrentJunctionType = _currentJunction;
                         _junctionTheme.AttributeIsMask = false;
                         break;
-                    case JunctionEnum.Undefined:
+                    case JunctionEnum.None:
                         _junctionTheme.AttributeName = String.Empty;
-                        _junctionTheme.CurrentJunctionType = JunctionEnum.Undefined;
+                        _junctionTheme.CurrentJunctionType = JunctionEnum.None;
                         _junctionTheme.AttributeIsMask = false;
                         break;
                     // The other junction types read the "junctionty" attribute as a bit mask
@@ -245,7 +245,7 @@ namespace LordaLia.Map.GartaRa
                 if (_selObjExt == null && value == null || _selObjExt != null && _selObjExt.Equals(value))
                     return;
 
-                var stationList = _priorManager.GetRootLayer(StaticTypeEnum.StationsLayer);
+                var stationList = _priorManager.GetRootLayer(StaticTypeEnum.Selected);
                 // With no feature rows, any existing selection layers are removed before the new
                 // value is stored.
                 if (value?.FDRows == null && stationList.Layers.Count > 0)
@@ -443,8 +443,8 @@ namespace LordaLia.Map.GartaRa
 
         internal TmLayers.TmVectorLayer LayerIconCreate(StaticTypeEnum layerIconType, Image img, Point offset, TmLayers.TmLayerGroup parentLayer)
         {
-            // Only map-object and grouping layers may carry icons; other types return null.
-            if (layerIconType != StaticTypeEnum.MapObjectLayer && layerIconType != StaticTypeEnum.GroupingLayer)
+            // Only route-icon and map-icon layers may carry icons; other types return null.
+            if (layerIconType != StaticTypeEnum.RouteIcons && layerIconType != StaticTypeEnum.MapIcons)
                 return null;
 
             // Layer names come from a running counter so each new icon layer gets a distinct name.
@@ -825,8 +825,8 @@ namespace LordaLia.Map.GartaRa
             }
             if (_junctionTheme == null)
             {
-                // The theme starts with the Undefined type's style map and no attribute name.
-                _junctionTheme = new JunctionTheme(String.Empty, _stationConnThemeStyles[(int)JunctionEnum.Undefined], _stnConnTemplateStyle, false);
+                // The theme starts with the None type's style map and no attribute name.
+                _junctionTheme = new JunctionTheme(String.Empty, _stationConnThemeStyles[(int)JunctionEnum.None], _stnConnTemplateStyle, false);
             }
             if (_stationLabelThemes == null)
             {
@@ -872,8 +872,8 @@ namespace LordaLia.Map.GartaRa
         {
             var confLayer = _parsedConfig.CoreLayers.FirstOrDefault(
                 x =>
-                    x.LayerType == LayerTypeEnum.GeomObjectGroup &&
-                    x.StaticType == StaticTypeEnum.StationsConnectionLayer);
+                    x.LayerType == LayerTypeEnum.Vector &&
+                    x.StaticType == StaticTypeEnum.StationConnections);
             if (confLayer == null)
                 return null;
             if (confLayer.InnerLayerGroups.Count == 0)
@@ -1111,7 +1111,7 @@ namespace LordaLia.Map.GartaRa
 
         private void CreateSelectedLayers(List<(ILayer lLayer, FeatureDataRow gFeature)> items)
         {
-            var slcCollection = _priorManager.GetRootLayer(StaticTypeEnum.StationsLayer);
+            var slcCollection = _priorManager.GetRootLayer(StaticTypeEnum.Selected);
             foreach (var item in items)
             {
                 if (item.lLayer is TmLayers.ITmLayerOperations tmLayer)
@@ -1134,7 +1134,7 @@ namespace LordaLia.Map.GartaRa
 
         private void SelectedLayersRemove()
         {
-            var slcCollection = _priorManager.GetRootLayer(StaticTypeEnum.StationsLayer);
+            var slcCollection = _priorManager.GetRootLayer(StaticTypeEnum.Selected);
             foreach (var lr in slcCollection.Layers)
             {
                 // Selection layers are disposed before the collection is cleared so their

@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 using SharpMap.Data;
 using SharpMap.Data.Providers;
 using SharpMap.Layers;
-using SharpMap.Rendering.LabelCollisionDetection;
+using SharpMap.Rendering;
 using SharpMap.Styles;
 
 namespace LordaLia.Map.GartaRa

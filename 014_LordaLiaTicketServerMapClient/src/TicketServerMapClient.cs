@@ -12,7 +12,6 @@ using System.ServiceModel.Security;
 using System.Text;
 using System.Threading;
 using System.Xml;
-using LordaLia.ITicketServer;
 
 namespace LordaLia.TicketServer.MapClient
 {
@@ -380,7 +379,7 @@ namespace LordaLia.TicketServer.MapClient
 					};
 
 					_ticketDataBehavior.TicketData = response.ServiceData;
-					res = new RTicket(true, tContent) {State = ProgramStateEnum.NormalWork};
+					res = new RTicket(true, (TicketAppModuleContentV2)tContent) {State = ProgramStateEnum.NormalWork};
 				}
 				else
 				{
@@ -405,7 +404,7 @@ namespace LordaLia.TicketServer.MapClient
 					res = new RTicket(false, (TicketAppModuleContentV2)null)
 					{
 						Error = error,
-						State = response == null ? ProgramStateEnum.TempOfflineWork : ProgramStateEnum.OfflineWork
+						State = _lastResponse == null ? ProgramStateEnum.TempOfflineWork : ProgramStateEnum.OfflineWork
 					};
 				}
 				_gettingTicket = false;
@@ -530,7 +529,7 @@ namespace LordaLia.TicketServer.MapClient
 					res = new RTicket(false, (TicketContentV3)null)
 					{
 						Error = error,
-						State = response == null ? ProgramStateEnum.TempOfflineWork : ProgramStateEnum.OfflineWork
+						State = _lastResponse == null ? ProgramStateEnum.TempOfflineWork : ProgramStateEnum.OfflineWork
 					};
 				}
 				_gettingTicket = false;
@@ -748,7 +747,7 @@ namespace LordaLia.TicketServer.MapClient
 		/// <returns>Канал взаимодействия с сервером.</returns>
 		private ChannelFactory<ITicketServer> CreateChannel()
 		{
-			var binding = new WSHttpBinding(SecurityMode.Transport)
+			var binding = new WSHttpBinding(new Uri(_ticketServerUri).Scheme == Uri.UriSchemeHttps ? SecurityMode.Transport : SecurityMode.None) // plain http: a loopback stand-in
 			{
 				CloseTimeout = TimeSpan.FromMinutes(10),
 				OpenTimeout = TimeSpan.FromMinutes(10),

@@ -1,4 +1,3 @@
-using AppView = ClientLKProvider.View.LKProviderView;
 using Proxy = LordaLia.SelmeRio.TariffProviderTaskProxy;
 using ConsSer = LordaLia.SelmeRio.Model.Serialization;
 using Cms = LordaLia.SelmeRio.Common.Helper;
@@ -11,7 +10,9 @@ using System.ServiceModel;
 using System.Linq;
 using System.Collections.Concurrent;
 using System.IO;
+#if TARIFF_TEST_COMMON // the .ctst test export's library (LordaLia.Tariff.TariffTestCommon) is not in this build
 using LordaLia.Tariff.TariffTestCommon;
+#endif
 
 namespace LordaLia.SelmeRio.Services
 {
@@ -600,6 +601,7 @@ namespace LordaLia.SelmeRio.Services
             const string method = nameof(TestGenerate);
             string source = _className + '_' + method;
 
+#if TARIFF_TEST_COMMON
             try
             {
                 TestManager testManager = new();
@@ -632,6 +634,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 _logSave(AppLoggingEnum.ApplicationWarning, source, ex.Message);
             }
+#endif
 
         }
 
@@ -650,6 +653,7 @@ namespace LordaLia.SelmeRio.Services
     /// </summary>
     class CalcResult<T> : EventArgs
     {
+        public CalcResult(ResultCalculationEnum result) : this(result, default, null) { }
         public CalcResult(ResultCalculationEnum result, T context, string tag)
         {
             Result = result;

@@ -32,7 +32,7 @@ namespace LordaLia.SelmeRio.Services
         bool _isStarted;
 
         readonly TicketServerMapClient _ticketClient;
-        readonly LordaLia.SelmeRio.Update.Updater _appUpdater;
+        readonly LordaLia.SelmeRio.Update.UpdateManager _appUpdater;
 
         readonly CalcDService _srvCalc;
 
@@ -44,15 +44,15 @@ namespace LordaLia.SelmeRio.Services
             // Adds a global handler for every HTTPS call in the process, accepting a server
             // certificate only when there are no SSL policy errors.
             ServicePointManager.ServerCertificateValidationCallback += (sender, cert, chain, error) => error == SslPolicyErrors.None;
-            _ticketClient = new TicketServerMapClient(SupportedTicketTypeEnum.Map, _cnf.TicketServerUri, _cnf.TicketServerUseDefaultWebProxy);
+            _ticketClient = new TicketServerMapClient(SupportedTicketTypeEnum.TicketDataV3, _cnf.TicketServerUri, _cnf.TicketServerUseDefaultWebProxy);
             _ticketClient.TicketServerResponsed += TicketClient_TicketServerResponsed;
 
-            _appUpdater = new LordaLia.SelmeRio.Update.Updater(cnf.RootAppUpdateFolder, cnf.RootFilesUpdateFolder, _logSave);
+            _appUpdater = new LordaLia.SelmeRio.Update.UpdateManager(cnf.RootAppUpdateFolder, cnf.RootFilesUpdateFolder, _logSave);
 
             _srvCalc = new CalcDService(cnf, _logSave);
         }
 
-        public Update.Updater AppUpdater => _appUpdater;
+        public Update.UpdateManager AppUpdater => _appUpdater;
 
         public CalcDService SrvCalc => _srvCalc;
 
@@ -166,7 +166,7 @@ namespace LordaLia.SelmeRio.Services
             else
             {
                 var privoderEndpoint = new EndpointAddress(tariffProviderUri);
-                var binding = new WSHttpBinding(SecurityMode.Transport)
+                var binding = new WSHttpBinding(privoderEndpoint.Uri.Scheme == Uri.UriSchemeHttps ? SecurityMode.Transport : SecurityMode.None) // plain http: a loopback stand-in
                 {
                     CloseTimeout = TimeSpan.FromMinutes(10),
                     OpenTimeout = TimeSpan.FromMinutes(10),
@@ -245,9 +245,9 @@ namespace LordaLia.SelmeRio.Services
 
                 App.Log.Save((uint)AppLoggingEnum.ErrorInternal, errMsg);
 
-                // An Invalid state sends a null module list to the UI, other errors are only
-                // logged and the modules are kept.
-                if (response.State == ProgramStateEnum.Invalid)
+                // A refusal by the server (OfflineWork) sends a null module list to the UI, other
+                // errors are only logged and the modules are kept.
+                if (response.State == ProgramStateEnum.OfflineWork)
                     App.SynchUIContext.Send(UIExequte, null);
                 return;
             }

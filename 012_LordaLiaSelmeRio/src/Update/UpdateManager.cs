@@ -117,7 +117,7 @@ namespace LordaLia.SelmeRio.Update
                     ClientId = _updateClientId,
                 }
                 , infoOnly,
-                AppModelManager.GetDateLastUpdateRates(), _ratesFileId, userData);
+                App.VmCurrencyRate.GetDateLastUpdateRates(), _ratesFileId, userData);
         }
 
         public AppUpdateInfo FindSavedAllowableUpdate()

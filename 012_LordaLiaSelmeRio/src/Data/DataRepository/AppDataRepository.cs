@@ -77,9 +77,9 @@ namespace LordaLia.SelmeRio.Data.DataRepository
 
 		public AppDataRepository(SQLiteDb db, AppConfigurator cnf, Action<AppLoggingEnum, string, string> logSave)
 		{
-			// Only a file-backed database is accepted. A null db or any other context type throws
-			// ArgumentNullException.
-			if (db == null || db.DataContextType != DataContextTypeEnum.File)
+			// Only the reference-data database is accepted. A null db or any other context type
+			// throws ArgumentNullException.
+			if (db == null || db.DataContextType != DataContextTypeEnum.AppData)
 			{
 				throw new ArgumentNullException();
 			}

@@ -9,6 +9,7 @@ using LordaLia.SelmeRio.Model;
 using LordaLia.SelmeRio.Update;
 using LordaLia.SelmeRio.View;
 using CurrencyRate = LordaLia.SelmeRio.DataModel.CurrencyRate;
+using Country = LordaLia.SelmeRio.DataModel.Country;
 
 namespace LordaLia.SelmeRio.Data.DataRepository
 {

@@ -220,9 +220,10 @@ namespace LordaLia.SelmeRio.Data.DataRepository
             PathName = dbSource;
             string dbPassword = (dbCriptor == null) ? string.Empty : dbCriptor.GetDbPassword();
             dbPassword = dbPassword ?? string.Empty;
-            // The password is wrapped in double quotes inside the connection string; cnnSettings
-            // is appended unchanged.
-            string cnnStr = $"Data Source={dbSource}; Password=\"{dbPassword}\"; {cnnSettings}";
+            // The password is wrapped in double quotes inside the connection string and left out when
+            // empty (SQLite without a codec refuses any key, even an empty one); cnnSettings is
+            // appended unchanged.
+            string cnnStr = $"Data Source={dbSource}; " + (dbPassword.Length > 0 ? $"Password=\"{dbPassword}\"; " : string.Empty) + cnnSettings;
             _cnn.ConnectionString = cnnStr;
             _cnn.Open();
             DataVersion = new Version(GetPropertyValue(_cnn, "DataVersion"));

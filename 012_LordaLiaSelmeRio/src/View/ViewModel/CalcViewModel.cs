@@ -45,7 +45,7 @@ namespace LordaLia.SelmeRio.View.ViewModel
 			// A canceled calculation is returned without a message, since the user asked for it;
 			// every other non-success result is shown before returning.
 			if (result.Result == ResultCalculationEnum.Canceled) return result;   // calc canceled
-			if (result.Result != ResultCalculationEnum.NoError)
+			if (result.Result != ResultCalculationEnum.Ok)
 				AppView.ErrorCalculationShow(AppView.GetAppMainForm(), result.Result);
 
 			return result;
@@ -67,7 +67,7 @@ namespace LordaLia.SelmeRio.View.ViewModel
 			var result = await srvCalc.CalculateRouteAsync(onDate, header.GetLightObject(), App.CurrentUICulture.Name);
 
 			if (result.Result == ResultCalculationEnum.Canceled) return result;   // calc canceled
-			if (result.Result != ResultCalculationEnum.NoError)
+			if (result.Result != ResultCalculationEnum.Ok)
 			{
 				var msgw = $"{CodeMsg.Common_CalculatingRouteErr}\r\n{CalcDService.GetResultCalculationName(result.Result)}";
 				MessageBox.Show(AppView.GetAppMainForm(), msgw, CodeMsg.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -88,7 +88,7 @@ namespace LordaLia.SelmeRio.View.ViewModel
 			var result = await srvCalc.CalculateRouteConsAsync(onDate, header.GetLightObject(), App.CurrentUICulture.Name);
 
 			if (result.Result == ResultCalculationEnum.Canceled) return result;   // calc canceled
-			if (result.Result != ResultCalculationEnum.NoError)
+			if (result.Result != ResultCalculationEnum.Ok)
 			{
 				var msgw = $"{CodeMsg.Common_CalculatingRouteErr}\r\n{CalcDService.GetResultCalculationName(result.Result)}";
 				MessageBox.Show(AppView.GetAppMainForm(), msgw, CodeMsg.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -112,7 +112,7 @@ namespace LordaLia.SelmeRio.View.ViewModel
 			var result = await srvCalc.CalculateRoutesConsAsync(onDate, headers, App.CurrentUICulture.Name);
 
 			if (result.Result == ResultCalculationEnum.Canceled) return result;   // calc canceled
-			if (result.Result != ResultCalculationEnum.NoError)
+			if (result.Result != ResultCalculationEnum.Ok)
 			{
 				var msgw = $"{CodeMsg.Common_CalculatingRouteErr}\r\n{CalcDService.GetResultCalculationName(result.Result)}";
 				MessageBox.Show(AppView.GetAppMainForm(), msgw, CodeMsg.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -143,7 +143,7 @@ namespace LordaLia.SelmeRio.View.ViewModel
 			AppView.AppMainFormShow();
 
 			if (result.Result == ResultCalculationEnum.Canceled) return result;
-			if (result.Result != ResultCalculationEnum.NoError)
+			if (result.Result != ResultCalculationEnum.Ok)
 				AppView.ErrorCalculationShow(AppView.GetAppMainForm(), result.Result);
 
 			return result;
@@ -164,7 +164,7 @@ namespace LordaLia.SelmeRio.View.ViewModel
 			AppView.AppMainFormShow();
 
 			if (result.Result == ResultCalculationEnum.Canceled) return result;
-			if (result.Result != ResultCalculationEnum.NoError)
+			if (result.Result != ResultCalculationEnum.Ok)
 				AppView.ErrorCalculationShow(AppView.GetAppMainForm(), result.Result);
 
 			return result;
@@ -200,7 +200,7 @@ namespace LordaLia.SelmeRio.View.ViewModel
 				if (result.Result == ResultCalculationEnum.Canceled) break;
 
 				// update calc results
-				if (result.Result == ResultCalculationEnum.NoError)
+				if (result.Result == ResultCalculationEnum.Ok)
 				{
 					var doc = result.Context;
 					// Only new calculation titles are added to the archive, one per element of

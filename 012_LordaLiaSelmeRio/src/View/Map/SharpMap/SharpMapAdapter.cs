@@ -10,7 +10,7 @@ using ColorMine.ColorSpaces.Comparisons;
 using Owl.OwlHelpers;
 using LordaLia.Map.GartaRa;
 using LordaLia.Map.GartaRa.Common;
-using LordaLia.Map.GartaRa.Common.TmLayers;
+using static LordaLia.Map.GartaRa.Common.TmLayers;
 using LordaLia.SelmeRio.DataModel;
 using LordaLia.SelmeRio.Model;
 using LordaLia.SelmeRio.Model.Map;
@@ -103,7 +103,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
                 //
 
                 var markObjData = new Dictionary<LayerImageEnum, (Image, Point)>(17);
-                var imgNone = nameof(LayerImageEnum.BaseNone);
+                var imgNone = nameof(LayerImageEnum.None);
                 foreach (LayerImageEnum item in Enum.GetValues(typeof(LayerImageEnum)))
                 {
                     var imgName = Enum.GetName(typeof(LayerImageEnum), item);
@@ -249,7 +249,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
             set
             {
                 _stationCaptionType = value;
-                _shCntrl.SetLabelColumnName(StaticTypeEnum.StationLabels, ToStnLabelTextColumn(value));
+                _shCntrl.SetLabelColumnName(StaticTypeEnum.StationLabel, ToStnLabelTextColumn(value));
             }
         }
 
@@ -275,7 +275,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
             set => _shCntrl.NavigatorVisible = value;
         }
 
-        public RouteInputStateEnum RouteInputState
+        public InputRouteStateEnum RouteInputState
         {
             get => _shCntrl.RouteBuilder.RouteInputState;
             set => _shCntrl.RouteBuilder.RouteInputState = value;
@@ -350,19 +350,19 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
                 return null;
             }
 
-            if (_selectedObject.Type == StaticTypeEnum.Stations)
+            if (_selectedObject.Type == StaticTypeEnum.Station)
             {
                 return GetStation(_selectedObject.Data);
             }
 
-            if (_selectedObject.Type == StaticTypeEnum.Route)
+            if (_selectedObject.Type == StaticTypeEnum.RouteLabel)
             {
                 // Routes are matched by the key RouteAdd returned. If nothing matches, the result
                 // is null.
                 return _routesOnMap.Keys.FirstOrDefault(x => x.RouteMapKey == _selectedObject.Data);
             }
 
-            if (_selectedObject.Type == StaticTypeEnum.SimpleObject || _selectedObject.Type == StaticTypeEnum.ComplexObject)
+            if (_selectedObject.Type == StaticTypeEnum.SimpleMapObject || _selectedObject.Type == StaticTypeEnum.ComplexMapObject)
             {
                 return FindMapObject(_selectedObject.Data);
             }
@@ -669,7 +669,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
             // MouseClick.
             if (e.Button == MouseButtons.Right && _selectedObject != null)
             {
-                if (_selectedObject.Type == StaticTypeEnum.Stations)
+                if (_selectedObject.Type == StaticTypeEnum.Station)
                 {
                     MapStationEventHandler id = ShowStationProperty;
 
@@ -683,7 +683,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
                         }
                     }
                 }
-                else if (_selectedObject.Type == StaticTypeEnum.Route)
+                else if (_selectedObject.Type == StaticTypeEnum.RouteLabel)
                 {
                     var mapRoute = _routesOnMap.Keys.FirstOrDefault(p => p.RouteMapKey == _selectedObject.Data);
                     MapRouteEventHandler routeEvent = ShowRouteProperty;
@@ -694,7 +694,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
                         return;
                     }
                 }
-                else if (_selectedObject.Type == StaticTypeEnum.SimpleObject || _selectedObject.Type == StaticTypeEnum.ComplexObject)
+                else if (_selectedObject.Type == StaticTypeEnum.SimpleMapObject || _selectedObject.Type == StaticTypeEnum.ComplexMapObject)
                 {
                     MapObjectEventHandler id = ShowObjectProperty;
                     if (id != null && !String.IsNullOrWhiteSpace(_selectedObject.Data))
@@ -707,7 +707,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
                         }
                     }
                 }
-                else if (_selectedObject.Type == StaticTypeEnum.SimpleGroup)
+                else if (_selectedObject.Type == StaticTypeEnum.Grouping)
                 {
                     List<MapObject> mapObjs = new List<MapObject>();
 
@@ -748,7 +748,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
                 return;
             }
 
-            if (selObj.Type == StaticTypeEnum.Stations)
+            if (selObj.Type == StaticTypeEnum.Station)
             {
                 Station station = GetStation(selObj.Data);
 
@@ -757,7 +757,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
                     OnSelectedStationChanged(station);
                 }
             }
-            else if (selObj.Type == StaticTypeEnum.Route)
+            else if (selObj.Type == StaticTypeEnum.RouteLabel)
             {
                 MapRoute route = _routesOnMap.Keys.FirstOrDefault(p => p.RouteMapKey == selObj.Data);
                 if (route != null)
@@ -765,7 +765,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
                     OnSelectedRouteChanged(route);
                 }
             }
-            else if (selObj.Type == StaticTypeEnum.SimpleObject || selObj.Type == StaticTypeEnum.ComplexObject)
+            else if (selObj.Type == StaticTypeEnum.SimpleMapObject || selObj.Type == StaticTypeEnum.ComplexMapObject)
             {
                 MapObject element = FindMapObject(selObj.Data);
 
@@ -921,7 +921,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
 
             SetPenStyle(pen, pline.Style);
 
-            var lType = layer.GuideGroup == MapLayer.MapGuideGroupEnum.Complex ? MapObjectLayerTypesEnum.ComplexObject : MapObjectLayerTypesEnum.SimpleObject;
+            var lType = layer.GuideGroup == MapLayer.MapGuideGroupEnum.Complex ? MapObjectLayerTypesEnum.Complex : MapObjectLayerTypesEnum.Simple;
 
             //
             //Завершается обработкой списка вершин для полилиний, если список полилиний определен для pathlines.
@@ -949,7 +949,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
                 }
             }
 
-            StyleData style = new StyleData(lType == MapObjectLayerTypesEnum.SimpleObject, null, textColor, pline.Offset, pen, minZooms, maxZooms, pline.CompoundArray);
+            StyleData style = new StyleData(lType == MapObjectLayerTypesEnum.Simple, null, textColor, pline.Offset, pen, minZooms, maxZooms, pline.CompoundArray);
 
             ComplexObjData complData = new ComplexObjData(pline.Id.ToString(), style, pline.PositionLongLat, pline.MapText, fmtPolyLines);
 
@@ -1091,7 +1091,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
         {
             if (value == JunctionStyleEnum.WholeNet)
             {
-                return JunctionEnum.WholeNet;
+                return JunctionEnum.None;
             }
 
             if (value == JunctionStyleEnum.ByRoad)
@@ -1115,7 +1115,7 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
             }
 
             // Unknown styles fall back to WholeNet.
-            return JunctionEnum.WholeNet;
+            return JunctionEnum.None;
         }
     }
 }

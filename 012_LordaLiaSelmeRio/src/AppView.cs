@@ -1,0 +1,284 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Owl.Windows.Forms;
+using LordaLia.SelmeRio.Model;
+using LordaLia.SelmeRio.Model.Serialization;
+using LordaLia.SelmeRio.Modules;
+using LordaLia.SelmeRio.Services;
+using LordaLia.SelmeRio.View;
+using LordaLia.Update.Client;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace LordaLia.SelmeRio
+{
+    /// <summary>
+    /// The one entry point of the program's views: the main window and its dock panel
+    /// (FormsViewManager), the view configuration (AppViewManager), the shared view objects, and
+    /// the screens opened by the menus and the documents.
+    /// </summary>
+    internal static class AppView
+    {
+        private static ViewLocalizer _localizer;
+        private static readonly SessionView _sessionView = new SessionView();
+        private static readonly InputErrorManager _errorManager = new InputErrorManager();
+        private static ToolStripProfessionalRenderer _viewRenderer;
+        private static Image _imageNull;
+        private static Form _progressForm;
+
+        #region Main window and dock panel
+
+        public static fMain GetAppMainForm() => FormsViewManager.GetAppMainForm();
+
+        public static void AppMainFormShow() => FormsViewManager.AppMainFormShow();
+
+        public static void SetFormContainer(DockPanel dockPanel) => FormsViewManager.SetFormContainer(dockPanel);
+
+        public static event EventHandler ActiveDocumentChanged
+        {
+            add => FormsViewManager.ActiveDocumentChanged += value;
+            remove => FormsViewManager.ActiveDocumentChanged -= value;
+        }
+
+        public static ViewConfigurator ViewConfigurator => AppViewManager.ViewConfigurator;
+
+        #endregion
+
+        #region Shared view objects
+
+        public static ViewLocalizer Localizer => _localizer ?? (_localizer = new ViewLocalizer(App.CurrentUICulture));
+
+        public static SessionView SessionView => _sessionView;
+
+        public static AddInMenuManager MainAddInMenu { get; set; }
+
+        public static InputErrorManager ErrorManager => _errorManager;
+
+        public static ToolStripProfessionalRenderer ViewRenderer => _viewRenderer ?? (_viewRenderer = new ToolStripProfessionalRenderer(new CustomProfessionalColors()));
+
+        /// <summary>A transparent 1x1 image for cells and rows that have no image.</summary>
+        public static Image ImageNull => _imageNull ?? (_imageNull = new Bitmap(1, 1));
+
+        #endregion
+
+        #region Messages
+
+        public static void ToastNotificationShow(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            ToastNotificationShow(GetAppMainForm(), text, caption, buttons, icon);
+        }
+
+        /// <summary>
+        /// Shows the message in a small window at the bottom right of the owner's screen without
+        /// stopping the caller; it closes on its button.
+        /// </summary>
+        public static void ToastNotificationShow(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            var toast = new fToastNotification(text, caption, icon);
+            var ownerForm = owner as Form;
+            var area = ownerForm != null ? Screen.FromControl(ownerForm).WorkingArea : Screen.PrimaryScreen.WorkingArea;
+            toast.Location = new Point(area.Right - toast.Width - 8, area.Bottom - toast.Height - 8);
+            if (ownerForm != null && ownerForm.Visible)
+                toast.Show(ownerForm);
+            else
+                toast.Show();
+        }
+
+        public static void ErrorCalculationShow(IWin32Window owner, ResultCalculationEnum result)
+        {
+            MessageBox.Show(owner, CodeMsg.Cl_AppView_ErrorCalculation + "\r\n" + Localizer.GetEnumResultCalculationName(result),
+                CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        public static void ModuleNotInstalledShow(ModuleBase module)
+        {
+            MessageBox.Show(GetAppMainForm(),
+                $"{CodeMsg.Cl_ModulesManager_Module} \"{module?.DisplayName}\" {CodeMsg.Cl_ModulesManager_NotInstalled}\r\n{CodeMsg.Cl_ModulesManager_Contact}",
+                CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>
+        /// Shows or hides the "calculation in progress" window over the main window.
+        /// </summary>
+        public static void ShowHideProgressForm(bool show)
+        {
+            if (!show)
+            {
+                _progressForm?.Close();
+                _progressForm = null;
+                return;
+            }
+            if (_progressForm != null) return;
+
+            var owner = GetAppMainForm();
+            _progressForm = new Form
+            {
+                FormBorderStyle = FormBorderStyle.FixedToolWindow,
+                ControlBox = false,
+                ShowInTaskbar = false,
+                StartPosition = FormStartPosition.CenterParent,
+                Size = new Size(300, 80),
+                Text = CodeMsg.Cl_AppView_CalculationInProgress
+            };
+            _progressForm.Controls.Add(new ProgressBar { Style = ProgressBarStyle.Marquee, Dock = DockStyle.Fill });
+            if (owner != null && owner.Visible)
+            {
+                _progressForm.StartPosition = FormStartPosition.Manual;
+                _progressForm.Location = new Point(owner.Left + (owner.Width - _progressForm.Width) / 2, owner.Top + (owner.Height - _progressForm.Height) / 2);
+                _progressForm.Show(owner);
+            }
+            else
+            {
+                _progressForm.Show();
+            }
+        }
+
+        #endregion
+
+        #region Calculation
+
+        /// <summary>
+        /// Checks the input errors collected by ErrorManager before a calculation: critical ones
+        /// stop it, warnings let the user decide.
+        /// </summary>
+        public static bool BeforeCalculation(IWin32Window owner)
+        {
+            if (_errorManager.ExistFailedMessages())
+            {
+                var msg = CodeMsg.Common_DataInputCriticalErr + "\r\n" + string.Join("\r\n", _errorManager.GetFailedMessageDescriptions());
+                MessageBox.Show(owner, msg, CodeMsg.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            if (_errorManager.ExistWarningMessages())
+            {
+                var msg = CodeMsg.Common_WarningMsgsExist + "\r\n" + string.Join("\r\n", _errorManager.GetWarningMessageDescriptions())
+                    + "\r\n" + CodeMsg.Common_ContinueCalculation;
+                return MessageBox.Show(owner, msg, CodeMsg.Common_Attention, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes;
+            }
+            return true;
+        }
+
+        #endregion
+
+        #region Screens
+
+        public static void CargoClassifierShow(bool etsngShow)
+        {
+            FormsViewManager.ShowForm(nameof(fEtsng), FormsViewManager.FormPositionEnum.Center, false, true, new object[] { etsngShow });
+        }
+
+        public static void CurrencyRateShow()
+        {
+            FormsViewManager.ShowForm(nameof(fCurrencyRate), FormsViewManager.FormPositionEnum.Center, false, true);
+        }
+
+        public static void AboutLicenseShow()
+        {
+            FormsViewManager.ShowForm(nameof(fAboutLicense), FormsViewManager.FormPositionEnum.Center, false, true);
+        }
+
+        /// <summary>
+        /// Shows the update found and lets the user install it; DialogResult is OK when the user
+        /// chose to install.
+        /// </summary>
+        public static Form AppUpdateShow(AppUpdateInfo info)
+        {
+            var frm = new fAppUpdate(info);
+            frm.ShowDialog(GetAppMainForm());
+            return frm;
+        }
+
+        public static fConsSavePrompted ConsSavePromptedShow(ConsTitleElement item, int mode, string name)
+        {
+            var frm = new fConsSavePrompted(item, mode, name);
+            frm.ShowDialog(GetAppMainForm());
+            return frm;
+        }
+
+        /// <summary>
+        /// Opens a rate's source document (a web page or a file) with the program the system gives
+        /// it.
+        /// </summary>
+        public static void ShowDocument(Type callerType, string url)
+        {
+            if (string.IsNullOrWhiteSpace(url)) return;
+            Process.Start(url);
+        }
+
+        public static string LicenseFileNameInput()
+        {
+            using (var dlg = new OpenFileDialog())
+            {
+                dlg.Title = CodeMsg.Cl_AppView_SelectCertificate;
+                dlg.Filter = CodeMsg.Common_CertificateFiles + "|*.pfx;*.p12;*.key|" + CodeMsg.Common_AllFiles + "|*.*";
+                dlg.CheckFileExists = true;
+                dlg.RestoreDirectory = true;
+                return dlg.ShowDialog(GetAppMainForm()) == DialogResult.OK ? dlg.FileName : null;
+            }
+        }
+
+        /// <summary>
+        /// Downloads the newest currency rates ("CurrencyRate" file group); the result arrives
+        /// through AppUpdater.FileInfoReceived.
+        /// </summary>
+        public static void RatesGetNewUpdate(string userData, bool infoOnly)
+        {
+            App.MngSrv.AppUpdater.GetFileGroupAsync(infoOnly, userData);
+        }
+
+        // The members below open screens that are not in the program yet (reference screens,
+        // consignment documents, settings, about, help, licence password); until they are, they
+        // open nothing.
+
+        public static void WStnSearchExtShow() { }
+
+        public static void RsClassifierShow() { }
+
+        public static void CoeffClassifierShow() { }
+
+        public static void CoeffInputShow(Consignment cons, bool readOnly, Point location) { }
+
+        public static void DgvColumnsConfigShow(DataGridView dgv, string configName) { }
+
+        public static void ConsInputShow(string path) { }
+
+        public static void ConsInputShow(ConsLight cons, DocCalcLight doc) { }
+
+        public static void DocCalcFromFileShow(string path) { }
+
+        public static void ConsPropertiesShow(ConsLight cons) { }
+
+        public static void ConsPropertiesShow(ConsLight cons, Point location) { }
+
+        public static void RouteDetailShow(RouteConsLight route, RouteDirectionEnum direction) { }
+
+        public static void RouteDetailUpdate(RouteConsLight route, RouteDirectionEnum direction) { }
+
+        public static void RatesUpdateInstall(bool showMessage) { }
+
+        public static void AppSettingShow() { }
+
+        public static void AboutShow() { }
+
+        public static void PdfDocumentShow(string path, string title) { }
+
+        public static string LicensePasswordInputShow(string fileName) => null;
+
+        #endregion
+
+        /// <summary>
+        /// Closes the program's views and saves its state: modules, forms, view configuration and
+        /// settings, then stops the services and closes the data files.
+        /// </summary>
+        public static void Exit()
+        {
+            ShowHideProgressForm(false);
+            App.MngModules?.Exit();
+            ViewConfigurator.Flush();
+            App.AppCnf.SaveAll();
+            App.Exit();
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using LordaLia.SelmeRio.Data.DataRepository;
+using LordaLia.SelmeRio.Model.Serialization;
+using LordaLia.SelmeRio.Modules;
+using LordaLia.SelmeRio.Services;
+
+namespace LordaLia.SelmeRio.View.ViewModel
+{
+    /// <summary>
+    /// View-model of the user's saved consignment templates and calculation documents over
+    /// DocArchiveRepository: the template list is kept in the user file as it changes.
+    /// </summary>
+    internal sealed class DocArchiveViewModel
+    {
+        private readonly DocArchiveRepository _repo;
+        private readonly AppDService _dsApp;
+        private readonly AppConfigurator _cnf;
+        private readonly Action<AppLoggingEnum, string, string> _logSave;
+        private ModuleArchive _module;
+
+        public DocArchiveViewModel(DocArchiveRepository repo, AppDService dsApp, AppConfigurator cnf, Action<AppLoggingEnum, string, string> logSave)
+        {
+            _repo = repo;
+            _dsApp = dsApp;
+            _cnf = cnf;
+            _logSave = logSave;
+        }
+
+        /// <summary>Saved consignment templates; adding or removing one saves or deletes it in the user file.</summary>
+        public ObservableCollection<ConsTitleElement> ConsTemplates { get; private set; } = new ObservableCollection<ConsTitleElement>();
+
+        public void Init(ModuleArchive module)
+        {
+            _module = module;
+            ConsTemplates.CollectionChanged -= ConsTemplates_CollectionChanged;
+            ConsTemplates = new ObservableCollection<ConsTitleElement>(_repo.UserConsTemplatesGet());
+            ConsTemplates.CollectionChanged += ConsTemplates_CollectionChanged;
+        }
+
+        private void ConsTemplates_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null && (e.Action == NotifyCollectionChangedAction.Remove || e.Action == NotifyCollectionChangedAction.Replace))
+            {
+                foreach (ConsTitleElement item in e.OldItems) _repo.UserConsTemplatesDelete(item);
+            }
+            if (e.NewItems != null && (e.Action == NotifyCollectionChangedAction.Add || e.Action == NotifyCollectionChangedAction.Replace))
+            {
+                foreach (ConsTitleElement item in e.NewItems) _repo.UserConsTemplatesAdd(item);
+            }
+        }
+
+        public ConsTitleElement ConsTemplateImport() => AppViewManager.ImportConsTemplate();
+
+        public void ConsTemplateExport(ConsTitleElement item) => AppViewManager.ExportConsTemplate(item);
+
+        public bool TryConsTemplateAdd(ConsTitleElement item) => AppViewManager.TryConsTemplateAdd(item);
+
+        public bool TryConsTemplateReplaceName(ConsTitleElement item) => _repo.UserConsTemplatesReplaceName(item);
+
+        /// <summary>
+        /// Saves new calculation documents in the archive; without the Archive module's licence
+        /// nothing is kept.
+        /// </summary>
+        public bool DocCalcsNewOnlyAdd(List<DocCalcTitleElement> docs)
+        {
+            if (docs == null || docs.Count == 0 || _module == null || !_module.Licensed) return false;
+            return _repo.UserDocCalcTitleAdd(docs);
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Text;
+using ClientLKProvider;
+using Xunit;
+
+namespace SelmeRio.Tests.ClientLKProvider
+{
+    public class LKProviderTests
+    {
+        static string TempFile(byte[] data)
+        {
+            var path = Path.Combine(Path.GetTempPath(), "lk_" + Guid.NewGuid().ToString("N") + ".key");
+            File.WriteAllBytes(path, data);
+            return path;
+        }
+
+        // Decrypts with the right password, but holds no licence key.
+        static string NotAKeyFile(string pwd)
+        {
+            var provider = (LKProvider)LKProvider.GetProvider("SELMERIOTEST");
+            return TempFile(provider.EncryptData(pwd, Encoding.UTF8.GetBytes(new string('A', 120))));
+        }
+
+        [Fact]
+        public void GetLicenseKeyWithoutAndWithAWrongFile()
+        {
+            var provider = LKProvider.GetProvider("SELMERIOTEST");
+            var missing = provider.GetLicenseKey("pwd", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".key"));
+            Assert.Equal(-3, missing.result);
+            Assert.Null(missing.license);
+
+            var wrong = provider.GetLicenseKey("pwd", NotAKeyFile("pwd"));
+            Assert.Equal(-4, wrong.result);
+            Assert.Null(wrong.license);
+        }
+
+        [Fact]
+        public void LicenseKeyInstallRefusesEmptyArgumentsAndAWrongFile()
+        {
+            var provider = LKProvider.GetProvider("SELMERIOTEST");
+            Assert.Equal(-2, provider.LicenseKeyInstall("", "pwd", "pwd").result);
+            Assert.Equal(-2, provider.LicenseKeyInstall("x.key", " ", "pwd").result);
+            Assert.Equal(-3, provider.LicenseKeyInstall(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".key"), "pwd", "pwd").result);
+            Assert.Equal(-4, provider.LicenseKeyInstall(NotAKeyFile("src"), "src", "target").result);
+        }
+
+        [Fact]
+        public void LicenseKeyRemoveDeletesTheFileAtTheKeyPath()
+        {
+            var product = "T" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpperInvariant();
+            var provider = LKProvider.GetProvider(product);
+            provider.AllUsers = false;
+            var keyPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LordaLia", product, product + ".key");
+            Directory.CreateDirectory(Path.GetDirectoryName(keyPath));
+            File.WriteAllBytes(keyPath, new byte[] { 1, 2, 3 });
+            try
+            {
+                Assert.Equal(0, provider.LicenseKeyRemove().result);
+                Assert.False(File.Exists(keyPath));
+                Assert.Equal(-3, provider.GetLicenseKey("pwd").result);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(keyPath), true);
+            }
+        }
+    }
+}
