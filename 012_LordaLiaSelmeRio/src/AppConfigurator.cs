@@ -138,6 +138,11 @@ namespace LordaLia.SelmeRio
 
         private bool _testModeEnabled;
 
+        /// <summary>
+        /// Lets the consignment input offer the .ctst test generation outside the tariff test mode.
+        /// </summary>
+        public bool TariffTestCreateModeEnabled { get; set; }
+
         //доступны пользователю
         public bool ExitConfirmation
         {

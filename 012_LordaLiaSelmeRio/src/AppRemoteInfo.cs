@@ -48,7 +48,7 @@ namespace LordaLia.SelmeRio
         {
             // Version fields change only on success, so after an error the last good version is
             // still reported, now with an error type.
-            if (e.Error == UpdateReceivingResultEnum.OK)
+            if (e.Error == UpdateReceivingResultEnum.Ok)
             {
                 _tariffModuleInfo.Version = e.Version;
                 _tariffModuleInfo.VersionCreationDate = e.VersionCreationDate;      
@@ -69,12 +69,12 @@ namespace LordaLia.SelmeRio
         }
         private TariffModuleInfoError ConvertErrorType(UpdateReceivingResultEnum error)
         {
-            if(error== UpdateReceivingResultEnum.OK)            
+            if(error== UpdateReceivingResultEnum.Ok)            
                 return TariffModuleInfoError.Ok;            
 
             // Both network failures map to CommunicationError; every other non-OK result becomes
             // the generic Error.
-            if (error == UpdateReceivingResultEnum.CommunicationError || error == UpdateReceivingResultEnum.NoServerAccess)
+            if (error == UpdateReceivingResultEnum.ErrorCommunication || error == UpdateReceivingResultEnum.ServiceUnavailable)
                 return TariffModuleInfoError.CommunicationError;
 
              return TariffModuleInfoError.Error;

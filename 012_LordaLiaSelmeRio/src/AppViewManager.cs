@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Linq;
 using LordaLia.SelmeRio.Common.Helper;
 using LordaLia.SelmeRio.DataModel;
-using LordaLia.SelmeRio.DataModel.DB;
 using LordaLia.SelmeRio.Model;
 using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.View;
@@ -122,7 +121,7 @@ namespace LordaLia.SelmeRio
             // False only when a template with the same non-blank IdCons is already in the model.
             bool result = true;
 
-            var model = App.Model;
+            var model = App.VmDocArchive;
             // item must not be null. A blank IdCons skips the duplicate check entirely.
             if (!string.IsNullOrWhiteSpace(item.IdCons)
                 && model.ConsTemplates.FirstOrDefault(p => p.IdCons == item.IdCons) != null)
@@ -153,7 +152,7 @@ namespace LordaLia.SelmeRio
         /// <param name="target">Новый шаблон</param>
         public static bool TryConsTemplateReplace(string sourceIdCons, ConsTitleElement target)
         {
-            var model = App.Model;
+            var model = App.VmDocArchive;
             if (!string.IsNullOrWhiteSpace(sourceIdCons))
             {
                 // Removal runs before the add, so a target that keeps sourceIdCons is not rejected
@@ -173,7 +172,7 @@ namespace LordaLia.SelmeRio
 
         public static bool TryConsTemplateReplaceName(ConsTitleElement template)
         {
-            return DatabaseModelManager.UserConsTemplatesReplaceName(template);
+            return App.VmDocArchive.TryConsTemplateReplaceName(template);
         }
 
         #endregion Cons Templates
@@ -264,7 +263,7 @@ namespace LordaLia.SelmeRio
                         // The user sees only the file name. The exception text goes to the log as
                         // a warning.
                         System.Windows.Forms.MessageBox.Show(FormsViewManager.GetAppMainForm(), sm, CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        App.LogSave(App.AppLoggingEnum.Warning, methodName, errMsg);
+                        App.LogSave(AppLoggingEnum.Warning, methodName, errMsg);
                     }
                 }
             }

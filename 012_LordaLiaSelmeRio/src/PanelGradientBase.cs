@@ -7,6 +7,7 @@ using System.Drawing.Drawing2D;
 // Класс PanelGradientBase - Базовый класс для раскрашивания цветного фона.
 //
 
+namespace LordaLia.SelmeRio {
 internal class PanelGradientBase : System.Windows.Forms.Panel
 {
     #region Constructor
@@ -123,4 +124,5 @@ internal class PanelGradientBase : System.Windows.Forms.Panel
     }
 
     #endregion
+}
 }

@@ -127,7 +127,7 @@ namespace LordaLia.SelmeRio
                                     // If the install succeeds and the package is not Zip/Xcopy, or
                                     // it names a StartupFile, the main window is not started and
                                     // execution falls through to shutdown.
-                                    if (!r || ((info.InstallationType == Update.Client.AppInstallationTypeEnum.Zip || info.InstallationType == Update.Client.AppInstallationTypeEnum.Xcopy) && string.IsNullOrWhiteSpace(info.StartupFile)))
+                                    if (!r || ((info.InstallationType == LordaLia.Update.Client.InstallationType.Copy || info.InstallationType == LordaLia.Update.Client.InstallationType.AdminCopy) && string.IsNullOrWhiteSpace(info.StartupFile)))
                                     {
                                         ShowMessageAfterUpdate(info, r, msg);
 
@@ -177,7 +177,7 @@ namespace LordaLia.SelmeRio
                 {
                     var r = App.MngSrv.AppUpdater.InstallUpdate(info, out var msg);
 
-                    if (!r || ((info.InstallationType == Update.Client.AppInstallationTypeEnum.Zip || info.InstallationType == Update.Client.AppInstallationTypeEnum.Xcopy) && string.IsNullOrWhiteSpace(info.StartupFile)))
+                    if (!r || ((info.InstallationType == LordaLia.Update.Client.InstallationType.Copy || info.InstallationType == LordaLia.Update.Client.InstallationType.AdminCopy) && string.IsNullOrWhiteSpace(info.StartupFile)))
                     {
                         ShowMessageAfterUpdate(info, r, msg);
 
@@ -245,7 +245,7 @@ namespace LordaLia.SelmeRio
                 Application.Run(f);
         }
 
-        static void ShowMessageAfterUpdate(Update.Client.AppUpdateInfo info, bool result, string message)
+        static void ShowMessageAfterUpdate(LordaLia.Update.Client.AppUpdateInfo info, bool result, string message)
         {
             // On success, a message is shown only for Zip without a StartupFile. A successful
             // Xcopy shows nothing.
@@ -257,7 +257,7 @@ namespace LordaLia.SelmeRio
                 return;
             }
 
-            if (info.InstallationType == Update.Client.AppInstallationTypeEnum.Zip && string.IsNullOrWhiteSpace(info.StartupFile))
+            if (info.InstallationType == LordaLia.Update.Client.InstallationType.Copy && string.IsNullOrWhiteSpace(info.StartupFile))
             {
                 MessageBox.Show(string.Format(LordaLia.SelmeRio.View.CodeMsg.Cl_Program_UpdateInstalled, info.AppVersion.ToString()),
                     LordaLia.SelmeRio.View.CodeMsg.Cl_Program_UpdateProcess, MessageBoxButtons.OK, MessageBoxIcon.Information);

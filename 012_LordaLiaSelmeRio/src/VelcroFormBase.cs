@@ -7,7 +7,7 @@ namespace LordaLia.SelmeRio
     /// A tool window that sticks to a corner of its owner: it is placed there when shown and
     /// follows the owner when the owner moves or changes size.
     /// </summary>
-    public class VelcroFormBase : Form
+    internal class VelcroFormBase : Form
     {
         private Form _owner;
         private FormsViewManager.FormPositionEnum _position;

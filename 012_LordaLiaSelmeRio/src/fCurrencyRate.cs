@@ -179,7 +179,7 @@ namespace LordaLia.SelmeRio
 
             // Refresh only when this product's file arrived without error, is newer and has been
             // saved.
-            if ((e.Info != null) && (e.Info.AppId == App.AppInfo.ProductKey) && e.Error == UpdateReceivingResultEnum.OK && e.NewerVersion && e.Saved)
+            if ((e.Info != null) && (e.Info.AppId == App.AppInfo.ProductKey) && e.Error == UpdateReceivingResultEnum.Ok && e.NewerVersion && e.Saved)
             {
                 RefreshRate();
             }

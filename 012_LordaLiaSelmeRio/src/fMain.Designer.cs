@@ -467,6 +467,7 @@ namespace LordaLia.SelmeRio
             this.DockContainer.DockLeftPortion = 400D;
             this.DockContainer.DockRightPortion = 400D;
             this.DockContainer.DocumentStyle = WeifenLuo.WinFormsUI.Docking.DocumentStyle.DockingMdi;
+            this.DockContainer.Theme = new DockTheme.PlainTheme();
             this.errLicense.SetError(this.DockContainer, resources.GetString("DockContainer.Error"));
             this.errLicense.SetIconAlignment(this.DockContainer, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("DockContainer.IconAlignment"))));
             this.errLicense.SetIconPadding(this.DockContainer, ((int)(resources.GetObject("DockContainer.IconPadding"))));

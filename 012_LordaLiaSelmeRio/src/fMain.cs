@@ -49,7 +49,7 @@ namespace LordaLia.SelmeRio
             }
             else
             {
-                _cnfForm.Restore(this);
+                _cnfForm.Restore(this, true, true);
             }
 
         }
@@ -85,7 +85,7 @@ namespace LordaLia.SelmeRio
                     StartupArg docArg = startupArgs.Find("F");
                     if (docArg.IsNotEmpty)
                     {
-                        string extension = System.IO.Path.GetExtension(docArg.ParamValue);
+                        string extension = System.IO.Path.GetExtension((string)docArg.ParamValue);
                         if (extension == ".rwc")
                         {
                             AppView.ConsInputShow((string)docArg.ParamValue);

@@ -184,24 +184,22 @@ namespace LordaLia.SelmeRio
 			{
 				return;
 			}
-			var tariffCons = AppModelManager.TestGetTariffCons(_cons.GetLightObject());
+			var tariffCons = App.VmCalc.TestGetTariffCons(_cons.GetLightObject());
 
-			var fileName = Consignment.GetDispatchNameCorrected(_cons) + " (" +
+			var fileName = _cons.GetDispatchNameCorrected() + " (" +
 						 _cons.RouteHeader.StationFrom.Name + "-" + $"{_cons.RouteHeader.StationTo.Name})_{DateTime.Now:yyyy.MM.dd_hh_mm_ss}";
-			AppViewManager.TestSaveTariffCons(tariffCons, fileName);
+			AppViewManager.TestSaveTariffCons(fileName, tariffCons);
 		}
 
-        private void ConsCalculate()
+        private async void ConsCalculate()
 		{
 			if (!AppView.BeforeCalculation(this))
 				return;
 
-			// The test-mode state selects the calculation context passed along with the
-			// consignment.
-			var result = AppModelManager.CalculateConsignmentAsync(App.Model.ActualWorkingDate, _cons, App.TestModeState == App.TestModeStateEnum.CtstGeneration ? "TestCreate" : "ShowInDocCalc");
-			if (result != Model.Calculation.ResultCalculationEnum.Ok)
+			// The test-mode state marks the calculation as a test; CalcViewModel shows any error.
+			var result = (await App.VmCalc.CalculateConsignmentAsync(App.ActualWorkingDate, _cons, App.TestModeState == App.TestModeStateEnum.CtstGeneration)).Result;
+			if (result != Services.ResultCalculationEnum.Ok)
 			{
-				AppView.ErrorCalculationShow(this, result);
 				return;
 			}
 

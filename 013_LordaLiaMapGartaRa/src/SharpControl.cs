@@ -108,6 +108,7 @@ namespace LordaLia.Map.GartaRa
             // парсинг цветов для объектов
             ColorManager.ParseColors(configFolder);
             var viewSett = ConfigManager.ParseViewSettings(configFolder);
+            _defaultEnvelope.ExpandToInclude(viewSett.DefaultRect);
             _mBox = GetMapBox(viewSett);
             _priorManager = new DrawPriorityManager(configFolder, _mBox.Map.Layers, _mBox.Map.BackgroundLayer);
             LoadAllShapesViaConfig(configFolder);

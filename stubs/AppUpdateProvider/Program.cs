@@ -14,7 +14,7 @@ namespace AppUpdateProviderHost
         public static int Main(string[] args)
         {
             var folder = args.Length > 0 ? args[0] : ConfigurationManager.AppSettings["Folder"];
-            var port = int.Parse(args.Length > 1 ? args[1] : ConfigurationManager.AppSettings["Port"] ?? "8733");
+            var port = int.Parse(args.Length > 1 ? args[1] : ConfigurationManager.AppSettings["Port"] ?? "8732");
             var host = Open(folder, port);
             Console.WriteLine("Update provider stand-in serving {0} at {1}", System.IO.Path.GetFullPath(folder), host.BaseAddresses[0]);
             Console.WriteLine("Press Enter to stop.");

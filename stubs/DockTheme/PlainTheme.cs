@@ -167,6 +167,14 @@ namespace DockTheme
             return path;
         }
 
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            int index = HitTest(e.Location);
+            if (e.Button == MouseButtons.Left && index >= 0)
+                Tabs[index].Content.DockHandler.Activate();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             LayoutTabs();

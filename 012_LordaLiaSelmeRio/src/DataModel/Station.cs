@@ -1,3 +1,4 @@
+using LordaLia.SelmeRio.Common;
 using LordaLia.SelmeRio.Model;
 using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.View;

@@ -84,7 +84,7 @@ namespace LordaLia.SelmeRio.Services
         public Consignment GetNewConsignmentFromProfile()
         {
             // Starts from an empty route header and the classifier's default coefficient.
-            var consignment = new Consignment(new RouteModel.RouteHeader(), CoeffClassifier.GetDefaultCoeff());
+            var consignment = new Consignment(new Model.RouteModel.RouteHeader(), CoeffClassifier.GetDefaultCoeff());
 
             var dispNew = DispatchViewGroup.GetDefaultDispatch();
 

@@ -1,4 +1,4 @@
-using App;
+using static LordaLia.SelmeRio.App;
 using System;
 using LordaLia.SelmeRio.Model;
 using LordaLia.SelmeRio.View;
@@ -31,13 +31,18 @@ namespace LordaLia.SelmeRio.Update
 
         public EventHandler<UpdateResult> UpdateInfoReceived;
         public EventHandler<FileResult> FileInfoReceived;
+        public EventHandler<TariffModuleInfoResult> TariffModuleInfoReceived;
 
         private readonly ClientUpdater _clientUpdater;
         /// <summary>
         /// Sent as ClientId until a caller sets UpdateClientId.
         /// </summary>
         private string _updateClientId = "Unknown";
-        private readonly Action<App.AppLoggingEnum, string, string> _logAction;
+        private readonly Action<AppLoggingEnum, string, string> _logAction;
+        /// <summary>
+        /// The program's AppInfo (App.AppInfo), read here under its own name.
+        /// </summary>
+        private static AppInfo AppInfo => App.AppInfo;
 
         public static string ToStringInstallationType(InstallationTypeEnum type)
         {
@@ -68,7 +73,7 @@ namespace LordaLia.SelmeRio.Update
         {
         }
 
-        public UpdateManager(string updateAppRootFolder, string updateFilesRootFolder, Action<App.AppLoggingEnum, string, string> logAction)
+        public UpdateManager(string updateAppRootFolder, string updateFilesRootFolder, Action<AppLoggingEnum, string, string> logAction)
         {
             // A null logger is replaced by a no-op, so every later _logAction call can run without
             // a null check.
@@ -80,6 +85,7 @@ namespace LordaLia.SelmeRio.Update
             // missed.
             _clientUpdater.GetFileGroupComplete += _clientUpdater_GetFileGroupComplete;
             _clientUpdater.GetUpdateComplete += _clientUpdater_GetUpdateComplete;
+            _clientUpdater.GetTariffModuleInfoComplete += _clientUpdater_GetTariffModuleInfoComplete;
         }
 
         public string UpdateClientId
@@ -118,6 +124,21 @@ namespace LordaLia.SelmeRio.Update
                 }
                 , infoOnly,
                 App.VmCurrencyRate.GetDateLastUpdateRates(), _ratesFileId, userData);
+        }
+
+        /// <summary>
+        /// The answer comes through TariffModuleInfoReceived; userData only names the request in the log.
+        /// </summary>
+        public bool GetTariffModuleInfoAsync(string userData)
+        {
+            _logAction(AppLoggingEnum.Debug, "Updater_" + userData, "Get tariff module info");
+            return _clientUpdater.GetTariffModuleInfoAsync(
+                new ClientUpdateInfo
+                {
+                    AppId = AppInfo.ProductKey,
+                    AppVersion = AppInfo.ProductPackageVersion,
+                    ClientId = _updateClientId,
+                });
         }
 
         public AppUpdateInfo FindSavedAllowableUpdate()
@@ -198,10 +219,10 @@ namespace LordaLia.SelmeRio.Update
 
         private void LogUpdaterAction(string message)
         {
-            _logAction(App.AppLoggingEnum.ApplicationInfo, "Updater", message);
+            _logAction(AppLoggingEnum.ApplicationInfo, "Updater", message);
         }
 
-        private void LogEmptyAction(App.AppLoggingEnum flags, string logName, string message)
+        private void LogEmptyAction(AppLoggingEnum flags, string logName, string message)
         {
         }
 
@@ -209,7 +230,7 @@ namespace LordaLia.SelmeRio.Update
         {
             string logName = "Updater_AppUpdate_" + e.UserData;
             if (string.IsNullOrWhiteSpace(e.ErrorMessage) == false)
-                _logAction(App.AppLoggingEnum.ApplicationWarning, logName, string.Format("{0} \t{1}", e.Error, e.ErrorMessage));
+                _logAction(AppLoggingEnum.ApplicationWarning, logName, string.Format("{0} \t{1}", e.Error, e.ErrorMessage));
 
             // The result is logged only when Error is Ok. A non-Ok result with no error message
             // writes nothing to the log, but subscribers still receive it.
@@ -222,7 +243,7 @@ namespace LordaLia.SelmeRio.Update
                     msg = "Recieved no new update";
                 else
                     msg = e.UpdateInfo.IsInfo() ? string.Format("Recieved new info ver. {0}", e.UpdateInfo.AppVersion) : string.Format("Recieved new update ver. {0}", e.UpdateInfo.AppVersion);
-                _logAction(App.AppLoggingEnum.ApplicationInfo, logName, msg);
+                _logAction(AppLoggingEnum.ApplicationInfo, logName, msg);
             }
 
             // The handler is read twice. If the last subscriber detaches between the check and the
@@ -237,7 +258,7 @@ namespace LordaLia.SelmeRio.Update
             // Unlike the app update handler, this one logs a warning for every non-Ok result, even
             // when ErrorMessage is empty, and logs the result only on Ok.
             if (e.Error != UpdateReceivingResultEnum.Ok)
-                _logAction(App.AppLoggingEnum.ApplicationWarning, logName, string.Format("{0} \t{1}", e.Error, e.ErrorMessage));
+                _logAction(AppLoggingEnum.ApplicationWarning, logName, string.Format("{0} \t{1}", e.Error, e.ErrorMessage));
             else
             {
                 string msg;
@@ -249,10 +270,15 @@ namespace LordaLia.SelmeRio.Update
                     msg = string.Format("Recieved new info date={0}", e.FileDate);
                 else
                     msg = string.Format("Recieved new file ver. {0}", e.FileDate);
-                _logAction(App.AppLoggingEnum.ApplicationInfo, logName, msg);
+                _logAction(AppLoggingEnum.ApplicationInfo, logName, msg);
             }
             if (FileInfoReceived != null)
                 FileInfoReceived(sender, e);
+        }
+
+        private void _clientUpdater_GetTariffModuleInfoComplete(object sender, TariffModuleInfoResult e)
+        {
+            TariffModuleInfoReceived?.Invoke(sender, e);
         }
     }
 }

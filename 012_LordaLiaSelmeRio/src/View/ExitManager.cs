@@ -1,7 +1,6 @@
 using System;
 
 using LordaLia.SelmeRio.Modules;
-using LordaLia.SelmeRio.View.Modules;
 
 namespace LordaLia.SelmeRio.View
 {

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using LordaLia.SelmeRio.View.Map.MapGuide;
 using System.IO;
 using System.Security.Cryptography;
-using LordaLia.SelmeRio.View.Configs;
 
 namespace LordaLia.SelmeRio.View
 {

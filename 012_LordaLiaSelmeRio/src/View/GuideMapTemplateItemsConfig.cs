@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
-using LordaLia.SelmeRio.View.Configs;
 using LordaLia.SelmeRio.View.Map.MapGuide;
 
 namespace LordaLia.SelmeRio.View

@@ -4,7 +4,6 @@ using System.Linq;
 using LordaLia.SelmeRio.Model.Serialization;
 
 using CountryResult = LordaLia.SelmeRio.Model.Serialization.CountryResult;
-using ResultCommon = LordaLia.SelmeRio.Model.Serialization.ResultCommon;
 using LogUnitResult = LordaLia.SelmeRio.Model.Serialization.LogUnitResult;
 using CountryUnit = LordaLia.SelmeRio.Model.Serialization.CountryUnit;
 
@@ -186,7 +185,7 @@ namespace LordaLia.SelmeRio.View
         /// </summary>
         LogViewItem? GetLogUnitResult(LogUnitResult log)
         {
-            if (log == null || log.FormView == LogFormViewEnum.None)
+            if (log == null || log.FormView == FormViewEnum.None)
             {
                 return null;
             }

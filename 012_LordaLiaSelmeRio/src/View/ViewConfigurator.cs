@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using LordaLia.LKProvider;
-using LordaLia.Library.Controls.WinForm.FlexDataGrid;
 using LordaLia.SelmeRio.Model.RouteModel;
 // ReSharper disable ConstantConditionalAccessQualifier
 // ReSharper disable ConstantNullCoalescingCondition

@@ -3,9 +3,7 @@ using System.Linq;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using LordaLia.SelmeRio.Model.Enums;
 using LordaLia.SelmeRio.Model.Serialization;
-using LordaLia.SelmeRio.Presenter;
 using LordaLia.SelmeRio.View;
 using Cell = DocumentFormat.OpenXml.Spreadsheet.Cell;
 using Color = DocumentFormat.OpenXml.Spreadsheet.Color;
@@ -85,7 +83,7 @@ namespace LordaLia.SelmeRio.Common.Helper
 				var rowIndex = row.ToString();
 				// FirstOrDefault yields null when no Default style is registered, and the first
 				// CellIndexes access would then throw.
-				var docStyle = _docStyles.FirstOrDefault(p => p.DocStyleId == (int)EDocStyle.Default);
+				var docStyle = _docStyles.FirstOrDefault(p => p.DocStyleId == (int)DocResultStyleEnum.Default);
 
 				var r = new Row()
 				{
@@ -143,7 +141,7 @@ namespace LordaLia.SelmeRio.Common.Helper
 			private int TitleFill(SheetData shData, int rwIndex)
 			{
 				var row = rwIndex;
-				var docStyle = _docStyles.FirstOrDefault(p => p.DocStyleId == (int)EDocStyle.TitleCell);
+				var docStyle = _docStyles.FirstOrDefault(p => p.DocStyleId == (int)DocResultStyleEnum.Title);
 
 				var r = new Row()
 				{

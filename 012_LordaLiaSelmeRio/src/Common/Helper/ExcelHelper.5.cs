@@ -6,20 +6,13 @@ using System.Linq;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using LordaLia.SelmeRio.Common.Config;
-using LordaLia.SelmeRio.Common.Provider;
-using LordaLia.SelmeRio.Common.Struct;
-using LordaLia.SelmeRio.DAL.Cargo;
 using LordaLia.SelmeRio.Model;
 using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.View;
-using Xdr.Converter;
-using Xdr.Converter.Util;
 using Column = DocumentFormat.OpenXml.Spreadsheet.Column;
 using Cursor = System.Windows.Forms.Cursor;
 using Drawing = DocumentFormat.OpenXml.Drawing;
 using Font = DocumentFormat.OpenXml.Spreadsheet.Font;
-using HorizontalAlignmentValues = DocumentFormat.OpenXml.Drawing.HorizontalAlignmentValues;
 
 namespace LordaLia.SelmeRio.Common.Helper
 {

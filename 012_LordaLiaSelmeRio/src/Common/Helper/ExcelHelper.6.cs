@@ -8,10 +8,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Linq;
 using LordaLia.SelmeRio.Data;
-using LordaLia.SelmeRio.Model.Enums;
 using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.View;
-using LordaLia.SelmeRio.View.Dialog;
 
 namespace LordaLia.SelmeRio.Common.Helper
 {

@@ -836,7 +836,7 @@ namespace LordaLia.SelmeRio.Common.Helper
       int speedId = parameters.Speed == TariffPr.DispatchSpeedEnum.Standard ? 4 : (int)parameters.Speed;
       return new AppSr.DispatchParametersLight {
         IsAfterDeconcentration = parameters.IsAfterDeconcentration,
-        IsComeback = new KeyValuePair<string, int>(AppView.Localizer.GetEnumDispatchComeBackName(parameters.IsComeback), (int)parameters.IsComeback),
+        IsComeback = new KeyValuePair<string, int>(AppView.Localizer.GetEnumDispatchComeBackName((AppModel.DispatchComeBackEnum)parameters.IsComeback), (int)parameters.IsComeback),
         IsConsignorsRoute = parameters.IsConsignorsRoute,
         IsContSetWagon = parameters.IsContSetWagon,
         Speed = new KeyValuePair<string, int>(AppView.Localizer.GetEnumDispatchSpeedName((AppModel.DispatchSpeedEnum)speedId), speedId)
@@ -866,7 +866,7 @@ namespace LordaLia.SelmeRio.Common.Helper
     {
       AppSr.ConsLocomotiveLight res = new AppSr.ConsLocomotiveLight();
       if (consLocomotive != null)
-        res.DeclaredType = new KeyValuePair<string, int>(AppView.Localizer.GetEnumDispatchLocomotiveName(consLocomotive.DeclaredType), (int)consLocomotive.DeclaredType);
+        res.DeclaredType = new KeyValuePair<string, int>(AppView.Localizer.GetEnumDispatchLocomotiveName((AppModel.DispatchLocomotiveEnum)consLocomotive.DeclaredType), (int)consLocomotive.DeclaredType);
       return res;
     }
 
@@ -919,7 +919,7 @@ namespace LordaLia.SelmeRio.Common.Helper
         },
         PurposeWagonUsing = new KeyValuePair<string, int>(AppView.Localizer.GetEnumPurposeWagonUsingName((AppModel.PurposeWagonUsingEnum)wagon.PurposeWagonUsing), wagon.PurposeWagonUsing),
         RealFreightCapacity = wagon.RealFreightCapacity,
-        Substitution = new KeyValuePair<string, int>(AppView.Localizer.GetEnumRsReplaceName(wagon.Substitution), (int)wagon.Substitution)
+        Substitution = new KeyValuePair<string, int>(AppView.Localizer.GetEnumRsReplaceName((AppModel.RsReplacesEnum)wagon.Substitution), (int)wagon.Substitution)
       };
 
       FillBoxBase(res, wagon);
@@ -958,7 +958,7 @@ namespace LordaLia.SelmeRio.Common.Helper
       boxLight.Length = box.Length;
       boxLight.Number = box.Number;
       boxLight.Owner = new KeyValuePair<string, int>(string.Empty, box.Owner);
-      boxLight.Ownership = new KeyValuePair<string, int>(AppView.Localizer.GetEnumOwnershipTypeName(box.Ownership), (int)box.Ownership);
+      boxLight.Ownership = new KeyValuePair<string, int>(AppView.Localizer.GetEnumOwnershipTypeName((AppModel.OwnershipTypeEnum)box.Ownership), (int)box.Ownership);
       boxLight.RegRwAdmin = new KeyValuePair<string, int>(string.Empty, box.RegRwAdmin);
       // Rolling stock that came back from the service is marked as not edited by the user.
       boxLight.RsType = new AppSr.RsTypeLight() { IsUserModified = false, RollingStockId = box.RsType.RollingStockId };

@@ -139,7 +139,12 @@ namespace LordaLia.SelmeRio.Model.Dispatches
             /// <summary>
             /// Отправка по плану формирования
             /// </summary>
-            TrainFormation = 16
+            TrainFormation = 16,
+            MiddleContainerLoad = 17,
+            MiddleContainerEmpty = 18,
+            LocomotiveLoaded = 19,
+            LocomotiveAxises = 20,
+            NonStandart = 21
         }
 
         /// <summary>

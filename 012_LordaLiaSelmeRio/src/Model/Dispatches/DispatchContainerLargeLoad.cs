@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LordaLia.ITicketServer.Domain;
 using LordaLia.SelmeRio.DataModel;
 using LordaLia.SelmeRio.Model.RS;
 using LordaLia.SelmeRio.View;
@@ -104,8 +103,8 @@ namespace LordaLia.SelmeRio.Model.Dispatches
                         dispathCategory = wagons[0].Containers.Count > 1
                             ? DispathCategoryContractsEnum.ContainerGroupe
                             : (wagons[0].Containers.Items[0].Cargoes.GetTotalWeight() == 0
-                                ? DispathCategoryContractsEnum.ContainerEMPTY
-                                : DispathCategoryContractsEnum.ContainerONE);
+                                ? DispathCategoryContractsEnum.ContainerEmpty
+                                : DispathCategoryContractsEnum.ContainerFull);
                     }
                 }
             }

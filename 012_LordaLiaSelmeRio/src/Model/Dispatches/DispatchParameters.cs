@@ -5,7 +5,6 @@ using System.Data.SQLite;
 
 using LordaLia.SelmeRio.Common;
 using LordaLia.SelmeRio.DataModel;
-using LordaLia.SelmeRio.DataModel.Tariffs;
 using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.View;
 

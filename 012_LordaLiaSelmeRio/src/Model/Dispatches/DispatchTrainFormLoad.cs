@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using LordaLia.ITicketServer.Domain;
 using LordaLia.SelmeRio.DataModel;
+using LordaLia.SelmeRio.Model.RS;
 using LordaLia.SelmeRio.View;
 
 namespace LordaLia.SelmeRio.Model.Dispatches

@@ -1,5 +1,4 @@
 using System.Linq;
-using LordaLia.ITicketServer.Domain;
 using LordaLia.SelmeRio.DataModel;
 using LordaLia.SelmeRio.Model.RS;
 using LordaLia.SelmeRio.View;

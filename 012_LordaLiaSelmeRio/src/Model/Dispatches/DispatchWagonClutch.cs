@@ -201,7 +201,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
         public override int GetDispatchCategory()
         {
             // The category is fixed, whatever the cargo or route.
-            return (int) DispathCategoryContractsEnum.DispClutch;
+            return (int) DispathCategoryContractsEnum.Adhesive;
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using LordaLia.ITicketServer.Domain;
 using LordaLia.SelmeRio.DataModel;
 using LordaLia.SelmeRio.Model.RS;
 using LordaLia.SelmeRio.View;

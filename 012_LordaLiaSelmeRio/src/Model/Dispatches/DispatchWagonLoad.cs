@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LordaLia.Contracts.Owl.Enums;
-using LordaLia.SelmeRio.Catalogs;
 using LordaLia.SelmeRio.Common;
 using LordaLia.SelmeRio.DataModel;
 using LordaLia.SelmeRio.Model.RS;

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LordaLia.ITicketServer.Domain;
 using LordaLia.SelmeRio.DataModel;
+using LordaLia.SelmeRio.Model.RS;
 using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.View;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.DataModel;
-using LordaLia.SelmeRio.Map.Settings;
 
 
 namespace LordaLia.SelmeRio.Model.RouteModel

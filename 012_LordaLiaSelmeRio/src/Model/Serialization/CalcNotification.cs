@@ -52,8 +52,8 @@ namespace LordaLia.SelmeRio.Model.Serialization
         public bool Contains(NotificationCategoryEnum category)
         {
             // Category is treated as a flag set. An item matches when its category is one of the
-            // bits requested, and items with category None never match, even if None is requested.
-            NotificationItem item = _notifications.FirstOrDefault(p => p.Category != NotificationCategoryEnum.None && category.HasFlag(p.Category));
+            // bits requested, and items with category Empty never match, even if Empty is requested.
+            NotificationItem item = _notifications.FirstOrDefault(p => p.Category != NotificationCategoryEnum.Empty && category.HasFlag(p.Category));
             return item != null;
         }
 

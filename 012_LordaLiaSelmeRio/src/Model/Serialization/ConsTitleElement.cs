@@ -61,7 +61,7 @@ namespace LordaLia.SelmeRio.Model.Serialization
             // the running application and user-data versions. Stored values then overwrite these
             // stamps from the archive.
             _appVersion = App.AppInfo.ProductPackageVersion.ToString();
-            _dataVersion = App.GetDataVersion(DataRepository.DataContextTypeEnum.UserData).ToString();
+            _dataVersion = App.GetDataVersion(Data.DataRepository.DataContextTypeEnum.UserData).ToString();
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace LordaLia.SelmeRio.Model.Serialization
         public DocCalcTitleElement()
         {
             AppVersion = App.AppInfo.ProductPackageVersion.ToString();
-            DataVersion = App.GetDataVersion(DataRepository.DataContextTypeEnum.UserData).ToString();
+            DataVersion = App.GetDataVersion(Data.DataRepository.DataContextTypeEnum.UserData).ToString();
         }
 
         public DocCalcTitleElement(long id) : this()

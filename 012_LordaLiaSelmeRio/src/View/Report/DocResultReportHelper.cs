@@ -276,7 +276,7 @@ namespace LordaLia.SelmeRio.View.Report
                 result = result + CodeMsg.Cl_Dispatch_Routing + "; ";
             }
             DispatchLocomotiveEnum localocoSelected = (DispatchLocomotiveEnum)cons.Locomotive.DeclaredType.Value;
-            if (localocoSelected != DispatchLocomotiveEnum.None && localocoSelected != DispatchLocomotiveEnum.Default)
+            if (localocoSelected != DispatchLocomotiveEnum.Empty && localocoSelected != DispatchLocomotiveEnum.Default)
             {
                 result += $"{CodeMsg.Common_Locomotive.ToLower()} - {cons.Locomotive.DeclaredType.Key}, ";
             }

@@ -1230,7 +1230,7 @@ namespace LordaLia.SelmeRio.View.UserControls
 
                 int i = 1;
 
-                TypeDescriptor itd = TypeDescriptor.GetTypeDescriptor(box.Cargoes);
+                TypeDescriptor itd = _sesTd.GetTypeDescriptor(box.Cargoes);
 
                 foreach (CargoLight cg in box.Cargoes)
                 {

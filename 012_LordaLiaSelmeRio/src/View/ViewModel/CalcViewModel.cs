@@ -1,4 +1,3 @@
-using AppUIResources;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Linq;
 using LordaLia.SelmeRio.Data.DataRepository;
 using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.Modules;
@@ -16,17 +17,11 @@ namespace LordaLia.SelmeRio.View.ViewModel
     internal sealed class DocArchiveViewModel
     {
         private readonly DocArchiveRepository _repo;
-        private readonly AppDService _dsApp;
-        private readonly AppConfigurator _cnf;
-        private readonly Action<AppLoggingEnum, string, string> _logSave;
         private ModuleArchive _module;
 
         public DocArchiveViewModel(DocArchiveRepository repo, AppDService dsApp, AppConfigurator cnf, Action<AppLoggingEnum, string, string> logSave)
         {
             _repo = repo;
-            _dsApp = dsApp;
-            _cnf = cnf;
-            _logSave = logSave;
         }
 
         /// <summary>Saved consignment templates; adding or removing one saves or deletes it in the user file.</summary>
@@ -61,13 +56,14 @@ namespace LordaLia.SelmeRio.View.ViewModel
         public bool TryConsTemplateReplaceName(ConsTitleElement item) => _repo.UserConsTemplatesReplaceName(item);
 
         /// <summary>
-        /// Saves new calculation documents in the archive; without the Archive module's licence
+        /// Saves the documents not yet in the archive (Id 0); without the Archive module's licence
         /// nothing is kept.
         /// </summary>
         public bool DocCalcsNewOnlyAdd(List<DocCalcTitleElement> docs)
         {
-            if (docs == null || docs.Count == 0 || _module == null || !_module.Licensed) return false;
-            return _repo.UserDocCalcTitleAdd(docs);
+            var newDocs = docs?.Where(p => p.Id == 0).ToList();
+            if (newDocs == null || newDocs.Count == 0 || _module == null || !_module.Licensed) return false;
+            return _repo.UserDocCalcTitleAdd(newDocs);
         }
     }
 }

@@ -1,4 +1,3 @@
-using LordaLia.SelmeRio.API.SharpMap.Layers;
 using LordaLia.SelmeRio.Data.DataRepository;
 using LordaLia.SelmeRio.DataModel;
 using LordaLia.SelmeRio.Model.Map;
