@@ -133,9 +133,8 @@ namespace LordaLia.SelmeRio
             // mnMain
             // 
             resources.ApplyResources(this.mnMain, "mnMain");
-            this.errLicense.SetError(this.mnMain, resources.GetString("mnMain.Error"));
-            this.errLicense.SetIconAlignment(this.mnMain, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("mnMain.IconAlignment"))));
-            this.errLicense.SetIconPadding(this.mnMain, ((int)(resources.GetObject("mnMain.IconPadding"))));
+            // mnMain gets no errLicense settings (its error text was always empty): Mono's ErrorProvider puts its
+            // icon window into the control's parent, and the parent here is a ToolStripPanel, which takes only tool strips.
             this.mnMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnObject,
             this.mnReference,

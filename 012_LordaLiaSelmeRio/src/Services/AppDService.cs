@@ -49,14 +49,10 @@ namespace LordaLia.SelmeRio.Services
             get => _repoAppData.DefEtsngRwAdmin;
             set
             {
-                // Reassigning the same instance is ignored so the ETSNG/GNG element is refreshed
-                // only on a real change.
+                // Reassigning the same instance is ignored.
                 if (ReferenceEquals(_repoAppData.DefEtsngRwAdmin, value))
                     return;
                 _repoAppData.DefEtsngRwAdmin = value;
-                // The refresh runs after the repository holds the new administration, so it reads
-                // the new value.
-                Model.RS.RsEtsngGngElement.Refresh();
             }
         }
 

@@ -243,7 +243,7 @@ namespace LordaLia.SelmeRio.Services
 
                 for (var e = response.Error; e != null; e = e.InnerException) errMsg += e.Message + "\r\n";
 
-                App.Log.Save((uint)AppLoggingEnum.ErrorInternal, errMsg);
+                App.Log.Save((uint)AppLoggingEnum.ApplicationCritical, errMsg);
 
                 // A refusal by the server (OfflineWork) sends a null module list to the UI, other
                 // errors are only logged and the modules are kept.

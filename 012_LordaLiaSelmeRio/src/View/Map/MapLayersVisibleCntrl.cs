@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using LordaLia.Map.GartaRa.Common;
 using LordaLia.SelmeRio.Model.Map;
 
 namespace LordaLia.SelmeRio.View.Map

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using LordaLia.Map.GartaRa.Common;
 
 namespace LordaLia.SelmeRio.View.Map
 {
@@ -20,9 +21,9 @@ namespace LordaLia.SelmeRio.View.Map
         private ToolStripMenuItem         _currentMenu;
 
         private readonly ContextMenuStrip _mnLayouts;
+        private readonly ToolStripItem    _muLastMenuLayoutSeparator;
         private readonly ToolStripMenuItem           
-            _muLastMenuLayoutSeparator
-          , _mnTools
+            _mnTools
           , _mnSaveCurrent
           , _mnAddNew
           , _mnSetDefault

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Xml;
+using LordaLia.Map.GartaRa.Common;
 using LordaLia.SelmeRio.Data.DataRepository;
 using LordaLia.SelmeRio.DataModel;
 using LordaLia.SelmeRio.Modules;

@@ -18,10 +18,14 @@ namespace Owl.Windows.Forms
 
         public bool SupportsFiltering => false;
 
+        /// <summary>Only "no filter" (null or empty) is accepted.</summary>
         public string Filter
         {
             get => null;
-            set => throw new NotSupportedException();
+            set
+            {
+                if (!string.IsNullOrEmpty(value)) throw new NotSupportedException();
+            }
         }
 
         public void RemoveFilter()

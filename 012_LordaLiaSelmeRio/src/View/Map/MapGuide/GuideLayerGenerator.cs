@@ -7,8 +7,6 @@ using System.Text;
 using System.Xml.Linq;
 using LordaLia.SelmeRio.Model;
 using LordaLia.SelmeRio.Model.Map;
-using LordaLia.SelmeRio.View.Map.Layers;
-using LordaLia.SelmeRio.View.Map.MapGuide.ViewModel;
 
 namespace LordaLia.SelmeRio.View.Map.MapGuide
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using LordaLia.ITicketServer;
+using LordaLia.TicketServer;
 
 namespace LordaLia.SelmeRio.View.Map.MapGuide
 {

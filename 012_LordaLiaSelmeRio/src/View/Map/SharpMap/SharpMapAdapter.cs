@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.IO;
 using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
@@ -907,13 +908,13 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
 
             for (Int32 i = 1; i < zoomCount; i++) // Начало от первого q=1 так как одно значение сделаем базовым
             {
-                minZooms[i - 1] = pline.WidthZooms[i].Min;
-                maxZooms[i - 1] = pline.WidthZooms[i].Max;
+                minZooms[i - 1] = pline.WidthZooms[i].Item1;
+                maxZooms[i - 1] = pline.WidthZooms[i].Item2;
             }
 
             // Uses WidthZooms[2] for the base width, so every pathline needs at least three
             // WidthZooms entries. Index 0 is never copied into the per-zoom arrays below.
-            Pen pen = new Pen(penColor) { Width = pline.WidthZooms[2].Min }; // самый большой зум это 3 - center (normal)
+            Pen pen = new Pen(penColor) { Width = pline.WidthZooms[2].Item1 }; // самый большой зум это 3 - center (normal)
             if (pline.CompoundArray != null)
             {
                 pen.CompoundArray = pline.CompoundArray;
@@ -977,12 +978,32 @@ namespace LordaLia.SelmeRio.View.Map.SharpMap
         {
             // Copies the icon's bitmaps, sets the hot spot, and clears fIcon, so the handle is
             // created as a cursor and not as an icon.
-            NativeMethods.IconInfo tmp = new NativeMethods.IconInfo();
-            NativeMethods.GetIconInfo(icon.Handle, ref tmp);
-            tmp.xHotspot = hotSpot.X;
-            tmp.yHotspot = hotSpot.Y;
-            tmp.fIcon = false;
-            return new Cursor(NativeMethods.CreateIconIndirect(ref tmp));
+            try
+            {
+                NativeMethods.IconInfo tmp = new NativeMethods.IconInfo();
+                NativeMethods.GetIconInfo(icon.Handle, ref tmp);
+                tmp.xHotspot = hotSpot.X;
+                tmp.yHotspot = hotSpot.Y;
+                tmp.fIcon = false;
+                return new Cursor(NativeMethods.CreateIconIndirect(ref tmp));
+            }
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+            {
+                // No user32 (Mono): the same cursor read from the icon saved as a .cur file, whose
+                // directory entries carry the hot spot in place of planes and bit count.
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    icon.Save(ms);
+                    Byte[] cur = ms.ToArray();
+                    cur[2] = 2;
+                    for (Int32 i = 0; i < BitConverter.ToUInt16(cur, 4); i++)
+                    {
+                        BitConverter.GetBytes((UInt16)hotSpot.X).CopyTo(cur, 6 + 16 * i + 4);
+                        BitConverter.GetBytes((UInt16)hotSpot.Y).CopyTo(cur, 6 + 16 * i + 6);
+                    }
+                    return new Cursor(new MemoryStream(cur));
+                }
+            }
         }
 
         private Image GetMapObjectImage(Icon objIcon)
