@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using ColorMine.ColorSpaces;
+using ColorMine.ColorSpaces.Comparisons;
+using GeoAPI.Geometries;
+using LordaLia.Map.GartaRa;
+using LordaLia.Map.GartaRa.Common;
+using LordaLia.SelmeRio;
+using LordaLia.SelmeRio.Data.DataRepository;
+using LordaLia.SelmeRio.DataModel;
+using LordaLia.SelmeRio.Model.Map;
+using LordaLia.SelmeRio.Modules;
+using LordaLia.SelmeRio.Properties;
+using LordaLia.SelmeRio.View;
+using LordaLia.SelmeRio.View.Map;
+using LordaLia.SelmeRio.View.Map.SharpMap;
+using SharpMap.Data;
+using SharpMap.Data.Providers;
+using Xunit;
+
+namespace SelmeRio.Tests.SelmeRio
+{
+    /// <summary>
+    /// The map view as App builds it (MapView over SharpMapAdapter on the shipped GartaRaData and MObj.db3 beside
+    /// the exe), in a window, driven as the user drives it. One class, so the tests never run side by side.
+    /// </summary>
+    public class MapViewTests : IDisposable
+    {
+        private const string Kyiv = "320005", Fastiv = "322100", Lviv = "370002";
+
+        private readonly string _userDir = Path.Combine(Path.GetTempPath(), "SelmeRioMap" + Guid.NewGuid().ToString("N"));
+        private readonly List<Form> _forms = new List<Form>();
+        private readonly Dictionary<string, Station> _stations = new[] { Kyiv, Fastiv, Lviv }
+            .ToDictionary(p => p, p => new Station { StnId = p, Name = "Station " + p });
+
+        public MapViewTests()
+        {
+            // xunit runs the shadow copies of the assemblies: give them the Data folder (AppInfo) and the
+            // native SQLite (System.Data.SQLite) that stand beside the originals
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (var (asm, name) in new[] { (typeof(App).Assembly, "Data"), (typeof(SQLiteConnection).Assembly, "libe_sqlite3.so") })
+            {
+                var target = Path.Combine(Path.GetDirectoryName(asm.Location), name);
+                if (!File.Exists(target) && !Directory.Exists(target))
+                    symlink(Path.Combine(bin, name), target);
+            }
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            Directory.CreateDirectory(_userDir);
+            Settings.Default["Map_UserPath"] = _userDir;
+            Settings.Default["ViewConfigurator_UserPath"] = _userDir;
+            if (App.AppCnf == null)
+                typeof(App).GetProperty(nameof(App.AppCnf)).SetValue(null, new AppConfigurator(new AppInfo(string.Empty)));
+        }
+
+        public void Dispose()
+        {
+            _forms.ForEach(p => p.Dispose());
+            SQLiteConnection.ClearAllPools();
+            Directory.Delete(_userDir, true);
+        }
+
+        [DllImport("libc")]
+        private static extern int symlink(string target, string linkPath);
+
+        /// <summary>The view of App.StartAppContinue, shown in a window; with a logistic licence when layers are given.</summary>
+        private MapView CreateView(string layers = null)
+        {
+            var db = new SQLiteDb(DataContextTypeEnum.MapObj);
+            db.Open(Path.Combine(App.AppCnf.PathDbFiles, "MObj.db3"), null, string.Empty);
+            var modules = new ModulesManager(new ViewConfigurator(_userDir), (t, m, s) => { });
+            if (layers != null)
+                modules.GetModule(ModulesTypeEnum.Logistic).SetTModule(new TModule("LOGISTIC", new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("Layers", layers) }));
+            var view = new MapView(new LogisticRepository(db, null), modules, _stations, App.AppCnf, (t, m, s) => { });
+            Assert.True(view.Map.State == MapControlStateEnum.OK, view.Map.Error.Message);
+            var form = new Form { Width = 800, Height = 600 };
+            _forms.Add(form);
+            view.Map.InnerControl.Dock = DockStyle.Fill;
+            form.Controls.Add(view.Map.InnerControl);
+            form.Show();
+            Application.DoEvents();
+            view.Map.ShowLayout(view.MapLayouts.Single(p => p.Default).LayoutView.Layout);
+            return view;
+        }
+
+        private static SharpControl MapControl(MapView view) =>
+            (SharpControl)typeof(SharpMapAdapter).GetField("_shCntrl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view.Map);
+
+        private static Point ImagePoint(MapView view, double lon, double lat) =>
+            Point.Round(MapControl(view).InnerControl.Map.WorldToImage(TmLayers.MercTransf.MathTransform.Transform(new Coordinate(lon, lat))));
+
+        private static Point StationPoint(MapView view, string esr)
+        {
+            Assert.True(MapControl(view).GetStationLatLongCoordinate(esr, out var lonLat));
+            return ImagePoint(view, lonLat.X, lonLat.Y);
+        }
+
+        /// <summary>A click of the user on the map: button down and click at one point.</summary>
+        private static void Click(MapView view, Point point, MouseButtons button = MouseButtons.Left)
+        {
+            var e = new MouseEventArgs(button, 1, point.X, point.Y, 0);
+            foreach (var name in new[] { "OnMouseDown", "OnMouseClick" })
+                typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view.Map.InnerControl, new object[] { e });
+        }
+
+        [Fact]
+        public void ShowsMapZoomsAndKeepsSavedLayouts()
+        {
+            var view = CreateView();
+            Assert.InRange(view.Map.MapZoom, 1, 999999);
+            view.Map.MapZoom = 500000;
+            Assert.InRange(view.Map.MapZoom, 499000, 501000);
+            view.Map.NavigatorVisible = true;
+            Assert.True(view.Map.NavigatorVisible);
+
+            // the operative and the default layout when there is no UserMapLayouts.dat; one more saved
+            Assert.Equal(2, view.MapLayouts.Count);
+            var layout = new MapLayout { Name = "Mine", LayoutView = view.GetCurrentLayoutView() };
+            view.MapLayouts.Add(layout);
+            Assert.True(view.SaveMapLayouts());
+
+            var again = CreateView();
+            var saved = again.MapLayouts.Single(p => p.Name == "Mine");
+            Assert.Equal(layout.LayoutView.Layout, saved.LayoutView.Layout);
+            again.Map.ShowLayout(saved.LayoutView.Layout);
+            Assert.InRange(again.Map.MapZoom, view.Map.MapZoom - 2, view.Map.MapZoom + 2);
+        }
+
+        [Fact]
+        public void ClickSelectsStationAndRightClickAsksForItsProperties()
+        {
+            var view = CreateView();
+            var selected = new List<Station>();
+            var asked = new List<Station>();
+            view.Map.SelectedStationChanged += selected.Add;
+            view.Map.ShowStationProperty += asked.Add;
+
+            var lviv = StationPoint(view, Lviv);
+            Click(view, lviv);
+            Assert.Same(_stations[Lviv], Assert.Single(selected));
+            Assert.Same(_stations[Lviv], view.Map.GetSelectedObject());
+            Click(view, lviv, MouseButtons.Right);
+            Assert.Same(_stations[Lviv], Assert.Single(asked));
+        }
+
+        [Fact]
+        public void RouteBuiltByClicksIsTakenIntoConsignment()
+        {
+            var view = CreateView();
+            view.Map.ShowLayout(new[] { _stations[Fastiv].GetLightObject(), _stations[Lviv].GetLightObject() });
+            view.Map.RouteInputState = InputRouteStateEnum.RouteBegin;
+            Click(view, StationPoint(view, Fastiv));
+            // the start taken, the builder waits for the end
+            Assert.Equal(InputRouteStateEnum.RouteEnd, view.Map.RouteInputState);
+            Click(view, StationPoint(view, Lviv));
+            var header = view.GetRouteHeaderFromMap();
+            Assert.Equal(Fastiv, header.StationFrom.Id);
+            Assert.Equal("Station " + Fastiv, header.StationFrom.Name);
+            Assert.Equal(Lviv, header.StationTo.Id);
+            Assert.Empty(header.ViaStations);
+        }
+
+        [Fact]
+        public void StationCaptionsByNameOrEsrAndHighlightsCleared()
+        {
+            var view = CreateView();
+            var map = MapControl(view);
+            var labels = map.InnerControl.Map.Layers.OfType<TmLayers.TmLayerGroup>().Single(p => p.StaticType == StaticTypeEnum.StationLabel).Layers.OfType<TmLayers.TmLabelLayer>().Single();
+            view.Map.StationsCaptionStyle = CaptionStyleEnum.Name;
+            Assert.Equal("name_ru", labels.LabelColumn);
+            view.Map.StationsCaptionStyle = CaptionStyleEnum.ESR;
+            Assert.Equal("esr", labels.LabelColumn);
+
+            view.Map.HighlightStations(new[] { _stations[Lviv].GetLightObject() }, _stations[Kyiv].GetLightObject());
+            var highlight = map.InnerControl.Map.Layers.OfType<TmLayers.TmLayerGroup>().Single(p => p.StaticType == StaticTypeEnum.Highlight);
+            var rows = highlight.Layers.OfType<TmLayers.TmVectorLayer>().SelectMany(p => ((GeometryFeatureProvider)p.DataSource).Features.Rows.Cast<FeatureDataRow>());
+            Assert.Equal(new[] { Kyiv, Lviv }, rows.Select(p => (string)p[TmLayers._ObjKeyColumn]).OrderBy(p => p));
+            view.ClearHighlights();
+            Assert.Empty(highlight.Layers);
+        }
+
+        [Fact]
+        public void LicensedLayersFromMObjShowHideAndSelectTheirObjects()
+        {
+            // without a licence the logistic layers stay out
+            Assert.Empty(CreateView().MapLayers);
+
+            var view = CreateView("*");
+            Assert.Equal(new[] { "L_CORR", "L_TERM" }, view.MapLayers.Select(p => p.LayerId).OrderBy(p => p));
+            var terminals = view.GuideMap.SimpleLayers.LayerItemViews.Single();
+            terminals.SelectedTmp = true;
+            foreach (var item in terminals.ObjItems.ObjItemViews.OriginalList)
+                item.SelectedTmp = true;
+            Assert.Equal(3, terminals.ObjItems.SelectedItemsCount);
+            view.GuideMap.ApplySelectedItems();
+            view.LayersVisibleCntrl.Visible = true;
+            var objects = view.MapLayers.Single(p => p.LayerId == "L_TERM").MapObjects;
+            Assert.All(objects, p => Assert.True(p.IsVisible()));
+
+            var selected = new List<MapObject>();
+            view.Map.SelectedObjectChanged += selected.Add;
+            view.Map.ShowLayout(new[] { _stations[Lviv].GetLightObject() });
+            Click(view, ImagePoint(view, 24.02, 49.84));
+            Assert.Equal(102, Assert.Single(selected).Id);
+
+            view.LayersVisibleCntrl.Visible = false;
+            Assert.All(objects, p => Assert.False(p.IsVisible()));
+        }
+
+        [Fact]
+        public void GuideTemplateIsSavedAppliedAndDeleted()
+        {
+            var view = CreateView("*");
+            var guide = view.GuideMap;
+            var terminals = guide.SimpleLayers.LayerItemViews.Single();
+            var template = guide.TemplateCreate("Kyiv only");
+            terminals.SelectedTmp = true;
+            terminals.ObjItems.ObjItemViews.OriginalList.Single(p => p.Source.Id == 101).SelectedTmp = true;
+            guide.TemplateSave(template);
+            view.CloseView();
+
+            var again = CreateView("*").GuideMap;
+            var restored = again.Templates.Single();
+            Assert.Equal("KYIV ONLY", restored.Name);
+            again.TemplateApply(restored);
+            again.ApplySelectedItems();
+            var objects = again.SimpleLayers.LayerItemViews.Single().ObjItems.ObjItemViews.OriginalList;
+            Assert.Equal(new long[] { 101 }, objects.Where(p => p.Source.VisibleAllowed).Select(p => p.Source.Id));
+
+            again.TemplateDelete(restored);
+            again.UnloadLayers();
+            Assert.Empty(CreateView("*").GuideMap.Templates);
+        }
+    }
+
+    /// <summary>The rule the map's captions take their colour by (SharpMapAdapter.GetTextColor).</summary>
+    public class MapTextColourTests
+    {
+        [Fact]
+        public void CieDe2000KeepsWhiteAndBlackAHundredApart()
+        {
+            var comp = new CieDe2000Comparison();
+            var black = new Rgb { R = 0, G = 0, B = 0 };
+            var white = new Rgb { R = 255, G = 255, B = 255 };
+            var navy = new Rgb { R = 0, G = 0, B = 128 };
+            Assert.Equal(100.0, comp.Compare(black, white), 2);
+            Assert.Equal(0.0, comp.Compare(navy, navy), 6);
+            Assert.True(comp.Compare(navy, white) > comp.Compare(navy, black));
+        }
+    }
+}
