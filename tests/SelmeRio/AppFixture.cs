@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 using LordaLia.SelmeRio;
 using Xunit;
 
@@ -19,17 +18,11 @@ namespace SelmeRio.Tests.SelmeRio
 
         public static string ExeFolder => AppDomain.CurrentDomain.BaseDirectory;
 
-        [DllImport("libdl.so.2")]
-        static extern IntPtr dlopen(string fileName, int flags);
-
         public AppFixture()
         {
+            ShadowCopySetup.Ensure();
             if (App.AppInfo != null)
                 return;
-            // The test runner loads System.Data.SQLite from a shadow copy, where the native SQLite
-            // beside the tests is not looked for: load it first, so that it is found by its name.
-            if (Type.GetType("Mono.Runtime") != null)
-                dlopen(Path.Combine(ExeFolder, "libe_sqlite3.so"), 0x102);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
             Directory.CreateDirectory(UserFolder);
             File.Copy(Path.Combine(ExeFolder, "Data", "SelmeRio.user"), Path.Combine(UserFolder, "SelmeRio.user"));

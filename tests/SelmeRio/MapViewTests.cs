@@ -6,7 +6,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using ColorMine.ColorSpaces;
@@ -44,15 +43,7 @@ namespace SelmeRio.Tests.SelmeRio
 
         public MapViewTests()
         {
-            // xunit runs the shadow copies of the assemblies: give them the Data folder (AppInfo) and the
-            // native SQLite (System.Data.SQLite) that stand beside the originals
-            var bin = AppDomain.CurrentDomain.BaseDirectory;
-            foreach (var (asm, name) in new[] { (typeof(App).Assembly, "Data"), (typeof(SQLiteConnection).Assembly, "libe_sqlite3.so") })
-            {
-                var target = Path.Combine(Path.GetDirectoryName(asm.Location), name);
-                if (!File.Exists(target) && !Directory.Exists(target))
-                    symlink(Path.Combine(bin, name), target);
-            }
+            ShadowCopySetup.Ensure();
             Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
             Directory.CreateDirectory(_userDir);
             Settings.Default["Map_UserPath"] = _userDir;
@@ -67,9 +58,6 @@ namespace SelmeRio.Tests.SelmeRio
             SQLiteConnection.ClearAllPools();
             Directory.Delete(_userDir, true);
         }
-
-        [DllImport("libc")]
-        private static extern int symlink(string target, string linkPath);
 
         /// <summary>The view of App.StartAppContinue, shown in a window; with a logistic licence when layers are given.</summary>
         private MapView CreateView(string layers = null)
