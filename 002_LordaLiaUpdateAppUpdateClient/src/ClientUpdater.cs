@@ -25,11 +25,7 @@ namespace LordaLia.Update.AppUpdateClient
         private readonly Action<string> _logSave;
         private readonly Client.IInstaller _installer;
         private readonly MsgLocalizer _localizer;
-        /// <summary>
-        /// Static, so every instance reads the folder set by whichever instance was constructed
-        /// last.
-        /// </summary>
-        private static string _updateRootDownloadFolder;
+        private string _updateRootDownloadFolder;
         private bool _disposed;
 
         /// <summary>

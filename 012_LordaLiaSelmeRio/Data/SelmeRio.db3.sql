@@ -164,11 +164,16 @@ INSERT INTO CoeffClassifier VALUES (9, 0, 0, 999, 'Not used', '', 0, 0, 0, 0, 0,
 
 CREATE TABLE DangerClass (DangerClass INT, DangerSubClass INT, Name TEXT, NameFull TEXT, Image BLOB);
 INSERT INTO DangerClass VALUES (0, 0, '-', 'Not dangerous', NULL);
+INSERT INTO DangerClass VALUES (1, 0, '1', 'Explosives', NULL);
 INSERT INTO DangerClass VALUES (1, 1, '1.1', 'Explosives with a mass explosion hazard', NULL);
+INSERT INTO DangerClass VALUES (2, 0, '2', 'Gases', NULL);
 INSERT INTO DangerClass VALUES (2, 1, '2.1', 'Flammable gases', NULL);
 INSERT INTO DangerClass VALUES (2, 3, '2.3', 'Toxic gases', NULL);
 INSERT INTO DangerClass VALUES (3, 0, '3', 'Flammable liquids', NULL);
+INSERT INTO DangerClass VALUES (4, 0, '4', 'Flammable solids and substances', NULL);
 INSERT INTO DangerClass VALUES (4, 1, '4.1', 'Flammable solids', NULL);
+INSERT INTO DangerClass VALUES (4, 2, '4.2', 'Substances liable to spontaneous combustion', NULL);
+INSERT INTO DangerClass VALUES (6, 0, '6', 'Toxic and infectious substances', NULL);
 INSERT INTO DangerClass VALUES (6, 1, '6.1', 'Toxic substances', NULL);
 INSERT INTO DangerClass VALUES (8, 0, '8', 'Corrosive substances', NULL);
 INSERT INTO DangerClass VALUES (9, 0, '9', 'Miscellaneous dangerous substances', NULL);

@@ -595,6 +595,10 @@ namespace LordaLia.SelmeRio
 
         public void SaveAll()
         {
+            // Mono serializes no value for a setting still at its default or never read, and its provider
+            // writes those empty; setting each value again has it written as it stands.
+            foreach (SettingsPropertyValue value in Settings.Default.PropertyValues)
+                value.PropertyValue = value.PropertyValue;
             Settings.Default.Save();
         }
 

@@ -169,6 +169,45 @@ namespace LordaLia.SelmeRio
             FormsViewManager.ShowForm(nameof(fEtsng), FormsViewManager.FormPositionEnum.Center, false, true, new object[] { etsngShow });
         }
 
+        public static void WStnSearchExtShow()
+        {
+            FormsViewManager.ShowForm(nameof(fwStnSearchExt), FormsViewManager.FormPositionEnum.Center);
+        }
+
+        public static void RsClassifierShow()
+        {
+            FormsViewManager.ShowForm(nameof(fRsClassifier), FormsViewManager.FormPositionEnum.Center, false, true);
+        }
+
+        public static void CoeffClassifierShow()
+        {
+            FormsViewManager.ShowForm(nameof(fCoeffClassifier), FormsViewManager.FormPositionEnum.Center, false, true);
+        }
+
+        /// <summary>
+        /// Lets the user choose the consignment's tariff parameters in a window at location; the
+        /// choice goes into cons.CoeffCons when confirmed.
+        /// </summary>
+        public static void CoeffInputShow(Consignment cons, bool readOnly, Point location)
+        {
+            using (var frm = new fCoeffClassifier(cons, readOnly) { StartPosition = FormStartPosition.Manual, Location = location })
+            {
+                frm.ShowDialog(GetAppMainForm());
+            }
+        }
+
+        /// <summary>
+        /// Lets the user choose the grid's columns and their order; the layout is kept in the
+        /// grid's DgvConfig named configName.
+        /// </summary>
+        public static void DgvColumnsConfigShow(DataGridView dgv, string configName)
+        {
+            using (var frm = new fDgvColumnsConfig(dgv, ViewConfigurator.GetConfigurator(configName) as DgvConfig))
+            {
+                frm.ShowDialog(dgv.FindForm());
+            }
+        }
+
         public static void CurrencyRateShow()
         {
             FormsViewManager.ShowForm(nameof(fCurrencyRate), FormsViewManager.FormPositionEnum.Center, false, true);
@@ -228,43 +267,146 @@ namespace LordaLia.SelmeRio
             App.MngSrv.AppUpdater.GetFileGroupAsync(infoOnly, userData);
         }
 
-        // The members below open screens that are not in the program yet (reference screens,
-        // consignment documents, settings, about, help, licence password); until they are, they
-        // open nothing.
+        /// <summary>
+        /// Installs the saved currency rates into the user file and shows their new date in the
+        /// main window's menu.
+        /// </summary>
+        public static void RatesUpdateInstall(bool showMessage)
+        {
+            bool ok = App.MngSrv.AppUpdater.InstallFile(out string error);
+            if (ok)
+                GetAppMainForm()?.SetViewRatesUpdateSaved();
+            if (!showMessage) return;
+            if (ok)
+                ToastNotificationShow(CodeMsg.Cl_AppView_RateUpdatedSuccessfully, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+                ToastNotificationShow(CodeMsg.Cl_AppView_RateUpdatedErr + "\r\n" + error, CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        }
 
-        public static void WStnSearchExtShow() { }
+        // The members below open screens that are not in the program yet (consignment
+        // documents); until they are, they open nothing.
 
-        public static void RsClassifierShow() { }
 
-        public static void CoeffClassifierShow() { }
 
-        public static void CoeffInputShow(Consignment cons, bool readOnly, Point location) { }
 
-        public static void DgvColumnsConfigShow(DataGridView dgv, string configName) { }
 
-        public static void ConsInputShow(string path) { }
 
-        public static void ConsInputShow(ConsLight cons, DocCalcLight doc) { }
+        /// <summary>Opens the consignment of a template file (.rwc) in a new calculation document.</summary>
+        public static void ConsInputShow(string path)
+        {
+            ConsTitleElement item;
+            using (var fs = System.IO.File.OpenRead(path))
+                item = (ConsTitleElement)new System.Runtime.Serialization.DataContractSerializer(typeof(ConsTitleElement)).ReadObject(fs);
+            ConsInputShow(item.GetLightObject(), null);
+        }
 
-        public static void DocCalcFromFileShow(string path) { }
+        /// <summary>
+        /// Opens a calculation document with the consignment (a new one from the profile when
+        /// null) and the result of its calculation, when given.
+        /// </summary>
+        public static fwDocCalc ConsInputShow(ConsLight cons, DocCalcLight doc)
+        {
+            var consignment = cons == null ? App.DsApp.GetNewConsignmentFromProfile() : new Consignment(cons, cons.Name);
+            var frm = new fwDocCalc(consignment, doc);
+            if (FormsViewManager.DockPanel != null)
+                frm.Show(FormsViewManager.DockPanel);
+            return frm;
+        }
 
-        public static void ConsPropertiesShow(ConsLight cons) { }
+        /// <summary>Opens the calculations of an archive file (.rwd) in a new calculation document.</summary>
+        public static fwDocCalc DocCalcFromFileShow(string path)
+        {
+            DocArchiveTitleElement item;
+            using (var fs = System.IO.File.OpenRead(path))
+                item = (DocArchiveTitleElement)new System.Runtime.Serialization.DataContractSerializer(typeof(DocArchiveTitleElement)).ReadObject(fs);
+            var doc = item.GetDocCalcLight();
+            if (doc == null)
+            {
+                MessageBox.Show(GetAppMainForm(), CodeMsg.fDocArchive_RestoreCalculationFatal + "\n" + item.ErrorLastName, CodeMsg.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return null;
+            }
+            return ConsInputShow(doc.SourceCosignment, doc);
+        }
 
-        public static void ConsPropertiesShow(ConsLight cons, Point location) { }
+        /// <summary>The saved consignment templates, a dock document.</summary>
+        public static void ConsTemplatesShow() => FormsViewManager.DockableFormShow(nameof(fConsTemplates), true, null);
 
-        public static void RouteDetailShow(RouteConsLight route, RouteDirectionEnum direction) { }
+        /// <summary>Edits a document's name, description and filter key (mode 0 add, 2 edit); OK when saved.</summary>
+        public static DialogResult DocHeaderEditShow(DocHeader header, int mode)
+        {
+            using (var frm = new fDocHeaderEdit { Tag = new object[] { mode, header } })
+                return frm.ShowDialog(GetAppMainForm());
+        }
 
-        public static void RouteDetailUpdate(RouteConsLight route, RouteDirectionEnum direction) { }
+        public static void ConsPropertiesShow(ConsLight cons) => ConsPropertiesShow(cons, Cursor.Position);
 
-        public static void RatesUpdateInstall(bool showMessage) { }
+        /// <summary>Shows all the properties of the consignment in a window at the location.</summary>
+        public static Form ConsPropertiesShow(ConsLight cons, Point location)
+        {
+            var view = new View.UserControls.ConsPropertyView { Dock = DockStyle.Fill };
+            var frm = new Form
+            {
+                Text = cons.Name, ShowInTaskbar = false, FormBorderStyle = FormBorderStyle.SizableToolWindow,
+                StartPosition = FormStartPosition.Manual, Location = location, Size = new Size(420, 520)
+            };
+            frm.Controls.Add(view);
+            view.SetConsignment(cons, true);
+            frm.Show(GetAppMainForm());
+            return frm;
+        }
 
-        public static void AppSettingShow() { }
+        /// <summary>Shows the route detail window (one for the program) with the route's part for the direction.</summary>
+        public static fwRouteDetail RouteDetailShow(RouteConsLight route, RouteDirectionEnum direction)
+        {
+            var frm = (fwRouteDetail)FormsViewManager.ShowForm(nameof(fwRouteDetail), FormsViewManager.FormPositionEnum.Center);
+            frm.SetRoute(route, direction);
+            return frm;
+        }
 
-        public static void AboutShow() { }
+        /// <summary>Shows the route in the route detail window when that is open.</summary>
+        public static void RouteDetailUpdate(RouteConsLight route, RouteDirectionEnum direction)
+        {
+            (FormsViewManager.LoadedForms.FirstOrDefault(p => p is fwRouteDetail) as fwRouteDetail)?.SetRoute(route, direction);
+        }
 
-        public static void PdfDocumentShow(string path, string title) { }
+        public static void AppSettingShow()
+        {
+            using (var frm = new fAppSetting())
+                frm.ShowDialog(GetAppMainForm());
+        }
 
-        public static string LicensePasswordInputShow(string fileName) => null;
+        public static void AboutShow()
+        {
+            using (var frm = new fAbout())
+                frm.ShowDialog(GetAppMainForm());
+        }
+
+        public static void PdfDocumentShow(string path, string title)
+        {
+            if (!System.IO.File.Exists(path))
+            {
+                MessageBox.Show(GetAppMainForm(), path, CodeMsg.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            new fPdfView(path, title).Show(GetAppMainForm());
+        }
+
+        /// <summary>
+        /// Asks for the password of the licence file; null when the user cancels.
+        /// </summary>
+        public static string LicensePasswordInputShow(string fileName)
+        {
+            using (var frm = new Form { Text = System.IO.Path.GetFileName(fileName), FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(300, 70) })
+            {
+                var txt = new TextBox { UseSystemPasswordChar = true, Location = new Point(12, 12), Width = 276 };
+                var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(132, 40) };
+                var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(213, 40) };
+                frm.Controls.AddRange(new Control[] { txt, btnOk, btnCancel });
+                frm.AcceptButton = btnOk;
+                frm.CancelButton = btnCancel;
+                return frm.ShowDialog(GetAppMainForm()) == DialogResult.OK ? txt.Text : null;
+            }
+        }
 
         #endregion
 

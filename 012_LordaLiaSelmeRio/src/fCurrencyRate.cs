@@ -80,6 +80,7 @@ namespace LordaLia.SelmeRio
             _defCurrency = _vmCRate.GetCurrency(usdCode);
 
             App.MngSrv.AppUpdater.FileInfoReceived += UpdateManager_FileInfoReceived;
+            InitRecordMenu();
         }
 
 

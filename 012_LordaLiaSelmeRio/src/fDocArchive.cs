@@ -1,21 +1,80 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using LordaLia.SelmeRio.Model;
+using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.Modules;
+using LordaLia.SelmeRio.Properties;
 using LordaLia.SelmeRio.View;
+using LordaLia.SelmeRio.View.ViewModel;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace LordaLia.SelmeRio
 {
     /// <summary>
-    /// The Archive module's view, a dock document for the saved calculation documents.
+    /// The Archive module's view, a dock document for the saved calculation documents: open one,
+    /// rename, recalculate, delete, import and export (.rwd), and the consignment templates.
     /// </summary>
     public class fDocArchive : DockContent, IModuleViewDocument
     {
+        private readonly DocArchiveViewModel _vmArchive = App.VmDocArchive;
+        private readonly DataGridView dgvArchive;
+        private readonly BindingSource docArchiveBindingSource = new BindingSource();
+
         public fDocArchive()
         {
             Name = nameof(fDocArchive);
             Text = CodeMsg.Cl_ModulesManager_Archive;
             DockAreas = DockAreas.Document;
             ShowHint = DockState.Document;
-            FormClosed += (s, e) => App.MngModules?.RemoveView(ModulesTypeEnum.Archive, Name);
+
+            dgvArchive = new DataGridView
+            {
+                Dock = DockStyle.Fill,
+                AutoGenerateColumns = false,
+                AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false,
+                ReadOnly = true,
+                RowHeadersVisible = false,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                MultiSelect = false,
+                BackgroundColor = System.Drawing.SystemColors.Window,
+                DataSource = docArchiveBindingSource
+            };
+            AddColumn(nameof(DocArchiveTitleElement.Name), "Name", 180);
+            AddColumn(nameof(DocArchiveTitleElement.StnFromName), CodeMsg.Common_StnDeparture, 140);
+            AddColumn(nameof(DocArchiveTitleElement.StnToName), CodeMsg.Common_StnDestination, 140);
+            AddColumn(nameof(DocArchiveTitleElement.DocOnDate), "On date", 80).DefaultCellStyle.Format = AppView.Localizer.ShortDateYYFormat;
+            AddColumn(nameof(DocArchiveTitleElement.DocTotal), "Total", 100).DefaultCellStyle.Format = "N2";
+            AddColumn(nameof(DocArchiveTitleElement.DocCurrency), CodeMsg.Common_Currency, 60);
+            AddColumn(nameof(DocArchiveTitleElement.DocCount), "Calculations", 80);
+            AddColumn(nameof(DocArchiveTitleElement.Description), "Description", 200);
+            dgvArchive.DoubleClick += (s, e) => DocOpen();
+
+            var tsArchive = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Renderer = AppView.ViewRenderer };
+            tsArchive.Items.AddRange(new ToolStripItem[]
+            {
+                new ToolStripButton("Open", null, (s, e) => DocOpen()),
+                new ToolStripButton("Rename", null, (s, e) => DocRename()),
+                new ToolStripButton("Recalculate", Resources.ReCalculate, (s, e) => DocRecalculate()),
+                new ToolStripButton(CodeMsg.Common_Delete, null, (s, e) => DocDelete()),
+                new ToolStripSeparator(),
+                new ToolStripButton("Export", null, (s, e) => _vmArchive.DocArchiveExport(GetSelected())),
+                new ToolStripButton("Import", null, (s, e) => DocImport()),
+                new ToolStripSeparator(),
+                new ToolStripButton("Templates", null, (s, e) => AppView.ConsTemplatesShow())
+            });
+            Controls.Add(dgvArchive);
+            Controls.Add(tsArchive);
+
+            DocArchivesBind();
+            _vmArchive.DocArchives.CollectionChanged += OnDocArchivesChanged;
+            FormClosed += (s, e) =>
+            {
+                _vmArchive.DocArchives.CollectionChanged -= OnDocArchivesChanged;
+                App.MngModules?.RemoveView(ModulesTypeEnum.Archive, Name);
+            };
         }
 
         public ModulesTypeEnum ModuleType
@@ -28,6 +87,108 @@ namespace LordaLia.SelmeRio
         {
             get { return Name; }
             set { }
+        }
+
+        private DataGridViewColumn AddColumn(string property, string header, int width)
+        {
+            var column = new DataGridViewTextBoxColumn { DataPropertyName = property, Name = property, HeaderText = header, Width = width };
+            dgvArchive.Columns.Add(column);
+            return column;
+        }
+
+        /// <summary>The grid shows a copy of the archive list, made again whenever the list changes.</summary>
+        private void DocArchivesBind()
+        {
+            docArchiveBindingSource.DataSource = new BindingList<DocArchiveTitleElement>(_vmArchive.DocArchives.ToList());
+        }
+
+        private void OnDocArchivesChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            DocArchivesBind();
+        }
+
+        private DocArchiveTitleElement GetSelected()
+        {
+            if (docArchiveBindingSource.Current is DocArchiveTitleElement item)
+                return item;
+            MessageBox.Show(this, CodeMsg.fDocArchive_CannotSelect, CodeMsg.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return null;
+        }
+
+        /// <summary>Opens the selected entry's calculations in a calculation document.</summary>
+        private void DocOpen()
+        {
+            var item = GetSelected();
+            if (item == null) return;
+            var doc = item.GetDocCalcLight();
+            if (doc == null)
+            {
+                MessageBox.Show(this, CodeMsg.fDocArchive_RestoreCalculationFatal + "\n" + item.ErrorLastName, CodeMsg.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            AppView.ConsInputShow(doc.SourceCosignment, doc);
+        }
+
+        private void DocRename()
+        {
+            var item = GetSelected();
+            if (item == null) return;
+            var header = new DocHeader(item.Name, item.Description, item.UserFilterKey);
+            if (AppView.DocHeaderEditShow(header, 2) != DialogResult.OK) return;
+            item.Name = header.Name;
+            item.Description = header.Description;
+            item.UserFilterKey = header.UserFilterKey;
+            _vmArchive.TryDocArchiveReplaceName(item);
+            docArchiveBindingSource.ResetCurrentItem();
+        }
+
+        /// <summary>
+        /// Calculates the selected entry again on today's date; the new calculation joins the entry,
+        /// and replaces the old ones when the user did not ask to add it as new.
+        /// </summary>
+        private async void DocRecalculate()
+        {
+            var item = GetSelected();
+            if (item == null) return;
+            bool removeOld;
+            using (var frm = new fDocCalcReCalcPrompted())
+            {
+                if (frm.ShowDialog(this) != DialogResult.Yes) return;
+                removeOld = frm.ResultRemoveOld;
+            }
+            var doc = item.GetDocCalcLight();
+            if (doc == null || doc.CalcResults.Count == 0)
+            {
+                MessageBox.Show(this, CodeMsg.fDocArchive_CalculationIsEmpty + "\n" + item.ErrorLastName, CodeMsg.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            var oldDocs = item.Docs.ToList();
+            await App.VmCalc.ReCalculateConsignmentAsync(new[] { (doc.SourceCosignment, doc.CalcResults[0].Route) }, DateTime.Today);
+            var renewed = _vmArchive.DocArchives.FirstOrDefault(p => p.IdCons == item.IdCons);
+            if (removeOld && renewed != null && renewed.DocCount > oldDocs.Count)
+            {
+                oldDocs.ForEach(_vmArchive.DocCalcDelete);
+                _vmArchive.DocArchivesRefresh();
+            }
+        }
+
+        private void DocDelete()
+        {
+            var item = GetSelected();
+            if (item == null) return;
+            if (MessageBox.Show(this, CodeMsg.fDocArchive_DeleteCalculation + "\n" + item.Name, CodeMsg.Common_Attention,
+                    MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+            _vmArchive.DocArchiveDelete(item);
+        }
+
+        private void DocImport()
+        {
+            var item = _vmArchive.DocArchiveImport();
+            if (item != null && _vmArchive.TryDocArchiveAdd(item))
+            {
+                MessageBox.Show(this, CodeMsg.fDocArchive_ImportSuccessfully + "\n" + item.Name, CodeMsg.Common_ImportDocument, MessageBoxButtons.OK, MessageBoxIcon.None);
+            }
         }
     }
 }

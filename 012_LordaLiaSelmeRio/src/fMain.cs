@@ -181,6 +181,12 @@ namespace LordaLia.SelmeRio
             // and modules are set up.
             Visible = true;
             App.MngModules.ModuleMapShow();
+            // A file given at start (-f name.rwc|.rwd) opens as one passed on by another instance.
+            StartupArg startDoc = App.StartupArgs.Find("F");
+            if (startDoc.IsNotEmpty && System.IO.Path.GetExtension((string)startDoc.ParamValue) == ".rwc")
+                AppView.ConsInputShow((string)startDoc.ParamValue);
+            else if (startDoc.IsNotEmpty)
+                AppView.DocCalcFromFileShow((string)startDoc.ParamValue);
             App.LogSave(AppLoggingEnum.Application, Name, "Loaded");
             App.SplashCloseAction = null;
         }

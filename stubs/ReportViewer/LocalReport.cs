@@ -1,7 +1,7 @@
 // Stand-in for Microsoft.Reporting.WinForms.LocalReport and the types its callers use (written from the
-// callers in View/Report/DocResultReportHelper.cs): the report definition is not laid out; Render writes the
-// parameter values and then each data source's rows, one line per row, as a plain PDF, RTF (WORD), WordprocessingML
-// (WORDOPENXML) or PNG (IMAGE) file.
+// callers in View/Report/DocResultReportHelper.cs): the embedded report definition (.rdlc) is read for the
+// parameters and data sets it declares, not laid out; Render writes the parameter values and then each declared
+// data source's rows, one line per row, as a plain PDF, RTF (WORD), WordprocessingML (WORDOPENXML) or PNG (IMAGE) file.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,6 +14,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Security;
 using System.Text;
+using System.Xml.Linq;
 
 namespace Microsoft.Reporting.WinForms
 {
@@ -61,14 +62,37 @@ namespace Microsoft.Reporting.WinForms
     {
         private readonly List<ReportParameter> _parameters = new List<ReportParameter>();
 
+        private XDocument _definition;
+
+        /// <summary>Manifest resource name of the report definition, looked up in the loaded assemblies.</summary>
         public string ReportEmbeddedResource { get; set; }
 
         public ReportDataSourceCollection DataSources { get; } = new ReportDataSourceCollection();
 
+        private XDocument Definition
+        {
+            get
+            {
+                if (_definition != null) return _definition;
+                var stream = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+                    .Select(a => a.GetManifestResourceStream(ReportEmbeddedResource ?? string.Empty)).FirstOrDefault(s => s != null);
+                if (stream == null)
+                    throw new InvalidOperationException("The report definition '" + ReportEmbeddedResource + "' has not been specified or is not embedded.");
+                using (stream) _definition = XDocument.Load(stream);
+                return _definition;
+            }
+        }
+
+        private IEnumerable<string> Declared(string element) =>
+            Definition.Descendants().Where(e => e.Name.LocalName == element).Select(e => (string)e.Attribute("Name"));
+
         public void SetParameters(IEnumerable<ReportParameter> parameters)
         {
+            var declared = Declared("ReportParameter").ToList();
             foreach (var p in parameters)
             {
+                if (!declared.Contains(p.Name))
+                    throw new ArgumentException("The report parameter '" + p.Name + "' is not declared in the report definition.");
                 _parameters.RemoveAll(q => q.Name == p.Name);
                 _parameters.Add(p);
             }
@@ -79,7 +103,8 @@ namespace Microsoft.Reporting.WinForms
         {
             var lines = new List<string>();
             lines.AddRange(_parameters.Select(p => string.Join(", ", p.Values)));
-            foreach (var source in DataSources)
+            var dataSets = Declared("DataSet").ToList();
+            foreach (var source in DataSources.Where(d => dataSets.Contains(d.Name)))
             {
                 lines.Add(string.Empty);
                 lines.Add(source.Name);

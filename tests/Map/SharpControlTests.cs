@@ -248,10 +248,10 @@ namespace SelmeRio.Tests.Map
         [Fact]
         public void ColoursJunctionsByRoadAndByType()
         {
-            var map = CreateMap(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByRoad, 22, Color.Blue, 2f) });
+            var map = CreateMap(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByRoad, 32, Color.Blue, 2f) });
             var lines = (TmLayers.TmVectorLayer)Assert.Single(Root(map, StaticTypeEnum.StationConnections).Layers);
-            var uz = Row(lines.DataSource, r => Convert.ToInt32(r["rway_kod"]) == 22);
-            var bch = Row(lines.DataSource, r => Convert.ToInt32(r["rway_kod"]) == 21);
+            var uz = Row(lines.DataSource, r => Convert.ToInt32(r["rway_kod"]) == 32);
+            var bch = Row(lines.DataSource, r => Convert.ToInt32(r["rway_kod"]) == 13);
             var template = ((VectorStyle)lines.Theme.GetStyle(uz));
 
             map.CurrentJunction = JunctionEnum.ByRoad;
@@ -260,7 +260,7 @@ namespace SelmeRio.Tests.Map
             Assert.Equal(template.Line.Width * 2, style.Line.Width);
             Assert.Same(template, lines.Theme.GetStyle(bch));
 
-            map.SetJunctionColors(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByRoad, 21, Color.Green, 1f) }, true);
+            map.SetJunctionColors(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByRoad, 13, Color.Green, 1f) }, true);
             Assert.Equal(Color.Green.ToArgb(), ((VectorStyle)lines.Theme.GetStyle(bch)).Line.Color.ToArgb());
 
             // by type: the 4-bit field at bit 2 of junctionty

@@ -24,6 +24,8 @@ namespace SelmeRio.Tests.SelmeRio
             if (App.AppInfo != null)
                 return;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
+            // The settings' user.config (Mono: the local application data folder) goes there too.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", ConfigHome);
             Directory.CreateDirectory(UserFolder);
             File.Copy(Path.Combine(ExeFolder, "Data", "SelmeRio.user"), Path.Combine(UserFolder, "SelmeRio.user"));
             Assert.True(App.StartApp());

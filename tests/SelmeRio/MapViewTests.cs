@@ -17,6 +17,7 @@ using LordaLia.SelmeRio;
 using LordaLia.SelmeRio.Data.DataRepository;
 using LordaLia.SelmeRio.DataModel;
 using LordaLia.SelmeRio.Model.Map;
+using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.Modules;
 using LordaLia.SelmeRio.Properties;
 using LordaLia.SelmeRio.View;
@@ -24,6 +25,8 @@ using LordaLia.SelmeRio.View.Map;
 using LordaLia.SelmeRio.View.Map.SharpMap;
 using SharpMap.Data;
 using SharpMap.Data.Providers;
+using SharpMap.Layers;
+using SharpMap.Styles;
 using Xunit;
 
 namespace SelmeRio.Tests.SelmeRio
@@ -32,6 +35,7 @@ namespace SelmeRio.Tests.SelmeRio
     /// The map view as App builds it (MapView over SharpMapAdapter on the shipped GartaRaData and MObj.db3 beside
     /// the exe), in a window, driven as the user drives it. One class, so the tests never run side by side.
     /// </summary>
+    [Collection("App")]
     public class MapViewTests : IDisposable
     {
         private const string Kyiv = "320005", Fastiv = "322100", Lviv = "370002";
@@ -41,20 +45,19 @@ namespace SelmeRio.Tests.SelmeRio
         private readonly Dictionary<string, Station> _stations = new[] { Kyiv, Fastiv, Lviv }
             .ToDictionary(p => p, p => new Station { StnId = p, Name = "Station " + p });
 
-        public MapViewTests()
+        private readonly string _mapUserPath = Settings.Default.Map_UserPath;
+
+        public MapViewTests(AppFixture app)
         {
-            ShadowCopySetup.Ensure();
             Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
             Directory.CreateDirectory(_userDir);
             Settings.Default["Map_UserPath"] = _userDir;
-            Settings.Default["ViewConfigurator_UserPath"] = _userDir;
-            if (App.AppCnf == null)
-                typeof(App).GetProperty(nameof(App.AppCnf)).SetValue(null, new AppConfigurator(new AppInfo(string.Empty)));
         }
 
         public void Dispose()
         {
             _forms.ForEach(p => p.Dispose());
+            Settings.Default["Map_UserPath"] = _mapUserPath;
             SQLiteConnection.ClearAllPools();
             Directory.Delete(_userDir, true);
         }
@@ -97,6 +100,62 @@ namespace SelmeRio.Tests.SelmeRio
             var e = new MouseEventArgs(button, 1, point.X, point.Y, 0);
             foreach (var name in new[] { "OnMouseDown", "OnMouseClick" })
                 typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view.Map.InnerControl, new object[] { e });
+        }
+
+        [Fact]
+        public void MapModuleViewShowsDefaultLayoutAndOpensLayoutsOnRightClick()
+        {
+            var view = App.ViewMap;
+            var form = new fMapExt { Width = 800, Height = 600 };
+            form.Show();
+            Application.DoEvents();
+            var def = view.MapLayouts.Single(p => p.Default).LayoutView.Layout;
+            var cur = view.Map.MapCurrentLayout;
+            Assert.True(cur.Contains(def.X + def.Width / 2, def.Y + def.Height / 2), cur + " " + def);
+
+            Click(view, new Point(2, 2), MouseButtons.Right);
+            var menu = (ContextMenuStrip)typeof(fMapExt).GetField("_mnLayouts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            Assert.True(menu.Visible);
+            Assert.Subset(new HashSet<string>(menu.Items.Cast<ToolStripItem>().Select(p => p.Text)), new HashSet<string>(view.MapLayouts.Select(p => p.Name)));
+            menu.Close();
+
+            // closing the module's view leaves the map to the next one
+            form.Close();
+            Assert.False(view.Map.InnerControl.IsDisposed);
+            Assert.Null(view.Map.InnerControl.Parent);
+        }
+
+        [Fact]
+        public void CalculatedRouteIsListedWithItsColourHiddenAndRemoved()
+        {
+            var view = App.ViewMap;
+            // as the main window does when it opens
+            if (!App.MngModules.IsVisible(ModulesTypeEnum.Map))
+                App.MngModules.LoadModules();
+            var form = new fMapExt { Width = 800, Height = 600 };
+            _forms.Add(form);
+            form.Show();
+            Application.DoEvents();
+            // a route as the calculation returns it: header and the trace over the stations
+            var stns = new[] { Fastiv, Kyiv, "321300" }.Select(p => App.DsApp.GetStation(p).GetLightObject()).ToList();
+            var route = new RouteLight(new RouteHeaderLight { StationFrom = stns[0], StationTo = stns[2] }) { RouteLength = 70 };
+            route.RouteTrace.AddRange(stns.Select((p, i) => new RouteTraceLight { Station = p, Distance = i * 35 }));
+
+            Assert.True(view.MapAddRoute(route, true));
+            var item = Assert.Single(view.MapRouteList);
+            Assert.True(item.Visible);
+            Assert.Equal(70, item.LengthReal);
+            Assert.False(item.Color.IsEmpty);
+            Assert.Equal(item.Color, item.SourceMapRoute.FrontColor);
+            Assert.False(string.IsNullOrEmpty(item.SourceMapRoute.RouteMapKey));
+
+            item.Color = Color.Red;
+            Assert.Equal(Color.Red, item.SourceMapRoute.FrontColor);
+            item.Visible = false;
+            Assert.False(item.SourceMapRoute.Visible);
+            view.RemoveMapRouteListViewItem(item);
+            Assert.Empty(view.MapRouteList);
+            form.Close();
         }
 
         [Fact]
@@ -176,6 +235,23 @@ namespace SelmeRio.Tests.SelmeRio
         }
 
         [Fact]
+        public void OneRailwayOfTheMapLinesIsHighlighted()
+        {
+            var view = CreateView();
+            view.Map.JunctionStyle = JunctionStyleEnum.ByRoad;
+            view.RoadIdSelected = 32;
+            Assert.Equal(32, view.RoadIdSelected);
+
+            var lines = MapControl(view).InnerControl.Map.Layers.OfType<TmLayers.TmLayerGroup>().Single(p => p.StaticType == StaticTypeEnum.StationConnections).Layers.OfType<VectorLayer>().Single();
+            var ds = new FeatureDataSet();
+            lines.ExecuteIntersectionQuery(lines.Envelope, ds);
+            var colours = ds.Tables[0].Rows.Cast<FeatureDataRow>().Select(p => ((VectorStyle)lines.Theme.GetStyle(p)).Line.Color).ToList();
+            // the South-Western railway's three lines out of Kyiv, the rest of the net in its colour
+            Assert.Equal(3, colours.Count(p => p == App.AppCnf.JunctionStyRoadSelectedColor));
+            Assert.All(colours.Where(p => p != App.AppCnf.JunctionStyRoadSelectedColor), p => Assert.Equal(App.AppCnf.JunctionStyleWholeNetColor, p));
+        }
+
+        [Fact]
         public void LicensedLayersFromMObjShowHideAndSelectTheirObjects()
         {
             // without a licence the logistic layers stay out
@@ -201,6 +277,21 @@ namespace SelmeRio.Tests.SelmeRio
 
             view.LayersVisibleCntrl.Visible = false;
             Assert.All(objects, p => Assert.False(p.IsVisible()));
+        }
+
+        [Fact]
+        public void CorridorOfMObjIsDrawnByItsZoomBands()
+        {
+            var view = CreateView("*");
+            var corridors = view.GuideMap.ComplexLayers.LayerItemViews.Single();
+            corridors.SelectedTmp = true;
+            foreach (var item in corridors.ObjItems.ObjItemViews.OriginalList)
+                item.SelectedTmp = true;
+            view.GuideMap.ApplySelectedItems();
+            view.LayersVisibleCntrl.Visible = true;
+            var corridor = view.MapLayers.Single(p => p.LayerId == "L_CORR").ChildLayers.SelectMany(p => p.MapObjects).OfType<MapPathline>().Single();
+            Assert.True(corridor.IsVisible());
+            Assert.Equal(new[] { 201L, 202L, 203L }, corridor.Polylines.Single().Select(p => p.Id));
         }
 
         [Fact]

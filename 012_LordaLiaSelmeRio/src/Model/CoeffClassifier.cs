@@ -38,6 +38,14 @@ namespace LordaLia.SelmeRio.Model
 		}
 
 		/// <summary>
+		/// The top groups of the tree (one per country) shown at the given stage.
+		/// </summary>
+		public IEnumerable<CoeffGroup> GetRoots(CoeffViewUsingEnum stage)
+		{
+			return _elements.OfType<CoeffGroup>().Where(p => p.ParentId == 0 && p.Visiable.HasFlag(stage));
+		}
+
+		/// <summary>
 		/// The parameter with the given code, or null.
 		/// </summary>
 		internal ICoeffElement GetElement(int code)

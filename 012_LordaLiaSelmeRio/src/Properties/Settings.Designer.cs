@@ -192,7 +192,7 @@ namespace LordaLia.SelmeRio.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("FailIfMissing=True;")]
         public string ConnectionParameters {
             get {
                 return ((string)(this["ConnectionParameters"]));

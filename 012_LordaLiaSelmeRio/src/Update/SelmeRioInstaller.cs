@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
 using LordaLia.Update.AppUpdateClient;
+using LordaLia.Update.Client;
 
 namespace LordaLia.SelmeRio.Update
 {
@@ -11,6 +15,28 @@ namespace LordaLia.SelmeRio.Update
         public SelmeRioInstaller(string updateAppRootFolder, string updateFilesRootFolder)
             : base(updateAppRootFolder, updateFilesRootFolder, true, new MsgLocalizer())
         {
+        }
+
+        /// <summary>
+        /// The saved "CurrencyRate" file holds the rates as a serialized list of RateItem; they replace
+        /// the downloaded rates of the user file, dated by the file's date.
+        /// </summary>
+        public override bool InstallFile(FileUpdateInfo info)
+        {
+            if (info == null || !File.Exists(info.FilePath))
+                return false;
+            try
+            {
+                List<RateItem> rates;
+                using (var stream = File.OpenRead(info.FilePath))
+                    rates = (List<RateItem>)new XmlSerializer(typeof(List<RateItem>)).Deserialize(stream);
+                return App.VmCurrencyRate.InstallRatesUpdate(info.FileDate, rates);
+            }
+            catch (System.Exception ex)
+            {
+                App.LogSave(AppLoggingEnum.ApplicationWarning, "SelmeRioInstaller_InstallFile", ex.Message);
+                return false;
+            }
         }
     }
 }

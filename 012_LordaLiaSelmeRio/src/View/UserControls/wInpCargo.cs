@@ -7,7 +7,8 @@ namespace LordaLia.SelmeRio.View.UserControls
 {
     /// <summary>
     /// Input of a dispatch's cargo: the cargo shown, which of its attributes can be set, and which
-    /// ETSNG and GNG codes the dispatch allows.
+    /// ETSNG and GNG codes the dispatch allows. The ETSNG code typed is looked up in the default
+    /// ETSNG directory and set on the cargo, with its first GNG code, when the dispatch allows it.
     /// </summary>
     public class wInpCargo : UserControl
     {
@@ -19,7 +20,31 @@ namespace LordaLia.SelmeRio.View.UserControls
             Oversize = 2
         }
 
-        public Cargo CurrentCargo { get; set; }
+        private readonly TextBox _txtEtsng = new TextBox { Width = 80 };
+        private readonly Label _lblName = new Label { AutoSize = true, Margin = new Padding(6, 6, 3, 0) };
+        private Cargo _currentCargo;
+
+        public wInpCargo()
+        {
+            var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
+            panel.Controls.Add(new Label { Text = "ETSNG", AutoSize = true, Margin = new Padding(3, 6, 3, 0) });
+            panel.Controls.Add(_txtEtsng);
+            panel.Controls.Add(_lblName);
+            Controls.Add(panel);
+            Height = 32;
+            _txtEtsng.Validated += (s, e) => SetEtsng();
+        }
+
+        public Cargo CurrentCargo
+        {
+            get { return _currentCargo; }
+            set
+            {
+                _currentCargo = value;
+                _txtEtsng.Text = value == null || value.EtsngCode == 0 ? string.Empty : value.EtsngCode.ToString();
+                _lblName.Text = value?.EtsngName ?? string.Empty;
+            }
+        }
 
         public CargoAttributesVisibleEnum AttributesVisible { get; private set; }
 
@@ -36,6 +61,18 @@ namespace LordaLia.SelmeRio.View.UserControls
         {
             EtsngFilter = etsngFilter;
             GngFilter = gngFilter;
+        }
+
+        private void SetEtsng()
+        {
+            if (_currentCargo == null) return;
+            int.TryParse(_txtEtsng.Text.Trim(), out var code);
+            var etsng = code > 0 && (EtsngFilter == null || EtsngFilter(code)) ? App.DsApp.GetEtsng(0, code) : null;
+            _currentCargo.SetEtsng(etsng);
+            // The GNG code follows the ETSNG code: the first one the directory gives for it.
+            var gng = etsng == null ? null : App.DsApp.GetGnvByEtsngFirstOnly(etsng.ETSNG);
+            if (gng != null) _currentCargo.SetGng(gng);
+            CurrentCargo = _currentCargo;
         }
     }
 }

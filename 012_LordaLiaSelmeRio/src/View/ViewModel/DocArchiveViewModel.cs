@@ -33,7 +33,41 @@ namespace LordaLia.SelmeRio.View.ViewModel
             ConsTemplates.CollectionChanged -= ConsTemplates_CollectionChanged;
             ConsTemplates = new ObservableCollection<ConsTitleElement>(_repo.UserConsTemplatesGet());
             ConsTemplates.CollectionChanged += ConsTemplates_CollectionChanged;
+            DocArchivesRefresh();
         }
+
+        /// <summary>The archive: each consignment with the calculations made for it, newest first.</summary>
+        public ObservableCollection<DocArchiveTitleElement> DocArchives { get; } = new ObservableCollection<DocArchiveTitleElement>();
+
+        /// <summary>Reads the archive again from the user file.</summary>
+        public void DocArchivesRefresh()
+        {
+            DocArchives.Clear();
+            foreach (var item in _repo.GetUserDocArchive()) DocArchives.Add(item);
+        }
+
+        public DocArchiveTitleElement DocArchiveImport() => AppViewManager.DocArchiveTitleImport();
+
+        public void DocArchiveExport(DocArchiveTitleElement item) => AppViewManager.DocArhiveTitleExport(item);
+
+        /// <summary>Keeps an imported archive entry in the user file; one already there (same IdCons) is refused.</summary>
+        public bool TryDocArchiveAdd(DocArchiveTitleElement item)
+        {
+            if (item == null || DocArchives.Any(p => p.IdCons == item.IdCons) || !_repo.UserDocArchiveAdd(item)) return false;
+            DocArchivesRefresh();
+            return true;
+        }
+
+        public void DocArchiveDelete(DocArchiveTitleElement item)
+        {
+            _repo.UserDocArchiveDelete(item);
+            DocArchives.Remove(item);
+        }
+
+        /// <summary>Deletes one calculation of an archive entry.</summary>
+        public void DocCalcDelete(DocCalcTitleElement item) => _repo.UserDocCalcTitleDelete(item);
+
+        public bool TryDocArchiveReplaceName(DocArchiveTitleElement item) => _repo.UserDocArchiveReplaceName(item);
 
         private void ConsTemplates_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -63,7 +97,9 @@ namespace LordaLia.SelmeRio.View.ViewModel
         {
             var newDocs = docs?.Where(p => p.Id == 0).ToList();
             if (newDocs == null || newDocs.Count == 0 || _module == null || !_module.Licensed) return false;
-            return _repo.UserDocCalcTitleAdd(newDocs);
+            var added = _repo.UserDocCalcTitleAdd(newDocs);
+            if (added) DocArchivesRefresh();
+            return added;
         }
     }
 }

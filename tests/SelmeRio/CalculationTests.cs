@@ -1,0 +1,135 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using LordaLia.SelmeRio;
+using LordaLia.SelmeRio.Model;
+using LordaLia.SelmeRio.Properties;
+using LordaLia.SelmeRio.Services;
+using LordaLia.SelmeRio.View;
+using LordaLia.SelmeRio.View.UserControls;
+using Xunit;
+
+namespace SelmeRio.Tests.SelmeRio
+{
+    /// <summary>
+    /// The calculation document: input and its validation, the calculation through CalcViewModel,
+    /// CalcDService and the tariff provider stand-in (started here on a free port), its result and
+    /// the route detail.
+    /// </summary>
+    [Collection("App")]
+    public class CalculationTests : IDisposable
+    {
+        private const string Kyiv = "320005", Lviv = "370002";
+        private const int Wheat = 11005;
+        private readonly Process _tariff;
+        private readonly string _uriBefore = Settings.Default.TariffProviderUri;
+
+        public CalculationTests(AppFixture fixture)
+        {
+            var uri = "http://127.0.0.1:" + FreePort() + "/TariffProvider";
+            _tariff = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppFixture.ExeFolder, "TariffProvider.exe")}\" {uri}")
+            { UseShellExecute = false, RedirectStandardOutput = true });
+            _tariff.StandardOutput.ReadLine();   // "listening on ..." once the host is open
+            Settings.Default["TariffProviderUri"] = uri;
+        }
+
+        public void Dispose()
+        {
+            Settings.Default["TariffProviderUri"] = _uriBefore;
+            if (!_tariff.HasExited) _tariff.Kill();
+            _tariff.Dispose();
+        }
+
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        /// <summary>A new consignment from the profile, as a new calculation document starts it, with the route and cargo put in.</summary>
+        private static Consignment NewCons(string from, string to, int wagons)
+        {
+            var cons = App.DsApp.GetNewConsignmentFromProfile();
+            cons.RouteHeader.StationFrom = from == null ? null : App.DsApp.GetStation(from);
+            cons.RouteHeader.StationTo = App.DsApp.GetStation(to);
+            var wagon = cons.Wagons.Items[0];
+            var cargo = wagon.Cargoes.Items.FirstOrDefault() ?? wagon.Containers.Items[0].Cargoes.Items[0];
+            cargo.SetEtsng(App.DsApp.GetEtsng(0, Wheat));
+            cargo.SetGng(App.DsApp.GetGnvByEtsngFirstOnly(Wheat));
+            cargo.RealWeight = 60;
+            cons.Wagons.Count = wagons;
+            return cons;
+        }
+
+        [Fact]
+        public void EmptyStationIsACriticalInputError()
+        {
+            using (var doc = AppView.ConsInputShow(null, null))
+            {
+                Assert.False(doc.Consignment.Validate());
+                Assert.True(AppView.ErrorManager.ExistFailedMessages());
+                Assert.Contains(AppView.ErrorManager.GetFailedMessageDescriptions(), p => p.EndsWith(InputErrorManager.GetErrorText("Route", 1)));
+            }
+        }
+
+        [Fact]
+        public async Task CalculationShowsTheTotalTheTariffProviderComputed()
+        {
+            var one = NewCons(Kyiv, Lviv, 1);
+            var two = NewCons(Kyiv, Lviv, 2);
+            // No input message may be left: BeforeCalculation would ask in a message box.
+            foreach (var cons in new[] { one, two })
+            {
+                AppView.ErrorManager.ErrorSource = cons;
+                Assert.True(cons.Validate(), string.Join("; ", AppView.ErrorManager.GetFailedMessageDescriptions()));
+                Assert.False(AppView.ErrorManager.ExistWarningMessages(), string.Join("; ", AppView.ErrorManager.GetWarningMessageDescriptions()));
+            }
+            var resOne = await App.MngSrv.SrvCalc.CalculateConsAsync(App.ActualWorkingDate, one.GetLightObject(), "en", false);
+            var resTwo = await App.MngSrv.SrvCalc.CalculateConsAsync(App.ActualWorkingDate, two.GetLightObject(), "en", false);
+            Assert.Equal(ResultCalculationEnum.Ok, resOne.Result);
+            Assert.Equal(ResultCalculationEnum.Ok, resTwo.Result);
+            var totalOne = resOne.Context.CalcResults[0].Tariff.Cost;
+            Assert.True(totalOne > 0);
+            Assert.NotEqual(totalOne, resTwo.Context.CalcResults[0].Tariff.Cost);
+            Assert.NotEmpty(resOne.Context.CalcResults[0].CountryResults);
+            using (var view = new wDocResultShort())
+            {
+                view.ShowResult(new ResultShortViewElement(resOne.Context.CalcResults[0]));
+                Assert.Contains(totalOne.ToString("N2"), view.TotalText);
+            }
+        }
+
+        [Fact]
+        public async Task CommunicationErrorWhenTheTariffProviderDoesNotAnswer()
+        {
+            _tariff.Kill();
+            _tariff.WaitForExit();
+            var result = await App.MngSrv.SrvCalc.CalculateConsAsync(App.ActualWorkingDate, NewCons(Kyiv, Lviv, 1).GetLightObject(), "en", false);
+            Assert.NotEqual(ResultCalculationEnum.Ok, result.Result);
+        }
+
+        [Fact]
+        public async Task RouteCalculationFillsTheRouteDetail()
+        {
+            var cons = NewCons(Kyiv, Lviv, 1);
+            Assert.True(cons.RouteHeader.Validate());
+            var result = await App.VmCalc.CalculateRouteConsAsync(App.ActualWorkingDate, cons.RouteHeader);
+            Assert.Equal(ResultCalculationEnum.Ok, result.Result);
+            var routes = await App.VmCalc.CalculateRoutesConsAsync(App.ActualWorkingDate, new[] { cons.RouteHeader.GetLightObject() }.ToList());
+            Assert.Equal(ResultCalculationEnum.Ok, routes.Result);
+            using (var detail = AppView.RouteDetailShow(result.Context, RouteDirectionEnum.Full))
+            {
+                Assert.True(result.Context.GetEntireRoute().RouteTrace.Count >= 2);
+                Assert.Equal(result.Context.GetEntireRoute().RouteTrace.Count, detail.Route.GetEntireRoute().RouteTrace.Count);
+            }
+        }
+    }
+}
