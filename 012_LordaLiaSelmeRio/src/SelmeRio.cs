@@ -80,6 +80,10 @@ namespace LordaLia.SelmeRio
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // Under Mono every WindowsFormsSynchronizationContext posts through one control, made
+            // on the thread that first needs one: make it here before the splash thread does, so
+            // that awaits and posts come back to this thread.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 
             if (!App.StartApp())
             {
