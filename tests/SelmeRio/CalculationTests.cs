@@ -108,6 +108,16 @@ namespace SelmeRio.Tests.SelmeRio
         }
 
         [Fact]
+        public void ConsignmentPropertiesShowItsWagonsAndCargoes()
+        {
+            using (var frm = AppView.ConsPropertiesShow(NewCons(Kyiv, Lviv, 2).GetLightObject(), System.Drawing.Point.Empty))
+            {
+                var grid = frm.Controls[0].Controls.OfType<System.Windows.Forms.PropertyGrid>().Single();
+                Assert.NotNull(grid.SelectedObject);
+            }
+        }
+
+        [Fact]
         public async Task CommunicationErrorWhenTheTariffProviderDoesNotAnswer()
         {
             _tariff.Kill();

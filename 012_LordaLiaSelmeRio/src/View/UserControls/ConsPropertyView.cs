@@ -1257,6 +1257,8 @@ namespace LordaLia.SelmeRio.View.UserControls
                     i++;
                 }
 
+                // CargoConstruct has moved _pd to the cargoes' own fields.
+                _pd = td.GetProperties().Find("Cargoes", true) as PropertyDescriptor;
                 PropertyDescriptorCollection pdc =
                     ((ExpandableIEnumerationConverter)_pd.Converter).GetProperties(box.Cargoes);
                 PropertyValueUIItem pvui = new PropertyValueUIItem(_difImage,

@@ -29,10 +29,24 @@ namespace LordaLia.SelmeRio.View.UserControls
             var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
             panel.Controls.Add(new Label { Text = "ETSNG", AutoSize = true, Margin = new Padding(3, 6, 3, 0) });
             panel.Controls.Add(_txtEtsng);
+            var btnEtsng = new Button { Text = "...", Width = 30 };
+            var btnDanger = new Button { Text = CodeMsg.Cl_Consignment_CargoDangerous, AutoSize = true };
+            panel.Controls.Add(btnEtsng);
             panel.Controls.Add(_lblName);
+            panel.Controls.Add(btnDanger);
             Controls.Add(panel);
             Height = 32;
             _txtEtsng.Validated += (s, e) => SetEtsng();
+            // The classifiers set what is chosen on the cargo themselves.
+            btnEtsng.Click += (s, e) => ClassifierShow(new fEtsng { Tag = new object[] { true, _currentCargo, string.Empty, EtsngFilter, GngFilter } });
+            btnDanger.Click += (s, e) => ClassifierShow(new fDangerClassifier { Tag = new object[] { _currentCargo } });
+        }
+
+        private void ClassifierShow(Form frm)
+        {
+            if (_currentCargo == null) return;
+            using (frm) frm.ShowDialog(FindForm());
+            CurrentCargo = _currentCargo;
         }
 
         public Cargo CurrentCargo

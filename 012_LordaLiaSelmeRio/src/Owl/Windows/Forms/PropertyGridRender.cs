@@ -14,6 +14,7 @@ namespace Owl.Windows.Forms
     {
         private readonly object _gridView;
         private bool _readOnly;
+        private bool _refreshing;
         private readonly Control m_snap;
         private ToolStripRenderer _render;
         private Color _readOnlyColor = Color.FromArgb(1, 0, 0);
@@ -26,16 +27,15 @@ namespace Owl.Windows.Forms
             // Start with a professional renderer so the grid has a defined look before the handle
             // exists and Redraw picks the real one.
             base.ToolStripRenderer = new ToolStripProfessionalRenderer();
-            // try to get field doccomment
-            m_snap = GetType().BaseType.InvokeMember("doccomment",
-                BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetField, null, this,
-                null) as Control;
-            // Both fields are read by reflection; if either lookup fails the result is null, and
-            // SetReadOnlyColor tolerates a null grid view while the help panel code does not.
-            _gridView = GetType().BaseType.InvokeMember("gridView",
-                BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetField, null, this,
-                null) as Control;
+            // The help panel and the grid view are private fields of PropertyGrid: doccomment and
+            // gridView in .NET, help_panel and property_grid_view in Mono. SetReadOnlyColor
+            // tolerates a null grid view while the help panel code does not.
+            m_snap = (GetBaseField("doccomment") ?? GetBaseField("help_panel")) as Control;
+            _gridView = (GetBaseField("gridView") ?? GetBaseField("property_grid_view")) as Control;
         }
+
+        private object GetBaseField(string name) =>
+            typeof(PropertyGrid).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(this);
 
         protected override void OnHandleCreated(EventArgs e)
         {
@@ -147,7 +147,11 @@ namespace Owl.Windows.Forms
             // ReadOnlyAttribute is added for the object instance through TypeDescriptor, so it
             // affects every editor that inspects this object, not just this grid.
             TypeDescriptor.AddAttributes(SelectedObject, new ReadOnlyAttribute(_readOnly));
-            Refresh();
+            // Mono's Refresh sets the selected objects again, which comes back here.
+            if (_refreshing) { return; }
+            _refreshing = true;
+            try { Refresh(); }
+            finally { _refreshing = false; }
         }
 
         private void SetReadOnlyColor()
