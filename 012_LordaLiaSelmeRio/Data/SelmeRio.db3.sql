@@ -85,20 +85,21 @@ INSERT INTO Station VALUES ('090007', 6, 7, 'RIGA-KRASTS', 1, 0, '', 0, 0);
 -- Type holds BoxTypeEnum flags (Wagon 1, Locomotive 2, ContainerLarge 4, ContainerMiddle 8,
 -- ContainerSmall 16, Platform 32, Hopper 64, Transporter 128, Refrigerator 256, Tank 512,
 -- Special 1024, Universal 2048). DispatchType holds Dispatch.DispatchTypeIdEnum flags, AllowedCargo
--- CargoClassEnum flags, WagonUsing PurposeWagonUsingEnum flags. ImageId picks icon RsType_<n>.
+-- CargoClassEnum flags, WagonUsing PurposeWagonUsingEnum flags. ImageId picks icon RsType_<n>. Ids 10, 20,
+-- 431, 700 and 790 are the dispatches' default wagon, platform, locomotive and containers.
 CREATE TABLE RollingStock (RollingStockId INTEGER PRIMARY KEY, Name TEXT, ImageId INT, AllowedCargo INT,
   DispatchType INTEGER, WagonUsing INT, Replaces INT, Type INT, FreightCapacity REAL, AxisMin INT,
   AxisMax INT, Length INT, Weight REAL, ETSNG INT, Number TEXT, Urod INT);
-INSERT INTO RollingStock VALUES (1, 'Covered wagon', 1, 3, 7459, 1, 0, 2049, 68.0, 4, 4, 17, 24.0, 0, '2', 0);
+INSERT INTO RollingStock VALUES (10, 'Covered wagon', 1, 3, 7459, 1, 0, 2049, 68.0, 4, 4, 17, 24.0, 0, '2', 0);
 INSERT INTO RollingStock VALUES (2, 'Gondola wagon', 2, 5, 7459, 1, 0, 2049, 69.0, 4, 4, 14, 22.5, 0, '6', 0);
-INSERT INTO RollingStock VALUES (3, 'Platform', 3, 4, 7663, 3, 0, 33, 70.0, 4, 4, 19, 21.0, 0, '4', 0);
+INSERT INTO RollingStock VALUES (20, 'Platform', 3, 4, 7663, 3, 0, 33, 70.0, 4, 4, 19, 21.0, 0, '4', 0);
 INSERT INTO RollingStock VALUES (4, 'Tank wagon', 4, 9, 7459, 1, 0, 513, 66.0, 4, 4, 12, 24.5, 0, '7', 0);
 INSERT INTO RollingStock VALUES (5, 'Hopper', 5, 1, 7459, 1, 0, 65, 70.0, 4, 4, 14, 22.0, 0, '9', 0);
 INSERT INTO RollingStock VALUES (6, 'Refrigerator wagon', 6, 18, 7459, 1, 1, 257, 46.0, 4, 4, 21, 38.0, 0, '8', 0);
-INSERT INTO RollingStock VALUES (7, 'Locomotive', 7, 0, 12336, 0, 0, 2, 0.0, 4, 8, 34, 138.0, 0, '', 0);
-INSERT INTO RollingStock VALUES (8, 'Container 20 ft', 8, 3, 12, 0, 0, 4, 24.0, 0, 0, 6, 2.2, 0, '', 0);
+INSERT INTO RollingStock VALUES (431, 'Locomotive', 7, 0, 12336, 0, 0, 2, 0.0, 4, 8, 34, 138.0, 0, '', 0);
+INSERT INTO RollingStock VALUES (700, 'Container 20 ft', 8, 3, 12, 0, 0, 4, 24.0, 0, 0, 6, 2.2, 0, '', 0);
 INSERT INTO RollingStock VALUES (9, 'Container 40 ft', 9, 3, 12, 0, 0, 4, 30.5, 0, 0, 12, 3.7, 0, '', 0);
-INSERT INTO RollingStock VALUES (10, 'Container 5 t', 10, 3, 192, 0, 0, 8, 5.0, 0, 0, 2, 0.9, 0, '', 0);
+INSERT INTO RollingStock VALUES (790, 'Container 5 t', 10, 3, 192, 0, 0, 8, 5.0, 0, 0, 2, 0.9, 0, '', 0);
 
 CREATE TABLE Gng8 (GNG INT PRIMARY KEY, Name TEXT, Ett TEXT);
 INSERT INTO Gng8 VALUES (10019900, 'Wheat and meslin, other', '100');
@@ -119,7 +120,7 @@ INSERT INTO Etsng VALUES (3, 161005, 22, 'Anthracite', 1, '1', 0, 0, 69.0, 2, 1)
 INSERT INTO Etsng VALUES (4, 161109, 22, 'Coal, other', 1, '1', 0, 0, 69.0, 2, 1);
 INSERT INTO Etsng VALUES (5, 211145, 22, 'Gasoline', 8, '3', 3, 0, 45.0, 4, 1);
 INSERT INTO Etsng VALUES (6, 484000, 22, 'Sulphuric acid', 8, '2', 8, 0, 60.0, 4, 1);
-INSERT INTO Etsng VALUES (7, 81001, 22, 'Oak logs', 0, '2', 0, 0, 40.0, 3, 1);
+INSERT INTO Etsng VALUES (7, 81001, 22, 'Oak logs', 0, '2', 0, 0, 40.0, 20, 1);
 INSERT INTO Etsng VALUES (8, 321009, 22, 'Steel bars', 0, '2', 0, 0, 60.0, 2, 1);
 INSERT INTO Etsng VALUES (9, 690000, 22, 'Cargo group 69 (not a cargo)', 0, '2', 0, 0, 0.0, 0, 0);
 INSERT INTO Etsng VALUES (21, 11005, 21, 'Wheat', 1, '1', 0, 0, 60.0, 5, 1);

@@ -21,6 +21,9 @@ namespace LordaLia.SelmeRio
 		Consignment _cons;
 		Cargo _currentCargo;
 
+		/// <summary>The document of the calculation that closed the dialog with OK.</summary>
+		public Model.Serialization.DocCalcLight DocCalc { get; private set; }
+
 		public fwCargoContainerLoadInput()
         {
 			InitializeComponent();
@@ -197,11 +200,13 @@ namespace LordaLia.SelmeRio
 				return;
 
 			// The test-mode state marks the calculation as a test; CalcViewModel shows any error.
-			var result = (await App.VmCalc.CalculateConsignmentAsync(App.ActualWorkingDate, _cons, App.TestModeState == App.TestModeStateEnum.CtstGeneration)).Result;
+			var calc = await App.VmCalc.CalculateConsignmentAsync(App.ActualWorkingDate, _cons, App.TestModeState == App.TestModeStateEnum.CtstGeneration);
+			var result = calc.Result;
 			if (result != Services.ResultCalculationEnum.Ok)
 			{
 				return;
 			}
+			DocCalc = calc.Context;
 
 			// OK is returned only after a successful calculation; errors keep the dialog open.
 			DialogResult = DialogResult.OK;

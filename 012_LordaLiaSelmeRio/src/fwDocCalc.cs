@@ -19,6 +19,7 @@ namespace LordaLia.SelmeRio
     /// </summary>
     public class fwDocCalc : DockContent, IModuleViewDocument
     {
+        private readonly ComboBox cmbDispatch = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = nameof(Dispatch.Name) };
         private readonly InputRouteViewSimpl ucRoute = new InputRouteViewSimpl { Dock = DockStyle.Top };
         private readonly wInpWagon ucInpWagon = new wInpWagon { Dock = DockStyle.Top };
         private readonly wInpCargo ucInpCargo = new wInpCargo { Dock = DockStyle.Top };
@@ -45,7 +46,7 @@ namespace LordaLia.SelmeRio
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
             buttons.Controls.AddRange(new Control[] { btnCalculate, btnRoute, btnCargo, btnProperties, btnExport, btnPrint });
             // Docked controls are laid out from the last added: the log fills what is left.
-            Controls.AddRange(new Control[] { ucResultLog, ucResultShort, ucResultGeneral, buttons, ucInpCargoWeight, ucInpCargo, ucInpWagon, ucRoute });
+            Controls.AddRange(new Control[] { ucResultLog, ucResultShort, ucResultGeneral, buttons, ucInpCargoWeight, ucInpCargo, ucInpWagon, ucRoute, cmbDispatch });
 
             ucResultLog.Load += (s, e) => { _logLoaded = true; ShowResultLog(); };
             btnCalculate.Click += async (s, e) => await CalculateAsync();
@@ -55,11 +56,26 @@ namespace LordaLia.SelmeRio
             // The report of the first result (with its log) to a file or a printer.
             btnExport.Click += (s, e) => ReportOut(AppViewManager.DocResultReportToFile);
             btnPrint.Click += (s, e) => ReportOut(AppViewManager.DocResultPrint);
-            // The container input belongs to container-load dispatches.
-            btnCargo.Visible = cons.Dispatch is DispatchContainerLargeLoad || cons.Dispatch is DispatchContainerMiddleLoad;
+            // A new dispatch (a copy of the one chosen) sets the consignment's wagons anew.
+            cmbDispatch.Items.AddRange(DispatchViewGroup.AvailableDispatches.ToArray());
+            cmbDispatch.SelectedItem = DispatchViewGroup.AvailableDispatches.FirstOrDefault(p => p.DispatchKey == cons.Dispatch.DispatchKey);
+            cmbDispatch.SelectionChangeCommitted += (s, e) =>
+            {
+                Consignment.Dispatch = ((Dispatch)cmbDispatch.SelectedItem).Clone();
+                ShowInput();
+            };
 
             AppView.ErrorManager.ErrorSource = cons;
             ucRoute.SetRouteHeader(cons.RouteHeader);
+            ShowInput();
+            if (doc != null) ShowResult(doc);
+        }
+
+        private void ShowInput()
+        {
+            var cons = Consignment;
+            // The container input belongs to container-load dispatches.
+            btnCargo.Visible = cons.Dispatch is DispatchContainerLargeLoad || cons.Dispatch is DispatchContainerMiddleLoad;
             ucInpWagon.SetCosignment(cons, cons.Wagons.Items[0]);
             ucInpCargo.SetFilterCargo(cons.Dispatch.GetFilterEtsngCargo(), cons.Dispatch.GetFilterGngCargo());
             // A wagon carries its cargo itself, or in its containers for a container dispatch.
@@ -67,7 +83,6 @@ namespace LordaLia.SelmeRio
             ucInpCargo.CurrentCargo = (wagon.Containers.Count > 0 ? wagon.Containers.Items[0].Cargoes : wagon.Cargoes).Items.FirstOrDefault();
             ucInpCargo.Enabled = ucInpCargo.CurrentCargo != null;
             ucInpCargoWeight.SetConsignment(cons);
-            if (doc != null) ShowResult(doc);
         }
 
         public Consignment Consignment { get; }
@@ -132,7 +147,8 @@ namespace LordaLia.SelmeRio
         {
             using (var frm = new fwCargoContainerLoadInput { Tag = new object[] { Consignment } })
             {
-                frm.ShowDialog(this);
+                if (frm.ShowDialog(this) == DialogResult.OK)
+                    ShowResult(frm.DocCalc);
             }
             AppView.ErrorManager.ErrorSource = Consignment;
             ucInpCargo.CurrentCargo = ucInpCargo.CurrentCargo;

@@ -108,6 +108,17 @@ namespace SelmeRio.Tests.SelmeRio
         }
 
         [Fact]
+        public void ContainerDispatchPutsTheCargoIntoAContainerOfItsKind()
+        {
+            var cons = NewCons(Kyiv, Lviv, 1);
+            var dispatch = LordaLia.SelmeRio.Model.Dispatches.DispatchViewGroup.AvailableDispatches.First(p => p is LordaLia.SelmeRio.Model.Dispatches.DispatchContainerLargeLoad);
+            cons.Dispatch = dispatch.Clone();
+            var container = cons.Wagons.Items[0].Containers.Items[0];
+            Assert.True(cons.Dispatch.FilterContainer(container.RsType));
+            Assert.Equal(11005, container.Cargoes.Items[0].EtsngCode);
+        }
+
+        [Fact]
         public void ConsignmentPropertiesShowItsWagonsAndCargoes()
         {
             using (var frm = AppView.ConsPropertiesShow(NewCons(Kyiv, Lviv, 2).GetLightObject(), System.Drawing.Point.Empty))

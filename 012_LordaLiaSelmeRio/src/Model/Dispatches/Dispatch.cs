@@ -473,7 +473,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
             return rsType != null 
                 && rsType.AllowedDispatch.HasFlag(DispatchTypeId) 
                 && rsType.BoxType != 0 
-                && rsType.BoxType.HasFlag(BoxTypeEnum.Container);
+                && (rsType.BoxType & BoxTypeEnum.Container) != 0;
         }
 
         /// <summary>

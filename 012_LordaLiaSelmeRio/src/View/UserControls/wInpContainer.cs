@@ -43,7 +43,7 @@ namespace LordaLia.SelmeRio.View.UserControls
         {
             if (Dispatch == null) return;
             _cmbRsType.Items.Clear();
-            _cmbRsType.Items.AddRange(App.DsApp.RollingStockTypes.Where(Dispatch.FilterRollingStock).Cast<object>().ToArray());
+            _cmbRsType.Items.AddRange(App.DsApp.RollingStockTypes.Where(Dispatch.FilterContainer).Cast<object>().ToArray());
             _cmbRsType.SelectedItem = CurrentContainer?.RsType;
         }
     }
