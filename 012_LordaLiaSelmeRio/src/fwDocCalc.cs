@@ -34,6 +34,7 @@ namespace LordaLia.SelmeRio
         private readonly Button btnProperties = new Button { Text = "...", AutoSize = true };
         private readonly Button btnExport = new Button { Text = CodeMsg.Cl_AppView_ExportDoc, AutoSize = true };
         private readonly Button btnPrint = new Button { Text = "Print", AutoSize = true };
+        private readonly Button btnMap = new Button { Text = CodeMsg.Cl_ModulesManager_Map, AutoSize = true };
 
         public fwDocCalc(Consignment cons, DocCalcLight doc)
         {
@@ -44,7 +45,7 @@ namespace LordaLia.SelmeRio
             ShowHint = DockState.Document;
 
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
-            buttons.Controls.AddRange(new Control[] { btnCalculate, btnRoute, btnCargo, btnProperties, btnExport, btnPrint });
+            buttons.Controls.AddRange(new Control[] { btnCalculate, btnRoute, btnCargo, btnProperties, btnExport, btnPrint, btnMap });
             // Docked controls are laid out from the last added: the log fills what is left.
             Controls.AddRange(new Control[] { ucResultLog, ucResultShort, ucResultGeneral, buttons, ucInpCargoWeight, ucInpCargo, ucInpWagon, ucRoute, cmbDispatch });
 
@@ -56,6 +57,8 @@ namespace LordaLia.SelmeRio
             // The report of the first result (with its log) to a file or a printer.
             btnExport.Click += (s, e) => ReportOut(AppViewManager.DocResultReportToFile);
             btnPrint.Click += (s, e) => ReportOut(AppViewManager.DocResultPrint);
+            // The calculated route on the map and in its route list.
+            btnMap.Click += (s, e) => App.ViewMap?.MapAddRoute(DocCalc?.CalcResults.FirstOrDefault()?.Route);
             // A new dispatch (a copy of the one chosen) sets the consignment's wagons anew.
             cmbDispatch.Items.AddRange(DispatchViewGroup.AvailableDispatches.ToArray());
             cmbDispatch.SelectedItem = DispatchViewGroup.AvailableDispatches.FirstOrDefault(p => p.DispatchKey == cons.Dispatch.DispatchKey);
