@@ -57,30 +57,31 @@ INSERT INTO RwAdmin VALUES (22, 22, 'Ukrainian Railways', 'UZ', 'UZ');
 INSERT INTO RwAdmin VALUES (25, 25, 'Latvian Railway', 'LDZ', 'LDZ');
 INSERT INTO RwAdmin VALUES (51, 51, 'Polish State Railways', 'PKP', 'PKP');
 
+-- RoadId is the road code the map data and the junction colours use.
 CREATE TABLE Road (RoadId INTEGER PRIMARY KEY, CountryId INTEGER, RwAdminId INTEGER, Name TEXT,
   Abbreviation TEXT);
-INSERT INTO Road VALUES (1, 22, 22, 'South-Western', 'SW');
-INSERT INTO Road VALUES (2, 22, 22, 'Lviv', 'LV');
-INSERT INTO Road VALUES (3, 21, 21, 'Belarusian', 'BEL');
-INSERT INTO Road VALUES (4, 20, 20, 'Moscow', 'MSK');
-INSERT INTO Road VALUES (5, 51, 51, 'PKP PLK', 'PLK');
-INSERT INTO Road VALUES (6, 25, 25, 'Latvian', 'LDZ');
+INSERT INTO Road VALUES (32, 22, 22, 'South-Western', 'SW');
+INSERT INTO Road VALUES (35, 22, 22, 'Lviv', 'LV');
+INSERT INTO Road VALUES (13, 21, 21, 'Belarusian', 'BEL');
+INSERT INTO Road VALUES (17, 20, 20, 'Moscow', 'MSK');
+INSERT INTO Road VALUES (51, 51, 51, 'PKP PLK', 'PLK');
+INSERT INTO Road VALUES (9, 25, 25, 'Latvian', 'LDZ');
 
 -- StationId is the 6-digit code. ObjectType 0 is a station, other values are other points.
 CREATE TABLE Station (StationId TEXT PRIMARY KEY, RoadId INTEGER, RegionId INTEGER, Name TEXT,
   IsPort BOOL, StnServiceMask INTEGER, StnServiceText TEXT, IsExport BOOL, ObjectType INT);
-INSERT INTO Station VALUES ('320005', 1, 1, 'KYIV-TOVARNYI', 0, 15, 'W, Wc, C5, C40', 0, 0);
-INSERT INTO Station VALUES ('321300', 1, 1, 'DARNYTSIA', 0, 3, 'W, Wc', 0, 0);
-INSERT INTO Station VALUES ('322100', 1, 1, 'FASTIV', 0, 1, 'W', 0, 0);
-INSERT INTO Station VALUES ('370002', 2, 2, 'LVIV', 0, 15, 'W, Wc, C5, C40', 0, 0);
-INSERT INTO Station VALUES ('370001', 2, 2, 'IZOV (EXP.)', 0, 0, '', 1, 0);
-INSERT INTO Station VALUES ('324106', 1, 1, 'HORODYSHCHE (EXP.)', 0, 0, '', 1, 0);
-INSERT INTO Station VALUES ('140007', 3, 3, 'MINSK-SORTIROVOCHNY', 0, 11, 'W, Wc, C40', 0, 0);
-INSERT INTO Station VALUES ('130007', 3, 4, 'BREST-TSENTRALNY', 0, 9, 'W, C40', 1, 0);
-INSERT INTO Station VALUES ('181102', 4, 5, 'MOSKVA-TOVARNAYA', 0, 9, 'W, C40', 0, 0);
-INSERT INTO Station VALUES ('195007', 4, 5, 'KUNTSEVO II', 0, 1, 'W', 0, 0);
-INSERT INTO Station VALUES ('511005', 5, 6, 'HRUBIESZOW LHS', 0, 0, '', 0, 0);
-INSERT INTO Station VALUES ('090007', 6, 7, 'RIGA-KRASTS', 1, 0, '', 0, 0);
+INSERT INTO Station VALUES ('320005', 32, 1, 'KYIV-TOVARNYI', 0, 15, 'W, Wc, C5, C40', 0, 0);
+INSERT INTO Station VALUES ('321300', 32, 1, 'DARNYTSIA', 0, 3, 'W, Wc', 0, 0);
+INSERT INTO Station VALUES ('322100', 32, 1, 'FASTIV', 0, 1, 'W', 0, 0);
+INSERT INTO Station VALUES ('370002', 35, 2, 'LVIV', 0, 15, 'W, Wc, C5, C40', 0, 0);
+INSERT INTO Station VALUES ('370001', 35, 2, 'IZOV (EXP.)', 0, 0, '', 1, 0);
+INSERT INTO Station VALUES ('324106', 32, 1, 'HORODYSHCHE (EXP.)', 0, 0, '', 1, 0);
+INSERT INTO Station VALUES ('140007', 13, 3, 'MINSK-SORTIROVOCHNY', 0, 11, 'W, Wc, C40', 0, 0);
+INSERT INTO Station VALUES ('130007', 13, 4, 'BREST-TSENTRALNY', 0, 9, 'W, C40', 1, 0);
+INSERT INTO Station VALUES ('181102', 17, 5, 'MOSKVA-TOVARNAYA', 0, 9, 'W, C40', 0, 0);
+INSERT INTO Station VALUES ('195007', 17, 5, 'KUNTSEVO II', 0, 1, 'W', 0, 0);
+INSERT INTO Station VALUES ('511005', 51, 6, 'HRUBIESZOW LHS', 0, 0, '', 0, 0);
+INSERT INTO Station VALUES ('090007', 9, 7, 'RIGA-KRASTS', 1, 0, '', 0, 0);
 
 -- Type holds BoxTypeEnum flags (Wagon 1, Locomotive 2, ContainerLarge 4, ContainerMiddle 8,
 -- ContainerSmall 16, Platform 32, Hopper 64, Transporter 128, Refrigerator 256, Tank 512,

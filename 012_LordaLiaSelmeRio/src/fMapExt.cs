@@ -1,5 +1,8 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
+using LordaLia.Map.GartaRa.Common;
+using LordaLia.SelmeRio.DataModel;
 using LordaLia.SelmeRio.Modules;
 using LordaLia.SelmeRio.View;
 using LordaLia.SelmeRio.View.Map;
@@ -27,6 +30,7 @@ namespace LordaLia.SelmeRio
             {
                 map.InnerControl.Dock = DockStyle.Fill;
                 Controls.Add(map.InnerControl);
+                Controls.Add(MapTools(map));
                 _mngLayouts = new MapLayoutMenuManager(_mnLayouts, App.ViewMap);
                 MapEvents(map, true);
                 Load += (s, e) => _mngLayouts.DefaultLayoutShow();
@@ -38,6 +42,56 @@ namespace LordaLia.SelmeRio
                 Controls.Add(new Label { Text = CodeMsg.fMapExt_MapModuleErr, Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter });
             }
             FormClosed += (s, e) => App.MngModules?.RemoveView(ModulesTypeEnum.Map, Name);
+        }
+
+        /// <summary>
+        /// The map's own settings: station captions, junction colouring, one road highlighted,
+        /// navigator, centre marker and the map objects' layers; a route put in by clicks (start,
+        /// via, end) opens in a new calculation document.
+        /// </summary>
+        private ToolStrip MapTools(ITMSoftMap map)
+        {
+            var vwMap = App.ViewMap;
+            var cmbCaption = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+            cmbCaption.Items.AddRange(Enum.GetValues(typeof(CaptionStyleEnum)).Cast<object>().ToArray());
+            cmbCaption.SelectedIndexChanged += (s, e) => map.StationsCaptionStyle = (CaptionStyleEnum)cmbCaption.SelectedItem;
+            var cmbJunction = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+            cmbJunction.Items.AddRange(Enum.GetValues(typeof(JunctionStyleEnum)).Cast<object>().ToArray());
+            cmbJunction.SelectedItem = map.JunctionStyle;
+            cmbJunction.SelectedIndexChanged += (s, e) => map.JunctionStyle = (JunctionStyleEnum)cmbJunction.SelectedItem;
+            // The roads are coloured in the ByRoad style: the one chosen stands out.
+            var cmbRoad = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+            cmbRoad.ComboBox.DisplayMember = nameof(Road.Name);
+            cmbRoad.Items.Add(string.Empty);
+            cmbRoad.Items.AddRange(App.DsApp.Roads.Cast<object>().ToArray());
+            cmbRoad.SelectedIndexChanged += (s, e) => vwMap.RoadIdSelected = (cmbRoad.SelectedItem as Road)?.RoadId ?? 0;
+            var btnNavigator = new ToolStripButton("Navigator") { CheckOnClick = true, Checked = map.NavigatorVisible };
+            btnNavigator.CheckedChanged += (s, e) => map.NavigatorVisible = btnNavigator.Checked;
+            var btnCenter = new ToolStripButton("+") { CheckOnClick = true, Checked = map.CenterVisible };
+            btnCenter.CheckedChanged += (s, e) => map.CenterVisible = btnCenter.Checked;
+            var btnLayers = new ToolStripButton(CodeMsg.fMapGuideSearch_AllObjects) { CheckOnClick = true, Checked = vwMap.LayersVisibleCntrl.Visible };
+            btnLayers.CheckedChanged += (s, e) => vwMap.LayersVisibleCntrl.Visible = btnLayers.Checked;
+            var btnRoute = new ToolStripButton(CodeMsg.Cl_Map_RouteStart);
+            btnRoute.Click += (s, e) => map.RouteInputState = InputRouteStateEnum.RouteBegin;
+            var btnRouteCons = new ToolStripButton(CodeMsg.fwDocCalc_New);
+            btnRouteCons.Click += (s, e) => RouteConsShow(vwMap.GetRouteHeaderFromMap());
+            var btnClear = new ToolStripButton("X");
+            btnClear.Click += (s, e) => { vwMap.ClearHighlights(); map.ClearCreatingRoute(); };
+            var tools = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Renderer = AppView.ViewRenderer };
+            tools.Items.AddRange(new ToolStripItem[] { cmbCaption, cmbJunction, cmbRoad, btnNavigator, btnCenter, btnLayers, new ToolStripSeparator(), btnRoute, btnRouteCons, btnClear });
+            return tools;
+        }
+
+        private static void RouteConsShow(LordaLia.SelmeRio.Model.Serialization.RouteHeaderConsLight header)
+        {
+            if (header == null)
+            {
+                MessageBox.Show(AppView.GetAppMainForm(), CodeMsg.fMapExt_InputErr, CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            var cons = App.DsApp.GetNewConsignmentFromProfile().GetLightObject();
+            cons.RouteHeader = header;
+            AppView.ConsInputShow(cons, null);
         }
 
         private void MapEvents(ITMSoftMap map, bool add)
