@@ -395,6 +395,8 @@ namespace LordaLia.SelmeRio {
                 cerImporter.Start();
                 cerImporter.WaitForExit();
                 rc = cerImporter.ExitCode;
+                // A Unix exit status is one byte: CerImporter's -2 arrives as 254.
+                if (Environment.OSVersion.Platform == PlatformID.Unix && rc > 127) rc -= 256;
 
                 // Перед установкой ЛК удаляем ЛК, т.к. если в ЛС  2 ЛК, то приложение запускаает ЛК из ЛК
                 if (rc == (int)LicenseKeyAnswersEnum.SucceededExecution) {

@@ -107,10 +107,14 @@ namespace SelmeRio.Tests.SelmeRio
             try
             {
                 Assert.NotEqual(0, App.AppLicenseProv.LicenseInstall(key, "pwd"));
+                // any other file goes to CerImporter, which refuses what is no certificate
+                File.Move(key, Path.ChangeExtension(key, ".pfx"));
+                Assert.True(App.AppLicenseProv.LicenseInstall(Path.ChangeExtension(key, ".pfx"), "pwd") < 0);
             }
             finally
             {
                 File.Delete(key);
+                File.Delete(Path.ChangeExtension(key, ".pfx"));
             }
             Assert.Null(App.AppLicenseProv.AppLic);
             Assert.False(App.MngModules.IsLicensed(LordaLia.SelmeRio.Modules.ModulesTypeEnum.Update));
