@@ -35,6 +35,8 @@ namespace LordaLia.SelmeRio
         private readonly Button btnExport = new Button { Text = CodeMsg.Cl_AppView_ExportDoc, AutoSize = true };
         private readonly Button btnPrint = new Button { Text = "Print", AutoSize = true };
         private readonly Button btnMap = new Button { Text = CodeMsg.Cl_ModulesManager_Map, AutoSize = true };
+        private readonly Button btnSave = new Button { Text = CodeMsg.Common_Save, AutoSize = true };
+        private readonly Button btnTemplate = new Button { Text = "Template", AutoSize = true };
 
         public fwDocCalc(Consignment cons, DocCalcLight doc)
         {
@@ -45,7 +47,7 @@ namespace LordaLia.SelmeRio
             ShowHint = DockState.Document;
 
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
-            buttons.Controls.AddRange(new Control[] { btnCalculate, btnRoute, btnCargo, btnProperties, btnExport, btnPrint, btnMap });
+            buttons.Controls.AddRange(new Control[] { btnCalculate, btnRoute, btnCargo, btnProperties, btnSave, btnTemplate, btnExport, btnPrint, btnMap });
             // Docked controls are laid out from the last added: the log fills what is left.
             Controls.AddRange(new Control[] { ucResultLog, ucResultShort, ucResultGeneral, buttons, ucInpCargoWeight, ucInpCargo, ucInpWagon, ucRoute, cmbDispatch });
 
@@ -57,6 +59,8 @@ namespace LordaLia.SelmeRio
             // The report of the first result (with its log) to a file or a printer.
             btnExport.Click += (s, e) => ReportOut(AppViewManager.DocResultReportToFile);
             btnPrint.Click += (s, e) => ReportOut(AppViewManager.DocResultPrint);
+            btnSave.Click += (s, e) => DocSave();
+            btnTemplate.Click += (s, e) => TemplateSave();
             // The calculated route on the map and in its route list.
             btnMap.Click += (s, e) => App.ViewMap?.MapAddRoute(DocCalc?.CalcResults.FirstOrDefault()?.Route);
             // A new dispatch (a copy of the one chosen) sets the consignment's wagons anew.
@@ -156,6 +160,24 @@ namespace LordaLia.SelmeRio
             AppView.ErrorManager.ErrorSource = Consignment;
             ucInpCargo.CurrentCargo = ucInpCargo.CurrentCargo;
             ucInpCargoWeight.SetConsignment(Consignment);
+        }
+
+        /// <summary>The calculated document into the archive, under a name and description asked for.</summary>
+        private void DocSave()
+        {
+            if (DocCalc == null) return;
+            var header = new DocHeader(Text, string.Empty);
+            if (AppView.DocHeaderEditShow(header, 0) != DialogResult.OK) return;
+            var item = new DocArchiveTitleElement(DocCalc) { Name = header.Name, Description = header.Description };
+            MessageBox.Show(this, App.VmDocArchive.TryDocArchiveAdd(item) ? CodeMsg.fwDocCalc_DocSavedSuccessfully : CodeMsg.fwDocCalc_DocAlreadySaved,
+                Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>The consignment as a template, under a name asked for (a template saved before is refused).</summary>
+        private void TemplateSave()
+        {
+            using (var frm = AppView.ConsSavePromptedShow(new ConsTitleElement(Consignment.GetLightObject()), 0, Text))
+                if (frm.ResultConsTitle != null) AppViewManager.TryConsTemplateAdd(frm.ResultConsTitle);
         }
 
         private void ReportOut(Action<ConsLight, ConsCalcResult, ResultShortViewElement, bool, System.Drawing.Point> output)
