@@ -34,6 +34,7 @@ namespace LordaLia.SelmeRio
         private readonly CheckBox chkServicesOR = new CheckBox { Text = "OR", AutoSize = true, Checked = true };
         private readonly DataGridView dgvStations = new DataGridView();
         private readonly Label lblCount = new Label { Dock = DockStyle.Bottom, Height = 20 };
+        private readonly Button btnMap = new Button { Text = CodeMsg.Cl_ModulesManager_Map, AutoSize = true };
         private readonly ErrorProvider errorProvider = new ErrorProvider();
 
         public fwStnSearchExt()
@@ -63,7 +64,7 @@ namespace LordaLia.SelmeRio
                 NewLabel(ControlMsg.Common_Station), txtSearch, chkAllOccurrences,
                 NewLabel(CodeMsg.Common_RwAdmin), cmbRwAdmin, NewLabel(CodeMsg.Common_Road), cmbRoad,
                 NewLabel(CodeMsg.Common_StnPort), cmbPort, NewLabel(CodeMsg.Common_StnExport), cmbExp,
-                NewLabel("ESR"), txtRanges, clbServices, chkServicesOR
+                NewLabel("ESR"), txtRanges, clbServices, chkServicesOR, btnMap
             });
             pnlFilter.SetFlowBreak(cmbExp, true);
 
@@ -106,6 +107,12 @@ namespace LordaLia.SelmeRio
             txtRanges.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) ApplyFilter(); };
             clbServices.ItemCheck += (s, e) => BeginInvoke(new Action(ApplyFilter));
             chkServicesOR.CheckedChanged += (s, e) => ApplyFilter();
+            // The stations found are marked on the map, the one double-clicked as the main one.
+            btnMap.Click += (s, e) => App.ViewMap?.ShowMarkStations(FoundStations.ToArray());
+            dgvStations.CellDoubleClick += (s, e) =>
+            {
+                if (e.RowIndex >= 0) App.ViewMap?.ShowMarkStations(FoundStations.ToArray(), FoundStations[e.RowIndex]);
+            };
             FormClosed += (s, e) =>
             {
                 AppView.SessionView.SizefwStnSearchExt = Size;
