@@ -75,10 +75,23 @@ namespace LordaLia.SelmeRio
             btnRoute.Click += (s, e) => map.RouteInputState = InputRouteStateEnum.RouteBegin;
             var btnRouteCons = new ToolStripButton(CodeMsg.fwDocCalc_New);
             btnRouteCons.Click += (s, e) => RouteConsShow(vwMap.GetRouteHeaderFromMap());
+            // The routes on the map (MapRouteList's roots) in their colours: shown or hidden, deleted.
+            var btnRoutes = new ToolStripDropDownButton(CodeMsg.Common_Route);
+            btnRoutes.DropDownOpening += (s, e) =>
+            {
+                btnRoutes.DropDownItems.Clear();
+                foreach (var item in vwMap.MapRouteList.Where(p => p.IsRootItem()).ToList())
+                {
+                    var mnRoute = new ToolStripMenuItem(item.Name) { CheckOnClick = true, Checked = item.Visible, ForeColor = item.Color, ToolTipText = item.ToolTip };
+                    mnRoute.CheckedChanged += (s2, e2) => item.Visible = mnRoute.Checked;
+                    btnRoutes.DropDownItems.Add(mnRoute);
+                    btnRoutes.DropDownItems.Add(new ToolStripMenuItem(CodeMsg.Common_Delete, null, (s2, e2) => vwMap.RemoveMapRouteListViewItem(item)));
+                }
+            };
             var btnClear = new ToolStripButton("X");
             btnClear.Click += (s, e) => { vwMap.ClearHighlights(); map.ClearCreatingRoute(); };
             var tools = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Renderer = AppView.ViewRenderer };
-            tools.Items.AddRange(new ToolStripItem[] { cmbCaption, cmbJunction, cmbRoad, btnNavigator, btnCenter, btnLayers, new ToolStripSeparator(), btnRoute, btnRouteCons, btnClear });
+            tools.Items.AddRange(new ToolStripItem[] { cmbCaption, cmbJunction, cmbRoad, btnNavigator, btnCenter, btnLayers, new ToolStripSeparator(), btnRoute, btnRouteCons, btnRoutes, btnClear });
             return tools;
         }
 
