@@ -19,7 +19,6 @@ namespace DynamicTypeDescriptor
         private object _value;
         private TypeConverter _converter;
         private Type _converterType;
-        private AttributeCollection _attributes;
 
         public PropertyDescriptor(System.ComponentModel.PropertyDescriptor inner)
             : base(inner.Name, inner.Attributes.Cast<Attribute>().ToArray())
@@ -42,12 +41,6 @@ namespace DynamicTypeDescriptor
 
         private T GetAttribute<T>() where T : Attribute => (T)Attributes.Get(typeof(T));
 
-        /// <summary>
-        /// One collection for the descriptor's life: the base makes a new one from the first
-        /// attributes whenever TypeDescriptor's metadata changes, which would drop those added.
-        /// </summary>
-        public override AttributeCollection Attributes => _attributes ?? (_attributes = base.Attributes);
-
         public override string DisplayName => GetAttribute<DisplayNameAttribute>()?.DisplayName ?? Name;
 
         public override string Category => GetAttribute<CategoryAttribute>()?.Category ?? CategoryAttribute.Default.Category;
@@ -62,12 +55,12 @@ namespace DynamicTypeDescriptor
 
         public override Type PropertyType => _propertyType;
 
-        /// <summary>The converter the last TypeConverterAttribute added names, else the property type's.</summary>
+        /// <summary>The converter the TypeConverterAttribute names now, else the property type's.</summary>
         public override TypeConverter Converter
         {
             get
             {
-                var attr = Attributes.OfType<TypeConverterAttribute>().LastOrDefault();
+                var attr = GetAttribute<TypeConverterAttribute>();
                 var type = attr == null ? null : Type.GetType(attr.ConverterTypeName);
                 if (type == null) return _inner?.Converter ?? System.ComponentModel.TypeDescriptor.GetConverter(_propertyType);
                 if (_converter == null || _converterType != type)
