@@ -74,6 +74,7 @@ namespace LordaLia.Update.AppUpdateClient
 
                         // WinVerifyTrust verifies signatures as specified by the GUID and Wintrust_Data.
                         result = WinVerifyTrust(IntPtr.Zero, pGuid, pWVTData);
+                        Marshal.FreeHGlobal(wvtData.pFile);
                         // Returning inside the using blocks still disposes all three objects, in
                         // reverse order, after the result has been read.
                         return result;

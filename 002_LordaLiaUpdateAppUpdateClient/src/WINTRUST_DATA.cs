@@ -17,8 +17,8 @@ namespace LordaLia.Update.AppUpdateClient
         public RevocationCheckFlags fdwRevocationChecks;
         public UnionChoice dwUnionChoice;
         /// <summary>
-        /// The WINTRUST_FILE_INFO copied to unmanaged memory; it lives as long as the process, since
-        /// WinVerifyTrust only borrows it for the call.
+        /// The WINTRUST_FILE_INFO copied to unmanaged memory (HGlobal); WinVerifyTrust only borrows it
+        /// for the call, after which the caller frees it.
         /// </summary>
         public IntPtr pFile;
         public StateAction dwStateAction;

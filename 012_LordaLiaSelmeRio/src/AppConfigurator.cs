@@ -597,8 +597,9 @@ namespace LordaLia.SelmeRio
         {
             // Mono serializes no value for a setting still at its default or never read, and its provider
             // writes those empty; setting each value again has it written as it stands.
-            foreach (SettingsPropertyValue value in Settings.Default.PropertyValues)
-                value.PropertyValue = value.PropertyValue;
+            if (Type.GetType("Mono.Runtime") != null)
+                foreach (SettingsPropertyValue value in Settings.Default.PropertyValues)
+                    value.PropertyValue = value.PropertyValue;
             Settings.Default.Save();
         }
 

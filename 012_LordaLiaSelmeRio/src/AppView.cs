@@ -283,13 +283,6 @@ namespace LordaLia.SelmeRio
                 ToastNotificationShow(CodeMsg.Cl_AppView_RateUpdatedErr + "\r\n" + error, CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
 
-        // The members below open screens that are not in the program yet (consignment
-        // documents); until they are, they open nothing.
-
-
-
-
-
 
         /// <summary>Opens the consignment of a template file (.rwc) in a new calculation document.</summary>
         public static void ConsInputShow(string path)

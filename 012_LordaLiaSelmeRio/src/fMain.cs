@@ -183,9 +183,10 @@ namespace LordaLia.SelmeRio
             App.MngModules.ModuleMapShow();
             // A file given at start (-f name.rwc|.rwd) opens as one passed on by another instance.
             StartupArg startDoc = App.StartupArgs.Find("F");
-            if (startDoc.IsNotEmpty && System.IO.Path.GetExtension((string)startDoc.ParamValue) == ".rwc")
+            string startExtension = startDoc.IsNotEmpty ? System.IO.Path.GetExtension((string)startDoc.ParamValue) : null;
+            if (startExtension == ".rwc")
                 AppView.ConsInputShow((string)startDoc.ParamValue);
-            else if (startDoc.IsNotEmpty)
+            else if (startExtension == ".rwd")
                 AppView.DocCalcFromFileShow((string)startDoc.ParamValue);
             App.LogSave(AppLoggingEnum.Application, Name, "Loaded");
             App.SplashCloseAction = null;

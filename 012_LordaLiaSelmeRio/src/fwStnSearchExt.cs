@@ -111,7 +111,8 @@ namespace LordaLia.SelmeRio
             btnMap.Click += (s, e) => App.ViewMap?.ShowMarkStations(FoundStations.ToArray());
             dgvStations.CellDoubleClick += (s, e) =>
             {
-                if (e.RowIndex >= 0) App.ViewMap?.ShowMarkStations(FoundStations.ToArray(), FoundStations[e.RowIndex]);
+                // The rows may be sorted: the station is found by its code.
+                if (e.RowIndex >= 0) App.ViewMap?.ShowMarkStations(FoundStations.ToArray(), FoundStations.First(p => p.StnId == (string)dgvStations.Rows[e.RowIndex].Cells["StnId"].Value));
             };
             FormClosed += (s, e) =>
             {

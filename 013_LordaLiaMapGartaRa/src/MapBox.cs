@@ -23,6 +23,7 @@ namespace LordaLia.Map.GartaRa
         private Point _dragStart;
         private Point _dragOffset;
         private bool _dragging;
+        private bool _panned;
 
         public event MapZoomHandler MapZoomChanged;
 
@@ -151,7 +152,8 @@ namespace LordaLia.Map.GartaRa
                 _dragging = false;
                 var offset = new Point(e.X - _dragStart.X, e.Y - _dragStart.Y);
                 _dragOffset = Point.Empty;
-                if (offset != Point.Empty)
+                _panned = offset != Point.Empty;
+                if (_panned)
                 {
                     var center = _map.Center;
                     _map.Center = new Coordinate(center.X - offset.X * _map.PixelWidth, center.Y + offset.Y * _map.PixelHeight);
@@ -159,6 +161,13 @@ namespace LordaLia.Map.GartaRa
                 }
             }
             base.OnMouseUp(e);
+        }
+
+        // The click that ends a pan is no click on the map.
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            if (_panned) { _panned = false; return; }
+            base.OnMouseClick(e);
         }
 
         protected override void Dispose(bool disposing)

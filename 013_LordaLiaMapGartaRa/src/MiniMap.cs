@@ -24,10 +24,8 @@ namespace LordaLia.Map.GartaRa
         }
 
         /// <summary>
-        /// The frame of the visible part, in pixels of this control.
+        /// Sets the frame of the visible part, in pixels of this control.
         /// </summary>
-        public Rectangle ActiveRectangle => _activeRectangle;
-
         public void SetNextActiveRectangle(Rectangle rect)
         {
             _activeRectangle = rect;

@@ -81,14 +81,10 @@ namespace LordaLia.Map.GartaRa
             if (storageFileInfo != null)
             {
                 var dbfInfo = _storageManager.GetFileInfo(Path.ChangeExtension(storageFileInfo.FullName, ".dbf"));
-                var shpStream = _storageManager.GetFile(storageFileInfo);
-                var dbfStream = _storageManager.GetFile(dbfInfo);
-                if (shpStream == null || dbfStream == null)
-                    return null;
-                using (shpStream)
-                using (dbfStream)
+                using (var shpStream = _storageManager.GetFile(storageFileInfo))
+                using (var dbfStream = _storageManager.GetFile(dbfInfo))
                 {
-                    return new ShapeFile(storageFileInfo.FullName, shpStream, dbfStream);
+                    return shpStream == null || dbfStream == null ? null : new ShapeFile(storageFileInfo.FullName, shpStream, dbfStream);
                 }
             }
 

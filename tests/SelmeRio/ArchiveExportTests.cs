@@ -72,11 +72,14 @@ namespace SelmeRio.Tests.SelmeRio
         }
 
         [Fact]
-        public async Task TemplateIsSavedRenamedAndDeleted()
+        public void TemplateIsSavedRenamedAndDeleted()
         {
             var vm = App.VmDocArchive;
             var module = (ModuleArchive)App.MngModules.GetModule(ModulesTypeEnum.Archive);
-            var (cons, doc) = await Calculated();
+            var newCons = App.DsApp.GetNewConsignmentFromProfile();
+            newCons.RouteHeader.StationFrom = App.DsApp.GetStation("320005");
+            newCons.RouteHeader.StationTo = App.DsApp.GetStation("370002");
+            var cons = newCons.GetLightObject();
             {
                 var item = new ConsTitleElement(cons) { Name = "T1" };
                 Assert.True(vm.TryConsTemplateAdd(item));

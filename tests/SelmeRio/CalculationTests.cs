@@ -119,7 +119,7 @@ namespace SelmeRio.Tests.SelmeRio
         }
 
         [Fact]
-        public void ConsignmentPropertiesShowItsWagonsAndCargoes()
+        public void ConsignmentPropertiesOpenForAConsignmentWithCargo()
         {
             using (var frm = AppView.ConsPropertiesShow(NewCons(Kyiv, Lviv, 2).GetLightObject(), System.Drawing.Point.Empty))
             {

@@ -8,8 +8,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using ColorMine.ColorSpaces;
-using ColorMine.ColorSpaces.Comparisons;
 using GeoAPI.Geometries;
 using LordaLia.Map.GartaRa;
 using LordaLia.Map.GartaRa.Common;
@@ -94,11 +92,11 @@ namespace SelmeRio.Tests.SelmeRio
             return ImagePoint(view, lonLat.X, lonLat.Y);
         }
 
-        /// <summary>A click of the user on the map: button down and click at one point.</summary>
+        /// <summary>A click of the user on the map: button down, up and click at one point.</summary>
         private static void Click(MapView view, Point point, MouseButtons button = MouseButtons.Left)
         {
             var e = new MouseEventArgs(button, 1, point.X, point.Y, 0);
-            foreach (var name in new[] { "OnMouseDown", "OnMouseClick" })
+            foreach (var name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
                 typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view.Map.InnerControl, new object[] { e });
         }
 
@@ -317,22 +315,6 @@ namespace SelmeRio.Tests.SelmeRio
             again.TemplateDelete(restored);
             again.UnloadLayers();
             Assert.Empty(CreateView("*").GuideMap.Templates);
-        }
-    }
-
-    /// <summary>The rule the map's captions take their colour by (SharpMapAdapter.GetTextColor).</summary>
-    public class MapTextColourTests
-    {
-        [Fact]
-        public void CieDe2000KeepsWhiteAndBlackAHundredApart()
-        {
-            var comp = new CieDe2000Comparison();
-            var black = new Rgb { R = 0, G = 0, B = 0 };
-            var white = new Rgb { R = 255, G = 255, B = 255 };
-            var navy = new Rgb { R = 0, G = 0, B = 128 };
-            Assert.Equal(100.0, comp.Compare(black, white), 2);
-            Assert.Equal(0.0, comp.Compare(navy, navy), 6);
-            Assert.True(comp.Compare(navy, white) > comp.Compare(navy, black));
         }
     }
 }

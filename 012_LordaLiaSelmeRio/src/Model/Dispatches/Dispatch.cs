@@ -140,6 +140,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
             /// Отправка по плану формирования
             /// </summary>
             TrainFormation = 16,
+            // Categories the dispatches name that the list above does not hold; placeholder numbers.
             MiddleContainerLoad = 17,
             MiddleContainerEmpty = 18,
             LocomotiveLoaded = 19,

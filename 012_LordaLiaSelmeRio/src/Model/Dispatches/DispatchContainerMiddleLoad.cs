@@ -129,7 +129,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
             // A consignor's route takes precedence over anything the wagons contain.
             if (Parameters.IsConsignorsRoute)
             {
-                return (int) DispathCategoryContractsEnum.Route;
+                return (int) DispathCategoryContractsEnum.ContainerRoute;
             }
             // Without a consignment the category cannot be read from contents.
             if (Parent == null)

@@ -81,6 +81,8 @@ namespace LordaLia.SelmeRio.View.UserControls
         {
             if (_currentCargo == null) return;
             int.TryParse(_txtEtsng.Text.Trim(), out var code);
+            // Leaving the box unchanged keeps what was chosen for the cargo (GNG, danger).
+            if (code == _currentCargo.EtsngCode) return;
             var etsng = code > 0 && (EtsngFilter == null || EtsngFilter(code)) ? App.DsApp.GetEtsng(0, code) : null;
             _currentCargo.SetEtsng(etsng);
             // The GNG code follows the ETSNG code: the first one the directory gives for it.

@@ -30,9 +30,11 @@ namespace LordaLia.SelmeRio.View.UserControls
 
         public void SetConsignment(Consignment cons)
         {
-            Consignment = cons;
+            // The boxes take the consignment's values without writing them back to it.
+            Consignment = null;
             _numWagons.Value = Math.Max(1, cons.Wagons.Count);
             _numWeight.Value = (decimal)cons.Wagons.Items.Sum(w => w.Cargoes.GetTotalWeight() + w.Containers.Items.Sum(c => c.Cargoes.GetTotalWeight()));
+            Consignment = cons;
         }
 
         /// <summary>The total weight is shared out evenly over the wagons' cargo, or their containers' cargo.</summary>

@@ -47,10 +47,7 @@ namespace Owl.Windows.Forms
                 paintParts & ~DataGridViewPaintParts.ContentForeground);
 
             bool selected = (cellState & DataGridViewElementStates.Selected) != 0;
-            var flags = TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis;
-            var align = cellStyle.Alignment.GetAlignment();
-            if (align == StringAlignment.Center) flags |= TextFormatFlags.HorizontalCenter;
-            else if (align == StringAlignment.Far) flags |= TextFormatFlags.Right;
+            var flags = DataGridViewExt.GetTextFormatFlags(cellStyle.Alignment) | TextFormatFlags.EndEllipsis;
             DataGridViewExt.DrawTextWithImage(graphics, cellBounds, cellStyle.Padding, TextImageGap, formattedValue?.ToString(), cellStyle.Font,
                 selected ? cellStyle.SelectionForeColor : cellStyle.ForeColor, flags, Image, ImageAlign);
         }
