@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Configuration;
 using System.Drawing;
 using System.Globalization;
@@ -122,6 +123,7 @@ namespace LordaLia.SelmeRio
         }
 
         //не доступны пользователю
+        [Browsable(false)]
         public bool DeveloperModeEnabled
         {
             get { return _developerModeEnabled; }
@@ -130,6 +132,7 @@ namespace LordaLia.SelmeRio
 
         private bool _developerModeEnabled;
 
+        [Browsable(false)]
         public bool TestModeEnabled
         {
             get { return _testModeEnabled; }
@@ -141,6 +144,7 @@ namespace LordaLia.SelmeRio
         /// <summary>
         /// Lets the consignment input offer the .ctst test generation outside the tariff test mode.
         /// </summary>
+        [Browsable(false)]
         public bool TariffTestCreateModeEnabled { get; set; }
 
         //доступны пользователю

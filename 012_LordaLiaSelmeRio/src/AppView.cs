@@ -54,6 +54,25 @@ namespace LordaLia.SelmeRio
 
         public static AddInMenuManager MainAddInMenu { get; set; }
 
+        /// <summary>
+        /// A view's commands in the main menu's add-in area, registered when the view loads and
+        /// removed when it closes, as fConsTemplates does with its own; fMain shows the area while
+        /// the view is active.
+        /// </summary>
+        public static void MainAddInMenuRegister(Form view, params ToolStripItem[] items)
+        {
+            var source = new ContextMenuStrip();
+            source.Items.AddRange(items);
+            view.Load += (s, e) =>
+            {
+                var area = new MenuArea(view.Name, source);
+                MainAddInMenu.AddMenu(area);
+                area.Create();
+                view.FormClosing += (s2, e2) => MainAddInMenu.RemoveMenu(area);
+            };
+            view.FormClosed += (s, e) => source.Dispose();
+        }
+
         public static InputErrorManager ErrorManager => _errorManager;
 
         public static ToolStripProfessionalRenderer ViewRenderer => _viewRenderer ?? (_viewRenderer = new ToolStripProfessionalRenderer(new CustomProfessionalColors()));
@@ -96,6 +115,13 @@ namespace LordaLia.SelmeRio
         {
             MessageBox.Show(GetAppMainForm(),
                 $"{CodeMsg.Cl_ModulesManager_Module} \"{module?.DisplayName}\" {CodeMsg.Cl_ModulesManager_NotInstalled}\r\n{CodeMsg.Cl_ModulesManager_Contact}",
+                CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>What a module without its licence refuses: the module as the licence screen shows it, forbidden.</summary>
+        public static void ModuleNotLicensedShow(ModuleBase module)
+        {
+            MessageBox.Show(GetAppMainForm(), $"{module?.DisplayName} ({CodeMsg.fAboutLicense_Forbidden})\r\n{CodeMsg.Cl_ModulesManager_Contact}",
                 CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 

@@ -7,6 +7,7 @@ using LordaLia.SelmeRio.Model.Serialization;
 using LordaLia.SelmeRio.Modules;
 using LordaLia.SelmeRio.Properties;
 using LordaLia.SelmeRio.View;
+using LordaLia.SelmeRio.View.UserControls;
 using LordaLia.SelmeRio.View.ViewModel;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -42,31 +43,34 @@ namespace LordaLia.SelmeRio
                 BackgroundColor = System.Drawing.SystemColors.Window,
                 DataSource = docArchiveBindingSource
             };
-            AddColumn(nameof(DocArchiveTitleElement.Name), "Name", 180);
+            AddColumn(nameof(DocArchiveTitleElement.Name), ControlMsg.Common_Name, 180);
             AddColumn(nameof(DocArchiveTitleElement.StnFromName), CodeMsg.Common_StnDeparture, 140);
             AddColumn(nameof(DocArchiveTitleElement.StnToName), CodeMsg.Common_StnDestination, 140);
-            AddColumn(nameof(DocArchiveTitleElement.DocOnDate), "On date", 80).DefaultCellStyle.Format = AppView.Localizer.ShortDateYYFormat;
-            AddColumn(nameof(DocArchiveTitleElement.DocTotal), "Total", 100).DefaultCellStyle.Format = "N2";
+            AddColumn(nameof(DocArchiveTitleElement.DocOnDate), CodeMsg.fDocArchive_OnDate, 80).DefaultCellStyle.Format = AppView.Localizer.ShortDateYYFormat;
+            AddColumn(nameof(DocArchiveTitleElement.DocTotal), CodeMsg.Cl_Excel_Total, 100).DefaultCellStyle.Format = "N2";
             AddColumn(nameof(DocArchiveTitleElement.DocCurrency), CodeMsg.Common_Currency, 60);
-            AddColumn(nameof(DocArchiveTitleElement.DocCount), "Calculations", 80);
-            AddColumn(nameof(DocArchiveTitleElement.Description), "Description", 200);
+            AddColumn(nameof(DocArchiveTitleElement.DocCount), CodeMsg.fDocArchive_DocCount, 80);
+            AddColumn(nameof(DocArchiveTitleElement.Description), ControlMsg.Common_Description, 200);
             dgvArchive.DoubleClick += (s, e) => DocOpen();
 
             var tsArchive = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Renderer = AppView.ViewRenderer };
             tsArchive.Items.AddRange(new ToolStripItem[]
             {
-                new ToolStripButton("Open", null, (s, e) => DocOpen()),
-                new ToolStripButton("Rename", null, (s, e) => DocRename()),
-                new ToolStripButton("Recalculate", Resources.ReCalculate, (s, e) => DocRecalculate()),
+                new ToolStripButton(CodeMsg.fDocArchive_Open, null, (s, e) => DocOpen()),
+                new ToolStripButton(CodeMsg.fDocArchive_Rename, null, (s, e) => DocRename()),
+                new ToolStripButton(CodeMsg.fDocArchive_Recalculate, Resources.ReCalculate, (s, e) => DocRecalculate()),
                 new ToolStripButton(CodeMsg.Common_Delete, null, (s, e) => DocDelete()),
                 new ToolStripSeparator(),
-                new ToolStripButton("Export", null, (s, e) => _vmArchive.DocArchiveExport(GetSelected())),
-                new ToolStripButton("Import", null, (s, e) => DocImport()),
+                new ToolStripButton(CodeMsg.fDocArchive_Export, null, (s, e) => _vmArchive.DocArchiveExport(GetSelected())),
+                new ToolStripButton(CodeMsg.fDocArchive_Import, null, (s, e) => DocImport()),
                 new ToolStripSeparator(),
-                new ToolStripButton("Templates", null, (s, e) => AppView.ConsTemplatesShow())
+                new ToolStripButton(CodeMsg.fDocArchive_Templates, null, (s, e) => AppView.ConsTemplatesShow())
             });
             Controls.Add(dgvArchive);
             Controls.Add(tsArchive);
+            // the toolbar's commands in the main menu too
+            AppView.MainAddInMenuRegister(this, tsArchive.Items.Cast<ToolStripItem>().Select(p => p is ToolStripButton btn
+                ? new ToolStripMenuItem(btn.Text, btn.Image, (s, e) => btn.PerformClick()) : (ToolStripItem)new ToolStripSeparator()).ToArray());
 
             DocArchivesBind();
             _vmArchive.DocArchives.CollectionChanged += OnDocArchivesChanged;
@@ -148,6 +152,7 @@ namespace LordaLia.SelmeRio
         /// </summary>
         private async void DocRecalculate()
         {
+            if (!App.MngModules.IsLicensed(ModulesTypeEnum.Archive, true)) return;
             var item = GetSelected();
             if (item == null) return;
             bool removeOld;
@@ -184,6 +189,7 @@ namespace LordaLia.SelmeRio
 
         private void DocImport()
         {
+            if (!App.MngModules.IsLicensed(ModulesTypeEnum.Archive, true)) return;
             var item = _vmArchive.DocArchiveImport();
             if (item != null && _vmArchive.TryDocArchiveAdd(item))
             {

@@ -54,6 +54,7 @@ namespace LordaLia.SelmeRio
             var vwMap = App.ViewMap;
             var cmbCaption = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
             cmbCaption.Items.AddRange(Enum.GetValues(typeof(CaptionStyleEnum)).Cast<object>().ToArray());
+            cmbCaption.SelectedItem = map.StationsCaptionStyle;
             cmbCaption.SelectedIndexChanged += (s, e) => map.StationsCaptionStyle = (CaptionStyleEnum)cmbCaption.SelectedItem;
             var cmbJunction = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
             cmbJunction.Items.AddRange(Enum.GetValues(typeof(JunctionStyleEnum)).Cast<object>().ToArray());
@@ -65,15 +66,19 @@ namespace LordaLia.SelmeRio
             cmbRoad.Items.Add(string.Empty);
             cmbRoad.Items.AddRange(App.DsApp.Roads.Cast<object>().ToArray());
             cmbRoad.SelectedIndexChanged += (s, e) => vwMap.RoadIdSelected = (cmbRoad.SelectedItem as Road)?.RoadId ?? 0;
-            var btnNavigator = new ToolStripButton("Navigator") { CheckOnClick = true, Checked = map.NavigatorVisible };
+            var btnNavigator = new ToolStripButton(CodeMsg.fMapExt_Navigator) { CheckOnClick = true, Checked = map.NavigatorVisible };
             btnNavigator.CheckedChanged += (s, e) => map.NavigatorVisible = btnNavigator.Checked;
-            var btnCenter = new ToolStripButton("+") { CheckOnClick = true, Checked = map.CenterVisible };
+            var btnCenter = new ToolStripButton(CodeMsg.fMapExt_Center) { CheckOnClick = true, Checked = map.CenterVisible };
             btnCenter.CheckedChanged += (s, e) => map.CenterVisible = btnCenter.Checked;
-            var btnLayers = new ToolStripButton(CodeMsg.fMapGuideSearch_AllObjects) { CheckOnClick = true, Checked = vwMap.LayersVisibleCntrl.Visible };
+            var btnLayers = new ToolStripButton(CodeMsg.fMapExt_Layers) { CheckOnClick = true, Checked = vwMap.LayersVisibleCntrl.Visible };
             btnLayers.CheckedChanged += (s, e) => vwMap.LayersVisibleCntrl.Visible = btnLayers.Checked;
             var btnRoute = new ToolStripButton(CodeMsg.Cl_Map_RouteStart);
             btnRoute.Click += (s, e) => map.RouteInputState = InputRouteStateEnum.RouteBegin;
-            var btnRouteCons = new ToolStripButton(CodeMsg.fwDocCalc_New);
+            var btnRouteVia = new ToolStripButton(CodeMsg.Cl_Map_RouteVia);
+            btnRouteVia.Click += (s, e) => map.RouteInputState = InputRouteStateEnum.RouteVia;
+            var btnRouteEnd = new ToolStripButton(CodeMsg.Cl_Map_RouteEnd);
+            btnRouteEnd.Click += (s, e) => map.RouteInputState = InputRouteStateEnum.RouteEnd;
+            var btnRouteCons = new ToolStripButton(CodeMsg.fMapExt_RouteCons);
             btnRouteCons.Click += (s, e) => RouteConsShow(vwMap.GetRouteHeaderFromMap());
             // The routes on the map (MapRouteList's roots) in their colours: shown or hidden, deleted.
             var btnRoutes = new ToolStripDropDownButton(CodeMsg.Common_Route);
@@ -88,10 +93,12 @@ namespace LordaLia.SelmeRio
                     btnRoutes.DropDownItems.Add(new ToolStripMenuItem(CodeMsg.Common_Delete, null, (s2, e2) => vwMap.RemoveMapRouteListViewItem(item)));
                 }
             };
-            var btnClear = new ToolStripButton("X");
+            var btnClear = new ToolStripButton(CodeMsg.fMapExt_Clear);
             btnClear.Click += (s, e) => { vwMap.ClearHighlights(); map.ClearCreatingRoute(); };
             var tools = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Renderer = AppView.ViewRenderer };
-            tools.Items.AddRange(new ToolStripItem[] { cmbCaption, cmbJunction, cmbRoad, btnNavigator, btnCenter, btnLayers, new ToolStripSeparator(), btnRoute, btnRouteCons, btnRoutes, btnClear });
+            tools.Items.AddRange(new ToolStripItem[] { cmbCaption, cmbJunction, cmbRoad, btnNavigator, btnCenter, btnLayers, new ToolStripSeparator(), btnRoute, btnRouteVia, btnRouteEnd, btnRouteCons, btnRoutes, btnClear });
+            // the route commands in the main menu too
+            AppView.MainAddInMenuRegister(this, new[] { btnRoute, btnRouteVia, btnRouteEnd, btnRouteCons, btnClear }.Select(p => new ToolStripMenuItem(p.Text, null, (s, e) => p.PerformClick())).ToArray());
             return tools;
         }
 
@@ -103,6 +110,8 @@ namespace LordaLia.SelmeRio
                 return;
             }
             var cons = App.DsApp.GetNewConsignmentFromProfile().GetLightObject();
+            // the map gives the stations; the formation plan stays the dispatch's
+            header.TypeFormation = cons.RouteHeader.TypeFormation;
             cons.RouteHeader = header;
             AppView.ConsInputShow(cons, null);
         }

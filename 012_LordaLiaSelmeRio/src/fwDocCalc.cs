@@ -31,12 +31,12 @@ namespace LordaLia.SelmeRio
         private readonly Button btnRoute = new Button { Text = CodeMsg.fwDocCalc_CustomRoute, AutoSize = true };
         private readonly Button btnCargo = new Button { Text = ControlMsg.wInpCargoWeight_Containers, AutoSize = true };
         private bool _logLoaded;
-        private readonly Button btnProperties = new Button { Text = "...", AutoSize = true };
+        private readonly Button btnProperties = new Button { Text = CodeMsg.fwDocCalc_ConsProperties, AutoSize = true };
         private readonly Button btnExport = new Button { Text = CodeMsg.Cl_AppView_ExportDoc, AutoSize = true };
-        private readonly Button btnPrint = new Button { Text = "Print", AutoSize = true };
+        private readonly Button btnPrint = new Button { Text = CodeMsg.fwDocCalc_Print, AutoSize = true };
         private readonly Button btnMap = new Button { Text = CodeMsg.Cl_ModulesManager_Map, AutoSize = true };
         private readonly Button btnSave = new Button { Text = CodeMsg.Common_Save, AutoSize = true };
-        private readonly Button btnTemplate = new Button { Text = "Template", AutoSize = true };
+        private readonly Button btnTemplate = new Button { Text = CodeMsg.fwDocCalc_Template, AutoSize = true };
 
         public fwDocCalc(Consignment cons, DocCalcLight doc)
         {
@@ -48,6 +48,8 @@ namespace LordaLia.SelmeRio
 
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
             buttons.Controls.AddRange(new Control[] { btnCalculate, btnRoute, btnCargo, btnProperties, btnSave, btnTemplate, btnExport, btnPrint, btnMap });
+            // the buttons' commands in the main menu too (but the container input, whose button shows for container dispatches only)
+            AppView.MainAddInMenuRegister(this, buttons.Controls.Cast<Button>().Where(p => p != btnCargo).Select(p => new ToolStripMenuItem(p.Text, null, (s, e) => p.PerformClick())).ToArray());
             // Docked controls are laid out from the last added: the log fills what is left.
             Controls.AddRange(new Control[] { ucResultLog, ucResultShort, ucResultGeneral, buttons, ucInpCargoWeight, ucInpCargo, ucInpWagon, ucRoute, cmbDispatch });
 
@@ -97,8 +99,6 @@ namespace LordaLia.SelmeRio
         /// <summary>The document of the last calculation, null until one succeeded.</summary>
         public DocCalcLight DocCalc { get; private set; }
 
-        internal wDocResultShort ResultShort => ucResultShort;
-
         public ModulesTypeEnum ModuleType
         {
             get { return ModulesTypeEnum.Cons; }
@@ -131,7 +131,10 @@ namespace LordaLia.SelmeRio
 
             var result = await App.VmCalc.CalculateConsignmentAsync(App.ActualWorkingDate, Consignment, App.TestModeState == App.TestModeStateEnum.CtstGeneration);
             if (result.Result == ResultCalculationEnum.Ok)
+            {
                 ShowResult(result.Context);
+                AppView.GetAppMainForm()?.ShowWarning(result.Context);
+            }
             return result.Result;
         }
 
@@ -155,7 +158,10 @@ namespace LordaLia.SelmeRio
             using (var frm = new fwCargoContainerLoadInput { Tag = new object[] { Consignment } })
             {
                 if (frm.ShowDialog(this) == DialogResult.OK)
+                {
                     ShowResult(frm.DocCalc);
+                    AppView.GetAppMainForm()?.ShowWarning(frm.DocCalc);
+                }
             }
             AppView.ErrorManager.ErrorSource = Consignment;
             ucInpCargo.CurrentCargo = ucInpCargo.CurrentCargo;
@@ -165,7 +171,7 @@ namespace LordaLia.SelmeRio
         /// <summary>The calculated document into the archive, under a name and description asked for.</summary>
         private void DocSave()
         {
-            if (DocCalc == null) return;
+            if (DocCalc == null || !App.MngModules.IsLicensed(ModulesTypeEnum.Archive, true)) return;
             var header = new DocHeader(Text, string.Empty);
             if (AppView.DocHeaderEditShow(header, 0) != DialogResult.OK) return;
             var item = new DocArchiveTitleElement(DocCalc) { Name = header.Name, Description = header.Description };

@@ -172,7 +172,13 @@ namespace DockTheme
             base.OnMouseDown(e);
             int index = HitTest(e.Location);
             if (e.Button == MouseButtons.Left && index >= 0)
+            {
+                // Mono gives the panel no focus hook: its focus tracking, resumed, takes the content
+                // activated as the active document (ActiveDocumentChanged).
+                DockPane.DockPanel.SuspendLayout(true);
                 Tabs[index].Content.DockHandler.Activate();
+                DockPane.DockPanel.ResumeLayout(true, true);
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)

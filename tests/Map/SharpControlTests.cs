@@ -233,11 +233,10 @@ namespace SelmeRio.Tests.Map
         {
             var map = CreateMap();
             var labels = (TmLayers.TmLabelLayer)Assert.Single(Root(map, StaticTypeEnum.StationLabel).Layers);
-            Assert.Equal(StnLabelTextColumn.Name, labels.LabelColumn);
-
-            Assert.True(map.SetLabelColumnName(StaticTypeEnum.StationLabel, StnLabelTextColumn.ESR));
             Assert.Equal(StnLabelTextColumn.ESR, labels.LabelColumn);
+
             Assert.True(map.SetLabelColumnName(StaticTypeEnum.StationLabel, StnLabelTextColumn.Name));
+            Assert.Equal(StnLabelTextColumn.Name, labels.LabelColumn);
 
             // each caption sits on the side of its station that labelPosit names: LVIV (8) below it
             var style = (LabelStyle)labels.Theme.GetStyle(Row(labels.DataSource, r => (string)r["esr"] == Lviv));

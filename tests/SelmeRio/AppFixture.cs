@@ -28,6 +28,8 @@ namespace SelmeRio.Tests.SelmeRio
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", ConfigHome);
             Directory.CreateDirectory(UserFolder);
             File.Copy(Path.Combine(ExeFolder, "Data", "SelmeRio.user"), Path.Combine(UserFolder, "SelmeRio.user"));
+            // fMain's add-in menu area, which the views register in; here it has no menu to show in.
+            AppView.MainAddInMenu = new LordaLia.SelmeRio.View.AddInMenuManager(null, null);
             Assert.True(App.StartApp());
             App.StartAppContinue();
             App.SplashCloseAction = null;

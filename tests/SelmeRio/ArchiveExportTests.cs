@@ -53,10 +53,10 @@ namespace SelmeRio.Tests.SelmeRio
             Directory.Delete(_folder, true);
         }
 
-        /// <summary>A consignment Kyiv - Lviv calculated through CalcViewModel and the stand-in.</summary>
-        private static async Task<(ConsLight cons, DocCalcLight doc)> Calculated()
+        /// <summary>A consignment Kyiv - Lviv (or the one given, again) calculated through CalcViewModel and the stand-in.</summary>
+        private static async Task<(ConsLight cons, DocCalcLight doc)> Calculated(Consignment cons = null)
         {
-            var cons = App.DsApp.GetNewConsignmentFromProfile();
+            cons = cons ?? App.DsApp.GetNewConsignmentFromProfile();
             cons.RouteHeader.StationFrom = App.DsApp.GetStation("320005");
             cons.RouteHeader.StationTo = App.DsApp.GetStation("370002");
             var result = await App.VmCalc.CalculateConsignmentAsync(App.ActualWorkingDate, cons, false);
@@ -94,11 +94,50 @@ namespace SelmeRio.Tests.SelmeRio
             }
         }
 
+        /// <summary>The archive's writes with the Archive module's licence given, as the ticket server gives it.</summary>
+        private static void Licensed(Action action)
+        {
+            var module = App.MngModules.GetModule(ModulesTypeEnum.Archive);
+            module.SetTModule(new TModule(module.InnerName, null));
+            try { action(); }
+            finally { module.SetTModule(null); }
+        }
+
+        [Fact]
+        public async Task WithoutTheArchiveLicenceNothingIsSavedOrImported()
+        {
+            var vm = App.VmDocArchive;
+            var (cons, doc) = await Calculated();
+            Assert.False(vm.TryDocArchiveAdd(new DocArchiveTitleElement(doc)));
+            vm.DocArchivesRefresh();
+            Assert.DoesNotContain(vm.DocArchives, p => p.IdCons == cons.ConsId);
+        }
+
+        [Fact]
+        public async Task ANewCalculationOfAnArchivedConsignmentJoinsItsEntry()
+        {
+            var vm = App.VmDocArchive;
+            var cons = App.DsApp.GetNewConsignmentFromProfile();
+            var first = new DocArchiveTitleElement((await Calculated(cons)).doc);
+            var second = new DocArchiveTitleElement((await Calculated(cons)).doc);
+            Licensed(() =>
+            {
+                Assert.True(vm.TryDocArchiveAdd(first));
+                Assert.True(vm.TryDocArchiveAdd(second));
+                Assert.False(vm.TryDocArchiveAdd(second));   // already kept
+                vm.DocArchivesRefresh();
+                var listed = vm.DocArchives.Single(p => p.IdCons == first.IdCons);
+                Assert.Equal(2, listed.DocCount);
+                vm.DocArchiveDelete(listed);
+            });
+        }
+
         [Fact]
         public async Task ArchiveFileIsImportedOpenedRenamedAndDeleted()
         {
             var vm = App.VmDocArchive;
             var (cons, doc) = await Calculated();
+            Licensed(() =>
             {
                 var item = new DocArchiveTitleElement(doc) { Name = "A1" };
                 var path = Write(item, "a.rwd");
@@ -123,7 +162,7 @@ namespace SelmeRio.Tests.SelmeRio
                 vm.DocArchiveDelete(listed);
                 vm.DocArchivesRefresh();
                 Assert.DoesNotContain(vm.DocArchives, p => p.IdCons == item.IdCons);
-            }
+            });
         }
 
         [Fact]

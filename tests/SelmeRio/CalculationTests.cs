@@ -107,6 +107,23 @@ namespace SelmeRio.Tests.SelmeRio
             }
         }
 
+        /// <summary>Brest - Minsk as a route by clicks on the map brings it: stations of an administration the profile hides.</summary>
+        [Fact]
+        public void RouteInputKeepsTheHeadersStationsAndPutsInTheViaStation()
+        {
+            using (var doc = AppView.ConsInputShow(NewCons("130007", "140007", 1).GetLightObject(), null))
+            {
+                var input = doc.Controls.OfType<InputRouteViewSimpl>().Single();
+                var via = input.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().Last().Controls.OfType<System.Windows.Forms.ComboBox>().Single();
+                via.Text = "FASTIV";
+                input.ApplyInput();
+                var header = doc.Consignment.RouteHeader;
+                Assert.Equal("130007", header.StationFrom?.StnId);
+                Assert.Equal("140007", header.StationTo?.StnId);
+                Assert.Equal(new[] { "322100" }, header.ViaStations.Select(p => p.StnId));
+            }
+        }
+
         [Fact]
         public void ContainerDispatchPutsTheCargoIntoAContainerOfItsKind()
         {

@@ -173,10 +173,15 @@ namespace LordaLia.SelmeRio.Modules
    return result;
   }
 
-  public bool IsLicensed(ModulesTypeEnum module)
+  public bool IsLicensed(ModulesTypeEnum module, bool showMessage = false)
   {
    var moduleBase = GetModule(module);
-   return moduleBase != null && moduleBase.Licensed;
+   bool result = moduleBase != null && moduleBase.Licensed;
+   if (!result && showMessage)
+   {
+    AppView.ModuleNotLicensedShow(moduleBase);
+   }
+   return result;
   }
 
   public void Exit()

@@ -2211,6 +2211,24 @@ namespace LordaLia.SelmeRio.View {
             }
         }
         
+        internal static string fDocArchive_DocCount {
+            get {
+                return ResourceManager.GetString("fDocArchive_DocCount", resourceCulture);
+            }
+        }
+        
+        internal static string fDocArchive_Export {
+            get {
+                return ResourceManager.GetString("fDocArchive_Export", resourceCulture);
+            }
+        }
+        
+        internal static string fDocArchive_Import {
+            get {
+                return ResourceManager.GetString("fDocArchive_Import", resourceCulture);
+            }
+        }
+        
         internal static string fDocArchive_ImportSuccessfully {
             get {
                 return ResourceManager.GetString("fDocArchive_ImportSuccessfully", resourceCulture);
@@ -2229,6 +2247,30 @@ namespace LordaLia.SelmeRio.View {
             }
         }
         
+        internal static string fDocArchive_OnDate {
+            get {
+                return ResourceManager.GetString("fDocArchive_OnDate", resourceCulture);
+            }
+        }
+        
+        internal static string fDocArchive_Open {
+            get {
+                return ResourceManager.GetString("fDocArchive_Open", resourceCulture);
+            }
+        }
+        
+        internal static string fDocArchive_Recalculate {
+            get {
+                return ResourceManager.GetString("fDocArchive_Recalculate", resourceCulture);
+            }
+        }
+        
+        internal static string fDocArchive_Rename {
+            get {
+                return ResourceManager.GetString("fDocArchive_Rename", resourceCulture);
+            }
+        }
+        
         internal static string fDocArchive_RestoreCalculationFatal {
             get {
                 return ResourceManager.GetString("fDocArchive_RestoreCalculationFatal", resourceCulture);
@@ -2238,6 +2280,12 @@ namespace LordaLia.SelmeRio.View {
         internal static string fDocArchive_RouteNotExist {
             get {
                 return ResourceManager.GetString("fDocArchive_RouteNotExist", resourceCulture);
+            }
+        }
+        
+        internal static string fDocArchive_Templates {
+            get {
+                return ResourceManager.GetString("fDocArchive_Templates", resourceCulture);
             }
         }
         
@@ -2379,6 +2427,18 @@ namespace LordaLia.SelmeRio.View {
             }
         }
         
+        internal static string fMapExt_Center {
+            get {
+                return ResourceManager.GetString("fMapExt_Center", resourceCulture);
+            }
+        }
+        
+        internal static string fMapExt_Clear {
+            get {
+                return ResourceManager.GetString("fMapExt_Clear", resourceCulture);
+            }
+        }
+        
         internal static string fMapExt_DataIsEmpty {
             get {
                 return ResourceManager.GetString("fMapExt_DataIsEmpty", resourceCulture);
@@ -2391,9 +2451,27 @@ namespace LordaLia.SelmeRio.View {
             }
         }
         
+        internal static string fMapExt_Layers {
+            get {
+                return ResourceManager.GetString("fMapExt_Layers", resourceCulture);
+            }
+        }
+        
         internal static string fMapExt_MapModuleErr {
             get {
                 return ResourceManager.GetString("fMapExt_MapModuleErr", resourceCulture);
+            }
+        }
+        
+        internal static string fMapExt_Navigator {
+            get {
+                return ResourceManager.GetString("fMapExt_Navigator", resourceCulture);
+            }
+        }
+        
+        internal static string fMapExt_RouteCons {
+            get {
+                return ResourceManager.GetString("fMapExt_RouteCons", resourceCulture);
             }
         }
         
@@ -2661,6 +2739,12 @@ namespace LordaLia.SelmeRio.View {
             }
         }
         
+        internal static string fwDocCalc_ConsProperties {
+            get {
+                return ResourceManager.GetString("fwDocCalc_ConsProperties", resourceCulture);
+            }
+        }
+        
         internal static string fwDocCalc_CustomRoute {
             get {
                 return ResourceManager.GetString("fwDocCalc_CustomRoute", resourceCulture);
@@ -2700,6 +2784,18 @@ namespace LordaLia.SelmeRio.View {
         internal static string fwDocCalc_NoRoute {
             get {
                 return ResourceManager.GetString("fwDocCalc_NoRoute", resourceCulture);
+            }
+        }
+        
+        internal static string fwDocCalc_Print {
+            get {
+                return ResourceManager.GetString("fwDocCalc_Print", resourceCulture);
+            }
+        }
+        
+        internal static string fwDocCalc_Template {
+            get {
+                return ResourceManager.GetString("fwDocCalc_Template", resourceCulture);
             }
         }
         

@@ -50,10 +50,17 @@ namespace LordaLia.SelmeRio.View.ViewModel
 
         public void DocArchiveExport(DocArchiveTitleElement item) => AppViewManager.DocArhiveTitleExport(item);
 
-        /// <summary>Keeps an imported archive entry in the user file; one already there (same IdCons) is refused.</summary>
+        /// <summary>
+        /// Keeps an archive entry in the user file (only with the Archive module's licence). For a
+        /// consignment already in the archive (same IdCons) its calculations not yet kept join that
+        /// entry; with none new it is refused.
+        /// </summary>
         public bool TryDocArchiveAdd(DocArchiveTitleElement item)
         {
-            if (item == null || DocArchives.Any(p => p.IdCons == item.IdCons) || !_repo.UserDocArchiveAdd(item)) return false;
+            if (item == null || _module == null || !_module.Licensed) return false;
+            var entry = DocArchives.FirstOrDefault(p => p.IdCons == item.IdCons);
+            var newDocs = entry == null ? null : item.Docs.Where(p => !entry.Docs.Any(d => d == p)).ToList();
+            if (entry == null ? !_repo.UserDocArchiveAdd(item) : newDocs.Count == 0 || !_repo.UserDocCalcTitleAdd(newDocs)) return false;
             DocArchivesRefresh();
             return true;
         }
