@@ -130,7 +130,7 @@ static class CertificateManager
                     importCertColl.Import(fileName, password, flags);
 
                     authorityStore = new X509Store(StoreName.Root, storeLocation);
-                    authorityStore.Open(OpenFlags.MaxAllowed);
+                    authorityStore.Open(OpenFlags.ReadWrite | OpenFlags.MaxAllowed);
 
                     X509Certificate2Enumerator enumAuth = importCertColl.GetEnumerator();
                     while (enumAuth.MoveNext()) {

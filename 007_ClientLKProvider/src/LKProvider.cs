@@ -149,6 +149,9 @@ namespace ClientLKProvider
 
         private void SetDirAccessToEveryoneAsNeeded(string dirPath)
         {
+            // folder ACLs exist only on Windows
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return;
             DirectoryInfo dirInfo = new DirectoryInfo(dirPath);
             DirectorySecurity security = dirInfo.GetAccessControl();
 

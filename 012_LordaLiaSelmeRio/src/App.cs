@@ -383,6 +383,8 @@ namespace LordaLia.SelmeRio {
             
             int rc;
             try {
+                // CerImporter takes a Windows path; under Unix MONO_IOMAP=all opens the backslash form.
+                if (Environment.OSVersion.Platform == PlatformID.Unix) pathName = pathName.Replace('/', '\\');
                 // Создать процесс установки  лицензии
                 string args = "-f=\"" + EscapeArgument(pathName) + "\" -w=\"" + EscapeArgument(pwd) + "\" -n=\"My\" -k=\"" + _productKey + "\" -a -c " + (_allUsers == true ? string.Empty : "-u");
 

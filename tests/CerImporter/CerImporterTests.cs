@@ -59,9 +59,9 @@ namespace SelmeRio.Tests.CerImporter
             }
         }
 
-        static X509Certificate2Collection FindInUserStore(string thumbprint)
+        static X509Certificate2Collection FindInUserStore(string thumbprint, StoreName name = StoreName.My)
         {
-            using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+            using (var store = new X509Store(name, StoreLocation.CurrentUser))
             {
                 store.Open(OpenFlags.ReadOnly);
                 return store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false);
@@ -75,16 +75,19 @@ namespace SelmeRio.Tests.CerImporter
             var thumb = new X509Certificate2(pfx, "pw1").Thumbprint;
             try
             {
-                Assert.Equal(0, Run("-f=" + WinPath(pfx), "-w=pw1", "-n=My", "-k=" + TestKey, "-c", "-u"));
+                // -a also puts the self-signed certificate in the user's Root (Trust) store.
+                Assert.Equal(0, Run("-f=" + WinPath(pfx), "-w=pw1", "-n=My", "-k=" + TestKey, "-a", "-c", "-u"));
                 Assert.Single(FindInUserStore(thumb));
+                Assert.Single(FindInUserStore(thumb, StoreName.Root));
             }
             finally
             {
-                using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
-                {
-                    store.Open(OpenFlags.ReadWrite);
-                    store.RemoveRange(store.Certificates.Find(X509FindType.FindByThumbprint, thumb, false));
-                }
+                foreach (var name in new[] { StoreName.My, StoreName.Root })
+                    using (var store = new X509Store(name, StoreLocation.CurrentUser))
+                    {
+                        store.Open(OpenFlags.ReadWrite);
+                        store.RemoveRange(store.Certificates.Find(X509FindType.FindByThumbprint, thumb, false));
+                    }
             }
         }
 

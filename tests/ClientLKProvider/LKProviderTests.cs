@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using ClientLKProvider;
 using Xunit;
@@ -43,6 +44,27 @@ namespace SelmeRio.Tests.ClientLKProvider
             Assert.Equal(-2, provider.LicenseKeyInstall("x.key", " ", "pwd").result);
             Assert.Equal(-3, provider.LicenseKeyInstall(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".key"), "pwd", "pwd").result);
             Assert.Equal(-4, provider.LicenseKeyInstall(NotAKeyFile("src"), "src", "target").result);
+        }
+
+        [Fact]
+        public void FirstLicenseKeyInstallMakesTheFolderAndSucceeds()
+        {
+            // A made-up key for a made-up product, in the layout LicenseKey.TryParse reads.
+            var product = "T" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpperInvariant();
+            var provider = (LKProvider)LKProvider.GetProvider(product);
+            provider.AllUsers = false;
+            var text = "1.0" + product.PadRight(15) + Guid.NewGuid().ToString() + "01.01.2020" + "31.12.2099" + "Test subject";
+            var source = TempFile(provider.EncryptData("src", LicenseKey.Signature.Concat(Encoding.UTF8.GetBytes(text)).ToArray()));
+            var dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LordaLia", product);
+            try
+            {
+                Assert.Equal(0, provider.LicenseKeyInstall(source, "src", "target").result);
+                Assert.Equal(0, provider.GetLicenseKey("target").result);
+            }
+            finally
+            {
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
         }
 
         [Fact]
