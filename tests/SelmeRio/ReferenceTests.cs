@@ -46,9 +46,12 @@ namespace SelmeRio.Tests.SelmeRio
         {
             var cargo = new Cargo();
             Predicate<int> etsngFilter = p => p != 161005;
-            using (var frm = new fEtsng { Tag = new object[] { true, cargo, "16", etsngFilter, null } })
+            using (var frm = new fEtsng { Tag = new object[] { true, cargo, null, etsngFilter, null } })
             {
                 frm.Show();
+                var grid = Field<DataGridView>(frm, "dgvEtsng");
+                grid.CurrentCell = grid.Rows[4].Cells[0];
+                Field<TextBox>(frm, "txtSearch").Text = "16";
                 var btnOk = Field<Button>(frm, "btnOk");
                 btnOk.PerformClick();
                 Assert.Equal(161109, cargo.EtsngCode);

@@ -103,9 +103,12 @@ namespace Owl.Windows.Forms
         {
             var list = items.ToList();
             bool raise = RaiseListChangedEvents;
-            RaiseListChangedEvents = false;
+            // Mono's CurrencyManager keeps its position on a reset, so the clearing and the first
+            // item are announced: that moves the bindings to the first row of a shorter list.
             ClearItems();
-            foreach (var item in list) Add(item);
+            if (list.Count > 0) Add(list[0]);
+            RaiseListChangedEvents = false;
+            foreach (var item in list.Skip(1)) Add(item);
             RaiseListChangedEvents = raise;
             ResetBindings();
         }
