@@ -287,10 +287,9 @@ namespace LordaLia.SelmeRio
         /// <summary>Opens the consignment of a template file (.rwc) in a new calculation document.</summary>
         public static void ConsInputShow(string path)
         {
-            ConsTitleElement item;
-            using (var fs = System.IO.File.OpenRead(path))
-                item = (ConsTitleElement)new System.Runtime.Serialization.DataContractSerializer(typeof(ConsTitleElement)).ReadObject(fs);
-            ConsInputShow(item.GetLightObject(), null);
+            var item = AppViewManager.ConsTemplateFromFile(path);
+            if (item != null)
+                ConsInputShow(item.GetLightObject(), null);
         }
 
         /// <summary>
@@ -309,9 +308,9 @@ namespace LordaLia.SelmeRio
         /// <summary>Opens the calculations of an archive file (.rwd) in a new calculation document.</summary>
         public static fwDocCalc DocCalcFromFileShow(string path)
         {
-            DocArchiveTitleElement item;
-            using (var fs = System.IO.File.OpenRead(path))
-                item = (DocArchiveTitleElement)new System.Runtime.Serialization.DataContractSerializer(typeof(DocArchiveTitleElement)).ReadObject(fs);
+            var item = AppViewManager.DocArchiveTitleFromFile(path);
+            if (item == null)
+                return null;
             var doc = item.GetDocCalcLight();
             if (doc == null)
             {

@@ -89,26 +89,31 @@ namespace LordaLia.SelmeRio
                 dlg.CheckFileExists = true;
                 dlg.FileName = String.Empty;
                 if (dlg.ShowDialog(AppView.GetAppMainForm()) == DialogResult.OK)
-                {
-                    String fileName = dlg.FileName;
-                    try
-                    {
-                        using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
-                        {
-                            DataContractSerializer ser = new DataContractSerializer(typeof(ConsTitleElement));
-                            // A file holding another contract type or malformed XML throws here.
-                            // The error is shown and null is returned.
-                            item = (ConsTitleElement)ser.ReadObject(fs);
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        string errMsg = CodeMsg.Cl_AppView_ImportTemplateErr + "\r\n" + fileName + "\n***********************\r\n" + ex.Message;
-                        System.Windows.Forms.MessageBox.Show(AppView.GetAppMainForm(), errMsg, CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    }
-                }
+                    item = ConsTemplateFromFile(dlg.FileName);
             }
 
+            return item;
+        }
+
+        /// <summary>Reads a template file; a bad file shows the import error and gives null.</summary>
+        public static ConsTitleElement ConsTemplateFromFile(String fileName)
+        {
+            ConsTitleElement item = null;
+            try
+            {
+                using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    DataContractSerializer ser = new DataContractSerializer(typeof(ConsTitleElement));
+                    // A file holding another contract type or malformed XML throws here.
+                    // The error is shown and null is returned.
+                    item = (ConsTitleElement)ser.ReadObject(fs);
+                }
+            }
+            catch (Exception ex)
+            {
+                string errMsg = CodeMsg.Cl_AppView_ImportTemplateErr + "\r\n" + fileName + "\n***********************\r\n" + ex.Message;
+                System.Windows.Forms.MessageBox.Show(AppView.GetAppMainForm(), errMsg, CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             return item;
         }
 
@@ -228,8 +233,6 @@ namespace LordaLia.SelmeRio
         /// </summary>
         public static DocArchiveTitleElement DocArchiveTitleImport()
         {
-            // Prefix for the log entry written when import fails.
-            string methodName = _className + "_DocArchiveTitleImport";
             DocArchiveTitleElement item = null;
             using (OpenFileDialog dlg = new OpenFileDialog())
             {
@@ -244,30 +247,37 @@ namespace LordaLia.SelmeRio
                 dlg.CheckFileExists = true;
                 dlg.FileName = String.Empty;
                 if (dlg.ShowDialog(AppView.GetAppMainForm()) == DialogResult.OK)
-                {
-                    String fileName = dlg.FileName;
-                    try
-                    {
-                        using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
-                        {
-                            DataContractSerializer ser = new DataContractSerializer(typeof(DocArchiveTitleElement));
-                            item = (DocArchiveTitleElement)ser.ReadObject(fs);
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        string sm = CodeMsg.Cl_AppView_ImportDocsErr + "\r\n" + fileName;
-                        // The logged text uses tabs where the user message uses line breaks, so
-                        // the log entry has no line breaks.
-                        string errMsg = CodeMsg.Cl_AppView_ImportDocsErr + "\t" + fileName + "\t***********************\t" + ex.Message;
-                        // The user sees only the file name. The exception text goes to the log as
-                        // a warning.
-                        System.Windows.Forms.MessageBox.Show(FormsViewManager.GetAppMainForm(), sm, CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        App.LogSave(AppLoggingEnum.Warning, methodName, errMsg);
-                    }
-                }
+                    item = DocArchiveTitleFromFile(dlg.FileName);
             }
 
+            return item;
+        }
+
+        /// <summary>Reads a calculation file; a bad file shows the import error and gives null.</summary>
+        public static DocArchiveTitleElement DocArchiveTitleFromFile(String fileName)
+        {
+            // Prefix for the log entry written when import fails.
+            string methodName = _className + "_DocArchiveTitleImport";
+            DocArchiveTitleElement item = null;
+            try
+            {
+                using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    DataContractSerializer ser = new DataContractSerializer(typeof(DocArchiveTitleElement));
+                    item = (DocArchiveTitleElement)ser.ReadObject(fs);
+                }
+            }
+            catch (Exception ex)
+            {
+                string sm = CodeMsg.Cl_AppView_ImportDocsErr + "\r\n" + fileName;
+                // The logged text uses tabs where the user message uses line breaks, so
+                // the log entry has no line breaks.
+                string errMsg = CodeMsg.Cl_AppView_ImportDocsErr + "\t" + fileName + "\t***********************\t" + ex.Message;
+                // The user sees only the file name. The exception text goes to the log as
+                // a warning.
+                System.Windows.Forms.MessageBox.Show(FormsViewManager.GetAppMainForm(), sm, CodeMsg.Common_Attention, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                App.LogSave(AppLoggingEnum.Warning, methodName, errMsg);
+            }
             return item;
         }
 
