@@ -24,6 +24,7 @@ namespace LordaLia.Map.GartaRa
         private Point _dragOffset;
         private bool _dragging;
         private bool _panned;
+        private readonly Timer _hoverTimer = new Timer { Interval = SystemInformation.MouseHoverTime };
 
         public event MapZoomHandler MapZoomChanged;
 
@@ -34,6 +35,7 @@ namespace LordaLia.Map.GartaRa
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint |
                      ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
             _map.Size = ClientSize;
+            _hoverTimer.Tick += HoverTimer_Tick;
         }
 
         public SharpMap.Map Map => _map;
@@ -123,8 +125,27 @@ namespace LordaLia.Map.GartaRa
             OnViewChanged(true);
         }
 
+        // MouseHover comes after every rest of the mouse on the map, not only once an entry: the timer raises it again.
+        protected override void OnMouseHover(EventArgs e)
+        {
+            _hoverTimer.Stop();
+            base.OnMouseHover(e);
+        }
+
+        private void HoverTimer_Tick(object sender, EventArgs e)
+        {
+            OnMouseHover(e);
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            _hoverTimer.Stop();
+            base.OnMouseLeave(e);
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            _hoverTimer.Stop();
             Focus();
             if (e.Button == MouseButtons.Left)
             {
@@ -137,11 +158,14 @@ namespace LordaLia.Map.GartaRa
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            _hoverTimer.Stop();
             if (_dragging)
             {
                 _dragOffset = new Point(e.X - _dragStart.X, e.Y - _dragStart.Y);
                 Invalidate();
             }
+            else
+                _hoverTimer.Start();
             base.OnMouseMove(e);
         }
 
@@ -173,7 +197,10 @@ namespace LordaLia.Map.GartaRa
         protected override void Dispose(bool disposing)
         {
             if (disposing)
+            {
                 _image?.Dispose();
+                _hoverTimer.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -119,6 +119,10 @@ namespace LordaLia.Map.GartaRa
             _mBox.MapZoomChanged += MBox_ZoomChanged;
             _mBox.MapCenterChanged += MBox_MapCenterChanged;
             _mBox.MouseHover += MBox_MouseHover;
+            _mBox.MouseMove += MBox_HideToolTip;
+            _mBox.MouseLeave += MBox_HideToolTip;
+            _mBox.MouseDown += MBox_HideToolTip;
+            _mBox.MouseWheel += MBox_HideToolTip;
             _miniMap.MiniMapChanged += MiniMap_MiniMapChanged;
 
             State = MapControlStateEnum.OK;
@@ -594,6 +598,12 @@ namespace LordaLia.Map.GartaRa
             _mbTooltip.SetToolTip(_tltControl, tipObj.ToolTip);
             _mbTooltip.SetToolTipTitle(_tltControl, tipObj.Caption);
             _mbTooltip.show(_tltControl, ptInControl);
+        }
+
+        // The tip goes when the mouse moves, leaves the map, pans or zooms; the next rest shows the tip of what is under it.
+        private void MBox_HideToolTip(object sender, EventArgs e)
+        {
+            _mbTooltip.Hide(_tltControl);
         }
 
         private void OnSelectedObjectChanged(SelectedObject e)

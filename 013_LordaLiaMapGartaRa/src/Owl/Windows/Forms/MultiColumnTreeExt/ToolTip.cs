@@ -38,12 +38,13 @@ namespace Owl.Windows.Forms.MultiColumnTreeExt
         }
 
         /// <summary>
-        /// Shows the control's text under its title, the location being relative to the control.
+        /// Shows the control's text under its title, the location being relative to the control, for
+        /// AutoPopDelay milliseconds.
         /// </summary>
         public void show(Control control, Point location)
         {
             ToolTipTitle = GetToolTipTitle(control) ?? string.Empty;
-            Show(GetToolTip(control), control, location);
+            Show(GetToolTip(control), control, location, AutoPopDelay);
         }
     }
 }
