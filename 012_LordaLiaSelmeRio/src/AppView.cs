@@ -392,8 +392,8 @@ namespace LordaLia.SelmeRio
             using (var frm = new Form { Text = System.IO.Path.GetFileName(fileName), FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(300, 70) })
             {
                 var txt = new TextBox { UseSystemPasswordChar = true, Location = new Point(12, 12), Width = 276 };
-                var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(132, 40) };
-                var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(213, 40) };
+                var btnOk = new Button { Text = CodeMsg.Common_Ok, DialogResult = DialogResult.OK, Location = new Point(132, 40) };
+                var btnCancel = new Button { Text = CodeMsg.Common_Cancel, DialogResult = DialogResult.Cancel, Location = new Point(213, 40) };
                 frm.Controls.AddRange(new Control[] { txt, btnOk, btnCancel });
                 frm.AcceptButton = btnOk;
                 frm.CancelButton = btnCancel;

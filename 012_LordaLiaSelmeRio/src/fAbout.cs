@@ -25,7 +25,7 @@ namespace LordaLia.SelmeRio
             var lblCompany = new Label { Text = App.AppInfo.CompanyName, Location = new Point(12, 96), AutoSize = true };
             var lnkWeb = new LinkLabel { Text = App.AppInfo.CompanyUri, Location = new Point(12, 120), AutoSize = true };
             var lnkEmail = new LinkLabel { Text = App.AppInfo.CompanyEmail, Location = new Point(12, 144), AutoSize = true };
-            var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(293, 165) };
+            var btnOk = new Button { Text = CodeMsg.Common_Ok, DialogResult = DialogResult.OK, Location = new Point(293, 165) };
             lnkWeb.LinkClicked += (s, e) => HelpManager.ShowWebCompanyMain();
             lnkEmail.LinkClicked += (s, e) => HelpManager.SendEmail();
 

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
+using LordaLia.SelmeRio.View;
 
 namespace LordaLia.SelmeRio
 {
@@ -34,7 +35,7 @@ namespace LordaLia.SelmeRio
 
             var btnOk = new Button
             {
-                Text = "OK",
+                Text = CodeMsg.Common_Ok,
                 DialogResult = DialogResult.OK,
                 Location = new Point(213, 45)
             };

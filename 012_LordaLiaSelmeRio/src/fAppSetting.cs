@@ -27,8 +27,8 @@ namespace LordaLia.SelmeRio
             var bottom = new Panel { Dock = DockStyle.Bottom, Height = 36, Width = ClientSize.Width };
             var btnReset = new Button { Text = CodeMsg.fAppSettings_Reset, Location = new Point(8, 6) };
             var btnRestart = new Button { Text = CodeMsg.fAppSettings_Restart, Location = new Point(89, 6) };
-            var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(356, 6), Anchor = AnchorStyles.Right | AnchorStyles.Top };
-            var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(437, 6), Anchor = AnchorStyles.Right | AnchorStyles.Top };
+            var btnOk = new Button { Text = CodeMsg.Common_Ok, DialogResult = DialogResult.OK, Location = new Point(356, 6), Anchor = AnchorStyles.Right | AnchorStyles.Top };
+            var btnCancel = new Button { Text = CodeMsg.Common_Cancel, DialogResult = DialogResult.Cancel, Location = new Point(437, 6), Anchor = AnchorStyles.Right | AnchorStyles.Top };
             btnReset.Click += (s, e) =>
             {
                 App.AppCnf.ResetByDefault();

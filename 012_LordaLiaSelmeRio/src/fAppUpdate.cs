@@ -30,8 +30,8 @@ namespace LordaLia.SelmeRio
                 Size = new Size(396, 200),
                 Text = CodeMsg.fMain_NewUpdateExist + "\r\n\r\n" + App.MngSrv.AppUpdater.ToString(info)
             };
-            var btnInstall = new Button { Text = "OK", Location = new Point(252, 225) };
-            var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(333, 225) };
+            var btnInstall = new Button { Text = CodeMsg.Common_Ok, Location = new Point(252, 225) };
+            var btnCancel = new Button { Text = CodeMsg.Common_Cancel, DialogResult = DialogResult.Cancel, Location = new Point(333, 225) };
             btnInstall.Enabled = info != null && App.AppCnf.UpdateAppAllowed;
             if (!App.AppCnf.UpdateAppAllowed)
             {

@@ -58,8 +58,8 @@ namespace LordaLia.SelmeRio
             Controls.Add(chkByDefault);
 
             var pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
-            var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Enabled = !readOnly };
+            var btnCancel = new Button { Text = CodeMsg.Common_Cancel, DialogResult = DialogResult.Cancel };
+            var btnOk = new Button { Text = CodeMsg.Common_Ok, DialogResult = DialogResult.OK, Enabled = !readOnly };
             btnOk.Click += (s, e) => SaveCoeff();
             pnlButtons.Controls.AddRange(new Control[] { btnCancel, btnOk });
             Controls.Add(pnlButtons);

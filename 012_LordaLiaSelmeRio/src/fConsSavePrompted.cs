@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using LordaLia.SelmeRio.Model.Serialization;
+using LordaLia.SelmeRio.View;
 
 namespace LordaLia.SelmeRio
 {
@@ -32,8 +33,8 @@ namespace LordaLia.SelmeRio
                 Width = 336,
                 Text = string.IsNullOrWhiteSpace(name) ? item?.Name : name
             };
-            var btnOk = new Button { Text = "OK", Location = new Point(192, 45) };
-            var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(273, 45) };
+            var btnOk = new Button { Text = CodeMsg.Common_Ok, Location = new Point(192, 45) };
+            var btnCancel = new Button { Text = CodeMsg.Common_Cancel, DialogResult = DialogResult.Cancel, Location = new Point(273, 45) };
             btnOk.Click += (s, e) => Accept();
 
             Controls.Add(_txtName);

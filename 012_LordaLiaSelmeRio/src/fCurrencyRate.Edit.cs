@@ -157,9 +157,9 @@ namespace LordaLia.SelmeRio
                 Row(CodeMsg.Common_Currency, cmbTo);
                 Row(string.Empty, txtValueTo);
                 Row(CodeMsg.Common_Country, cmbCountry);
-                Row("URL", txtUrl);
-                var btnOk = new Button { Text = "OK" };
-                var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+                Row(CodeMsg.fCurrencyRate_Url, txtUrl);
+                var btnOk = new Button { Text = CodeMsg.Common_Ok };
+                var btnCancel = new Button { Text = CodeMsg.Common_Cancel, DialogResult = DialogResult.Cancel };
                 btnOk.Click += (s, e) => Save();
                 Row(string.Empty, new FlowLayoutPanel { AutoSize = true, Controls = { btnOk, btnCancel } });
                 Controls.Add(tbl);

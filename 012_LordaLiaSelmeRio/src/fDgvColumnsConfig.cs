@@ -20,15 +20,15 @@ namespace LordaLia.SelmeRio
             _grid = grid;
             _config = config;
             Name = nameof(fDgvColumnsConfig);
-            Text = "Columns";
+            Text = CodeMsg.fDgvColumnsConfig_Columns;
             Size = new Size(300, 360);
 
             var pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Right, Width = 96, FlowDirection = FlowDirection.TopDown };
             var btnUp = new Button { Text = "\u25B2" };
             var btnDown = new Button { Text = "\u25BC" };
             var btnDefault = new Button { Text = CodeMsg.Cl_Restore_SetByDefault, AutoSize = true };
-            var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK };
-            var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var btnOk = new Button { Text = CodeMsg.Common_Ok, DialogResult = DialogResult.OK };
+            var btnCancel = new Button { Text = CodeMsg.Common_Cancel, DialogResult = DialogResult.Cancel };
             btnUp.Click += (s, e) => Move(-1);
             btnDown.Click += (s, e) => Move(1);
             btnDefault.Click += (s, e) =>

@@ -29,7 +29,7 @@ namespace LordaLia.SelmeRio
             Size = new Size(860, 520);
 
             trvRs.Columns.Add(new ColumnHeader { Text = CodeMsg.fRsClassifier_Rs, Width = 300 });
-            foreach (var header in new[] { CodeMsg.Common_RsType, CodeMsg.Common_LoadCapacityAbb, "tare, t", "length, m", CodeMsg.Common_RsAxles, CodeMsg.Common_ETSNG })
+            foreach (var header in new[] { CodeMsg.Common_RsType, CodeMsg.Common_LoadCapacityAbb, CodeMsg.fRsClassifier_Tare, CodeMsg.fRsClassifier_Length, CodeMsg.Common_RsAxles, CodeMsg.Common_ETSNG })
                 trvRs.Columns.Add(new ColumnHeader { Text = header, Width = 80 });
             trvRs.NodeFilter = rsFilter.Filter.Filter;
             rsFilter.FilterChanged += (s, e) =>

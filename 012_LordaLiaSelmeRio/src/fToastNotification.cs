@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using LordaLia.SelmeRio.View;
 
 namespace LordaLia.SelmeRio
 {
@@ -37,7 +38,7 @@ namespace LordaLia.SelmeRio
             };
             var button = new Button
             {
-                Text = "OK",
+                Text = CodeMsg.Common_Ok,
                 DialogResult = DialogResult.OK,
                 Size = new Size(75, 23),
                 Anchor = AnchorStyles.Right | AnchorStyles.Bottom

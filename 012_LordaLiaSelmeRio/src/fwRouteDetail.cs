@@ -25,10 +25,10 @@ namespace LordaLia.SelmeRio
             Width = 520;
             Height = 420;
             ShowInTaskbar = false;
-            _dgv.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(RouteTraceViewElement.StnId), HeaderText = "ESR" });
+            _dgv.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(RouteTraceViewElement.StnId), HeaderText = CodeMsg.Common_ESR });
             _dgv.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(RouteTraceViewElement.StnName), HeaderText = CodeMsg.Common_Route });
             _dgv.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(RouteTraceViewElement.RoadAdminShort), HeaderText = "" });
-            _dgv.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(RouteTraceViewElement.Distance), HeaderText = "km" });
+            _dgv.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(RouteTraceViewElement.Distance), HeaderText = CodeMsg.Common_Km });
             Controls.Add(_dgv);
             Controls.Add(_lblRoute);
         }
@@ -51,7 +51,7 @@ namespace LordaLia.SelmeRio
                 default: part = route?.GetEntireRoute(); break;
             }
             Text = $"{CodeMsg.Common_Route}: {route}";
-            _lblRoute.Text = part == null ? CodeMsg.fwDocCalc_NoRoute : $"{part.RouteLength} km ({part.RouteTariffLength} km)";
+            _lblRoute.Text = part == null ? CodeMsg.fwDocCalc_NoRoute : $"{part.RouteLength} {CodeMsg.Common_Km} ({part.RouteTariffLength} {CodeMsg.Common_Km})";
             _dgv.DataSource = part?.RouteTrace.Select(p => new RouteTraceViewElement(p.Station, p.Distance)).ToList();
         }
     }

@@ -24,14 +24,14 @@ namespace LordaLia.SelmeRio
         private readonly List<Station> _stations;
 
         private readonly TextBox txtSearch = new TextBox { Width = 160 };
-        private readonly CheckBox chkAllOccurrences = new CheckBox { Text = "*", AutoSize = true };
+        private readonly CheckBox chkAllOccurrences = new CheckBox { Text = CodeMsg.fwStnSearchExt_AllOccurrences, AutoSize = true };
         private readonly ComboBox cmbRwAdmin = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 170 };
         private readonly ComboBox cmbRoad = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 140, DisplayMember = nameof(Road.Name) };
         private readonly ComboBox cmbPort = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 60 };
         private readonly ComboBox cmbExp = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 60 };
         private readonly TextBox txtRanges = new TextBox { Width = 200 };
         private readonly CheckedListBox clbServices = new CheckedListBox { Width = 250, Height = 64, CheckOnClick = true };
-        private readonly CheckBox chkServicesOR = new CheckBox { Text = "OR", AutoSize = true, Checked = true };
+        private readonly CheckBox chkServicesOR = new CheckBox { Text = CodeMsg.fwStnSearchExt_ServicesOr, AutoSize = true, Checked = true };
         private readonly DataGridView dgvStations = new DataGridView();
         private readonly Label lblCount = new Label { Dock = DockStyle.Bottom, Height = 20 };
         private readonly Button btnMap = new Button { Text = CodeMsg.Cl_ModulesManager_Map, AutoSize = true };
@@ -64,7 +64,7 @@ namespace LordaLia.SelmeRio
                 NewLabel(ControlMsg.Common_Station), txtSearch, chkAllOccurrences,
                 NewLabel(CodeMsg.Common_RwAdmin), cmbRwAdmin, NewLabel(CodeMsg.Common_Road), cmbRoad,
                 NewLabel(CodeMsg.Common_StnPort), cmbPort, NewLabel(CodeMsg.Common_StnExport), cmbExp,
-                NewLabel("ESR"), txtRanges, clbServices, chkServicesOR, btnMap
+                NewLabel(CodeMsg.Common_ESR), txtRanges, clbServices, chkServicesOR, btnMap
             });
             pnlFilter.SetFlowBreak(cmbExp, true);
 
@@ -77,7 +77,7 @@ namespace LordaLia.SelmeRio
             dgvStations.AutoGenerateColumns = false;
             dgvStations.DefaultCellStyle.SelectionBackColor = AppView.ViewRenderer.ColorTable.MenuItemSelected;
             dgvStations.DefaultCellStyle.SelectionForeColor = dgvStations.DefaultCellStyle.ForeColor;
-            AddColumn("StnId", "ESR", 70);
+            AddColumn("StnId", CodeMsg.Common_ESR, 70);
             AddColumn("Name", ControlMsg.Common_Name, 220);
             AddColumn("Road", CodeMsg.Common_Road, 120);
             AddColumn("RwAdmin", CodeMsg.Common_RwAdmin, 140);

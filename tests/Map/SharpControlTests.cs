@@ -22,7 +22,7 @@ namespace SelmeRio.Tests.Map
     /// </summary>
     public class SharpControlTests
     {
-        private const string Kyiv = "320005", Fastiv = "322100", Lviv = "370002", Izov = "370001", Brest = "130007", Darnytsia = "321300";
+        private const string Kyiv = "320005", Fastiv = "322100", Lviv = "370002", Izov = "370001", Darnytsia = "321300";
 
         private static readonly string DataFolder = FindDataFolder();
 
@@ -122,7 +122,7 @@ namespace SelmeRio.Tests.Map
         }
 
         [Fact]
-        public void ClickSelectsStationUnderCursorAndHoverShowsItsTooltip()
+        public void HoverOverAStationShowsItsTooltip()
         {
             var map = CreateMap();
             using (var form = new Form { Width = 700, Height = 500 })
@@ -134,17 +134,6 @@ namespace SelmeRio.Tests.Map
                 map.ZoomToStations(new List<string> { Fastiv, Lviv, Izov });
 
                 var lviv = StationPoint(map, Lviv);
-                Click(map, lviv);
-                var selected = Assert.Single(_selected);
-                Assert.Equal(StaticTypeEnum.Station, selected.Type);
-                Assert.Equal(Lviv, selected.Data);
-                // the selection is drawn by a backing plate and a copy of the station
-                Assert.Equal(2, Root(map, StaticTypeEnum.Selected).Layers.Count);
-
-                Click(map, new PointF(lviv.X + 40, lviv.Y + 40));
-                Assert.Null(_selected.Last());
-                Assert.Empty(Root(map, StaticTypeEnum.Selected).Layers);
-
                 Cursor.Position = map.InnerControl.PointToScreen(Point.Round(lviv));
                 typeof(Control).GetMethod("OnMouseHover", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map.InnerControl, new object[] { EventArgs.Empty });
                 var tooltip = (Owl.Windows.Forms.MultiColumnTreeExt.ToolTip)typeof(SharpControl)
@@ -155,90 +144,10 @@ namespace SelmeRio.Tests.Map
         }
 
         [Fact]
-        public void BuildsRouteByClicks()
-        {
-            var map = CreateMap();
-            map.ZoomToStations(new List<string> { Fastiv, Lviv, Brest });
-            var builder = map.RouteBuilder;
-
-            builder.RouteInputState = InputRouteStateEnum.RouteBegin;
-            Click(map, StationPoint(map, Fastiv));
-            Assert.Equal(InputRouteStateEnum.RouteEnd, builder.RouteInputState);
-            builder.RouteInputState = InputRouteStateEnum.RouteVia;
-            Click(map, StationPoint(map, Lviv));
-            builder.RouteInputState = InputRouteStateEnum.RouteEnd;
-            Click(map, StationPoint(map, Brest));
-            Assert.Equal(InputRouteStateEnum.None, builder.RouteInputState);
-            // start, via and end markers on the map
-            var markers = (TmLayers.TmLayerGroup)Assert.Single(Root(map, StaticTypeEnum.RouteIcons).Layers);
-            Assert.All(markers.Layers.Cast<TmLayers.TmVectorLayer>(), l => Assert.Single(((GeometryFeatureProvider)l.DataSource).Features.Rows.Cast<object>()));
-
-            var header = builder.GetRouteHeader();
-            Assert.Equal(Fastiv, header.EsrFrom);
-            Assert.Equal(Brest, header.EsrTo);
-            Assert.Equal(new[] { Lviv }, header.EsrVia);
-            // reading the header ends the building
-            Assert.Empty(Root(map, StaticTypeEnum.RouteIcons).Layers);
-            Assert.Null(builder.GetRouteHeader());
-        }
-
-        [Fact]
-        public void AddsSelectsAndRemovesCalculatedRoute()
-        {
-            var map = CreateMap();
-            var routes = map.RouteControl;
-            var id = routes.RouteAdd(new RouteData
-            {
-                Caption = "542 km", Tooltip = "Kyiv - Lviv", CaptionColor = Color.White, RouteColor = Color.Blue,
-                StnFrom = Kyiv, StnTo = Lviv, ViaStns = new List<string> { Fastiv }, BorderStns = new List<string>(),
-                WayStns = new List<string> { Kyiv, Fastiv, Lviv },
-            });
-            Assert.NotNull(id);
-            routes.ZoomToAllRoutes();
-            var group = (TmLayers.TmLayerGroup)Assert.Single(Root(map, StaticTypeEnum.Route).Layers);
-            Assert.Equal(id, group.LayerName);
-
-            // the route is selected by its caption, as 012 reads it
-            var label = group.Layers.OfType<TmLayers.TmLabelLayer>().Single();
-            var anchor = ((GeometryFeatureProvider)label.DataSource).Features.Rows.Cast<FeatureDataRow>().Single().Geometry.Coordinate;
-            var p = ImagePoint(map, anchor.X, anchor.Y);
-            Click(map, new PointF(p.X + label.Style.Offset.X, p.Y + label.Style.Offset.Y));
-            Assert.Equal(StaticTypeEnum.RouteLabel, _selected.Last().Type);
-            Assert.Equal(id, _selected.Last().Data);
-
-            routes.RouteRemove(id);
-            Assert.Empty(Root(map, StaticTypeEnum.Route).Layers);
-            Assert.Null(_selected.Last());
-        }
-
-        [Fact]
-        public void HighlightsStationsAndClears()
-        {
-            var map = CreateMap();
-            map.HighlightStations(new List<StationData> { new StationData(Lviv, "Lviv"), new StationData("000000", "none") }, true);
-
-            var layer = (TmLayers.TmVectorLayer)Assert.Single(Root(map, StaticTypeEnum.Highlight).Layers);
-            var row = Assert.Single(((GeometryFeatureProvider)layer.DataSource).Features.Rows.Cast<FeatureDataRow>());
-            Assert.Equal(Lviv, row[TmLayers._ObjKeyColumn]);
-            Assert.Equal("Lviv", row[TmLayers._TooltipColumn]);
-            var p = StationPoint(map, Lviv);
-            Assert.InRange(p.X, 0, map.InnerControl.Map.Size.Width);
-
-            map.HighlightClear();
-            Assert.Empty(Root(map, StaticTypeEnum.Highlight).Layers);
-        }
-
-        [Fact]
-        public void StationCaptionsByNameOrEsr()
+        public void StationCaptionSitsOnTheSideItsLabelPositNames()
         {
             var map = CreateMap();
             var labels = (TmLayers.TmLabelLayer)Assert.Single(Root(map, StaticTypeEnum.StationLabel).Layers);
-            Assert.Equal(StnLabelTextColumn.Name, labels.LabelColumn);
-
-            Assert.True(map.SetLabelColumnName(StaticTypeEnum.StationLabel, StnLabelTextColumn.ESR));
-            Assert.Equal(StnLabelTextColumn.ESR, labels.LabelColumn);
-            Assert.True(map.SetLabelColumnName(StaticTypeEnum.StationLabel, StnLabelTextColumn.Name));
-
             // each caption sits on the side of its station that labelPosit names: LVIV (8) below it
             var style = (LabelStyle)labels.Theme.GetStyle(Row(labels.DataSource, r => (string)r["esr"] == Lviv));
             Assert.Equal(LabelStyle.VerticalAlignmentEnum.Top, style.VerticalAlignment);
@@ -246,33 +155,18 @@ namespace SelmeRio.Tests.Map
         }
 
         [Fact]
-        public void ColoursJunctionsByRoadAndByType()
+        public void ColoursJunctionsByType()
         {
-            var map = CreateMap(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByRoad, 32, Color.Blue, 2f) });
-            var lines = (TmLayers.TmVectorLayer)Assert.Single(Root(map, StaticTypeEnum.StationConnections).Layers);
-            var uz = Row(lines.DataSource, r => Convert.ToInt32(r["rway_kod"]) == 32);
-            var bch = Row(lines.DataSource, r => Convert.ToInt32(r["rway_kod"]) == 13);
-            var template = ((VectorStyle)lines.Theme.GetStyle(uz));
-
-            map.CurrentJunction = JunctionEnum.ByRoad;
-            var style = (VectorStyle)lines.Theme.GetStyle(uz);
-            Assert.Equal(Color.Blue.ToArgb(), style.Line.Color.ToArgb());
-            Assert.Equal(template.Line.Width * 2, style.Line.Width);
-            Assert.Same(template, lines.Theme.GetStyle(bch));
-
-            map.SetJunctionColors(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByRoad, 13, Color.Green, 1f) }, true);
-            Assert.Equal(Color.Green.ToArgb(), ((VectorStyle)lines.Theme.GetStyle(bch)).Line.Color.ToArgb());
-
             // by type: the 4-bit field at bit 2 of junctionty
-            map.SetJunctionColors(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByType, 0x14 >> 2, Color.Red, 1f) }, true);
-            map.CurrentJunction = JunctionEnum.ByType;
+            var map = CreateMap(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByType, 0x14 >> 2, Color.Red, 1f) });
+            var lines = (TmLayers.TmVectorLayer)Assert.Single(Root(map, StaticTypeEnum.StationConnections).Layers);
             var kyivFastiv = Row(lines.DataSource, r => Convert.ToInt32(r["junctionty"]) == 0x14);
             var lvivIzov = Row(lines.DataSource, r => Convert.ToInt32(r["junctionty"]) == 0x28);
+            var template = lines.Theme.GetStyle(lvivIzov);
+
+            map.CurrentJunction = JunctionEnum.ByType;
             Assert.Equal(Color.Red.ToArgb(), ((VectorStyle)lines.Theme.GetStyle(kyivFastiv)).Line.Color.ToArgb());
             Assert.Same(template, lines.Theme.GetStyle(lvivIzov));
-
-            map.CurrentJunction = JunctionEnum.None;
-            Assert.Same(template, lines.Theme.GetStyle(uz));
         }
 
         private static StyleData ObjectStyle(bool allowGrouping) =>

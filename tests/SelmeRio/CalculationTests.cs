@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -103,7 +104,7 @@ namespace SelmeRio.Tests.SelmeRio
             using (var view = new wDocResultShort())
             {
                 view.ShowResult(new ResultShortViewElement(resOne.Context.CalcResults[0]));
-                Assert.Contains(totalOne.ToString("N2"), view.TotalText);
+                Assert.Contains(view.Controls.OfType<System.Windows.Forms.Label>(), p => p.Text.Contains(totalOne.ToString("N2")));
             }
         }
 
@@ -119,14 +120,22 @@ namespace SelmeRio.Tests.SelmeRio
         }
 
         [Fact]
-        public void ConsignmentPropertiesOpenForAConsignmentWithCargo()
+        public void ConsignmentPropertiesShowItsTariffParameters()
         {
-            using (var frm = AppView.ConsPropertiesShow(NewCons(Kyiv, Lviv, 2).GetLightObject(), System.Drawing.Point.Empty))
+            var cons = NewCons(Kyiv, Lviv, 2);
+            using (var frm = AppView.ConsPropertiesShow(cons.GetLightObject(), System.Drawing.Point.Empty))
             {
                 var grid = frm.Controls[0].Controls.OfType<System.Windows.Forms.PropertyGrid>().Single();
-                Assert.NotNull(grid.SelectedObject);
+                grid.ExpandAllGridItems();
+                var root = grid.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                var list = GridItems(root).Single(p => p.Label == ControlMsg.Common_CoeffList);
+                Assert.Equal(cons.CoeffCons.Codes, (IEnumerable<KeyValuePair<string, int>>)list.Value);
             }
         }
+
+        private static IEnumerable<System.Windows.Forms.GridItem> GridItems(System.Windows.Forms.GridItem item) =>
+            item.GridItems.Cast<System.Windows.Forms.GridItem>().SelectMany(p => new[] { p }.Concat(GridItems(p)));
 
         [Fact]
         public async Task CommunicationErrorWhenTheTariffProviderDoesNotAnswer()
@@ -134,7 +143,7 @@ namespace SelmeRio.Tests.SelmeRio
             _tariff.Kill();
             _tariff.WaitForExit();
             var result = await App.MngSrv.SrvCalc.CalculateConsAsync(App.ActualWorkingDate, NewCons(Kyiv, Lviv, 1).GetLightObject(), "en", false);
-            Assert.NotEqual(ResultCalculationEnum.Ok, result.Result);
+            Assert.Equal(Resources.ResultCalculationEnum_ErrorCommunication, AppView.Localizer.GetEnumResultCalculationName(result.Result));
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace SelmeRio.Tests.SelmeRio
         [Fact]
         public void AppUpdate_DownloadsTheNewerVersionAndKeepsItForInstall()
         {
-            var store = Path.Combine(Path.GetTempPath(), "h10_upd_" + Guid.NewGuid().ToString("N"));
+            var store = Path.Combine(Path.GetTempPath(), "update_store_" + Guid.NewGuid().ToString("N"));
             // A Copy package is offered within the program's own major.minor version.
             var cur = App.AppInfo.ProductPackageVersion;
             var version = new Version(cur.Major, cur.Minor, cur.Build + 1, 0).ToString();
@@ -68,7 +68,7 @@ namespace SelmeRio.Tests.SelmeRio
         [Fact]
         public void RatesUpdate_DownloadsTheRatesAndInstallsThemIntoTheUserFile()
         {
-            var store = Path.Combine(Path.GetTempPath(), "h10_rates_" + Guid.NewGuid().ToString("N"));
+            var store = Path.Combine(Path.GetTempPath(), "rates_store_" + Guid.NewGuid().ToString("N"));
             var ratesDir = Directory.CreateDirectory(Path.Combine(store, "Files", "CurrencyRate")).FullName;
             var cur = App.VmCurrencyRate.Currencies.Take(2).ToList();
             var onDate = DateTime.Today.AddDays(1);
@@ -102,7 +102,7 @@ namespace SelmeRio.Tests.SelmeRio
         [Fact]
         public void Licence_AKeyFileThatIsNoValidKeyIsRefusedAndTheModulesStayInDemo()
         {
-            var key = Path.Combine(Path.GetTempPath(), "h10_" + Guid.NewGuid().ToString("N") + ".key");
+            var key = Path.Combine(Path.GetTempPath(), "licence_" + Guid.NewGuid().ToString("N") + ".key");
             File.WriteAllText(key, "not a licence key");
             try
             {

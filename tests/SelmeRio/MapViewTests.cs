@@ -147,12 +147,21 @@ namespace SelmeRio.Tests.SelmeRio
             Assert.Equal(item.Color, item.SourceMapRoute.FrontColor);
             Assert.False(string.IsNullOrEmpty(item.SourceMapRoute.RouteMapKey));
 
+            // a click on the route's caption selects the route
+            var label = MapControl(view).InnerControl.Map.Layers.OfType<TmLayers.TmLayerGroup>().Single(p => p.StaticType == StaticTypeEnum.Route)
+                .Layers.OfType<TmLayers.TmLayerGroup>().Single().Layers.OfType<TmLayers.TmLabelLayer>().Single();
+            var anchor = ((GeometryFeatureProvider)label.DataSource).Features.Rows.Cast<FeatureDataRow>().Single().Geometry.Coordinate;
+            var caption = ImagePoint(view, anchor.X, anchor.Y);
+            Click(view, new Point(caption.X + (int)label.Style.Offset.X, caption.Y + (int)label.Style.Offset.Y));
+            Assert.Same(item.SourceMapRoute, view.Map.GetSelectedObject());
+
             item.Color = Color.Red;
             Assert.Equal(Color.Red, item.SourceMapRoute.FrontColor);
             item.Visible = false;
             Assert.False(item.SourceMapRoute.Visible);
             view.RemoveMapRouteListViewItem(item);
             Assert.Empty(view.MapRouteList);
+            Assert.Null(view.Map.GetSelectedObject());
             form.Close();
         }
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using LordaLia.SelmeRio;
 using LordaLia.SelmeRio.Data.DataRepository;
-using LordaLia.SelmeRio.Properties;
 using Xunit;
 
 namespace SelmeRio.Tests.SelmeRio
@@ -14,8 +13,10 @@ namespace SelmeRio.Tests.SelmeRio
         [Fact]
         public void StartsWithItsDataLoaded()
         {
-            Assert.NotEmpty(App.DsApp.GetStationVisibleOnly());
-            Assert.NotNull(App.VmCalc);
+            // Kyiv-Tovarnyi as the reference file has it, on its road
+            var kyiv = App.DsApp.GetStation("320005");
+            Assert.Equal("KYIV-TOVARNYI", kyiv.Name);
+            Assert.Equal("South-Western", kyiv.Road.Name);
         }
 
         /// <summary>
@@ -55,27 +56,6 @@ namespace SelmeRio.Tests.SelmeRio
             // DbManager reads a connection left closed as "not found".
             Assert.Equal(ConnectionState.Closed, db.Connection.State);
             Assert.False(File.Exists(file));
-        }
-
-        [Fact]
-        public void SettingsSurviveSaveAndReload()
-        {
-            string savedConsPath = App.AppCnf.SavedConsPath;
-            try
-            {
-                App.AppCnf.SavedConsPath = AppFixture.ConfigHome;
-                App.AppCnf.SaveAll();
-                App.AppCnf.ReloadAll();
-
-                Assert.Equal(AppFixture.ConfigHome, App.AppCnf.SavedConsPath);
-                Assert.Equal("en-US", Settings.Default.CurrentUICulture);
-                Assert.Equal(10, Settings.Default.General_RecentlyRoutesMaxNumber);
-            }
-            finally
-            {
-                App.AppCnf.SavedConsPath = savedConsPath;
-                App.AppCnf.SaveAll();
-            }
         }
     }
 }

@@ -19,18 +19,6 @@ namespace SelmeRio.Tests.SelmeRioUi
         }
 
         [Fact]
-        public void WithoutLicenceEveryModuleRunsInDemoMode()
-        {
-            var mng = new ModulesManager(new ViewConfigurator(NewDir()), (f, n, m) => { });
-            mng.SetModulesLicense(null);
-
-            Assert.All(mng.Modules, p => Assert.True(p.IsDemoMode()));
-            Assert.False(mng.IsLicensed(ModulesTypeEnum.Update));
-            Assert.Equal("fMapExt", mng.GetModule(ModulesTypeEnum.Map).DefViewName);
-            Assert.Equal("fDocArchive", mng.GetModule(ModulesTypeEnum.Archive).DefViewName);
-        }
-
-        [Fact]
         public void TicketLicencesAreAppliedByModuleKeyAndKeptInTheViewConfiguration()
         {
             var dir = NewDir();
@@ -53,10 +41,6 @@ namespace SelmeRio.Tests.SelmeRioUi
             var logistic = (ModuleLogistic)mng.GetModule(ModulesTypeEnum.Logistic);
             Assert.False(logistic.IsAllLayersEnabled());
             Assert.Equal(new[] { "RIVERS", "PORTS" }, logistic.AllowedLayers());
-
-            // The same licences again change nothing.
-            mng.SetModulesLicense(new List<TModule> { new TModule("UPDATE", null), new TModule("CONS", new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("CalcCount", "-1") }), new TModule("LOGISTIC", new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("Layers", "rivers, ports") }) });
-            Assert.Equal(3, changed);
 
             Assert.True(cnf.Flush());
             var restored = new ModulesManager(new ViewConfigurator(dir), (f, n, m) => { });

@@ -2,7 +2,7 @@
 // wire: contract name ITariffProvider in http://tempuri.org/, so actions, message parts and faults are the
 // same as the service's. CheckConnection is this client's own extra and not in 008.
 // The XxxAsync members the proxy calls on its channel are the extension methods below: each runs the
-// operation on a pool thread. (Mono's WCF client cannot carry Task-returning operations, tried here.)
+// operation on a pool thread, as Mono's WCF client cannot carry Task-returning operations.
 namespace LordaLia.SelmeRio.TariffProviderTaskProxy {
     
     

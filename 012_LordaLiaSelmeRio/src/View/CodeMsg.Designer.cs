@@ -1491,6 +1491,12 @@ namespace LordaLia.SelmeRio.View {
             }
         }
         
+        internal static string Common_Cancel {
+            get {
+                return ResourceManager.GetString("Common_Cancel", resourceCulture);
+            }
+        }
+        
         internal static string Common_CannotSelect {
             get {
                 return ResourceManager.GetString("Common_CannotSelect", resourceCulture);
@@ -1716,6 +1722,12 @@ namespace LordaLia.SelmeRio.View {
         internal static string Common_ObjProperties {
             get {
                 return ResourceManager.GetString("Common_ObjProperties", resourceCulture);
+            }
+        }
+        
+        internal static string Common_Ok {
+            get {
+                return ResourceManager.GetString("Common_Ok", resourceCulture);
             }
         }
         
@@ -2181,6 +2193,18 @@ namespace LordaLia.SelmeRio.View {
             }
         }
         
+        internal static string fCurrencyRate_Url {
+            get {
+                return ResourceManager.GetString("fCurrencyRate_Url", resourceCulture);
+            }
+        }
+        
+        internal static string fDgvColumnsConfig_Columns {
+            get {
+                return ResourceManager.GetString("fDgvColumnsConfig_Columns", resourceCulture);
+            }
+        }
+        
         internal static string fDocArchive_CalculationIsEmpty {
             get {
                 return ResourceManager.GetString("fDocArchive_CalculationIsEmpty", resourceCulture);
@@ -2493,6 +2517,12 @@ namespace LordaLia.SelmeRio.View {
             }
         }
         
+        internal static string fRsClassifier_Length {
+            get {
+                return ResourceManager.GetString("fRsClassifier_Length", resourceCulture);
+            }
+        }
+        
         internal static string fRsClassifier_Locomotives {
             get {
                 return ResourceManager.GetString("fRsClassifier_Locomotives", resourceCulture);
@@ -2526,6 +2556,12 @@ namespace LordaLia.SelmeRio.View {
         internal static string fRsClassifier_Tanks {
             get {
                 return ResourceManager.GetString("fRsClassifier_Tanks", resourceCulture);
+            }
+        }
+        
+        internal static string fRsClassifier_Tare {
+            get {
+                return ResourceManager.GetString("fRsClassifier_Tare", resourceCulture);
             }
         }
         
@@ -2718,6 +2754,18 @@ namespace LordaLia.SelmeRio.View {
         internal static string fwStnFilter_RangesErr {
             get {
                 return ResourceManager.GetString("fwStnFilter_RangesErr", resourceCulture);
+            }
+        }
+        
+        internal static string fwStnSearchExt_AllOccurrences {
+            get {
+                return ResourceManager.GetString("fwStnSearchExt_AllOccurrences", resourceCulture);
+            }
+        }
+        
+        internal static string fwStnSearchExt_ServicesOr {
+            get {
+                return ResourceManager.GetString("fwStnSearchExt_ServicesOr", resourceCulture);
             }
         }
         

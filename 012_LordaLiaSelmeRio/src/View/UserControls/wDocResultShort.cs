@@ -26,9 +26,6 @@ namespace LordaLia.SelmeRio.View.UserControls
             Controls.Add(_lblTotal);
         }
 
-        /// <summary>The total shown, as the text of its label.</summary>
-        public string TotalText => _lblTotal.Text;
-
         internal void ShowResult(ResultShortViewElement result)
         {
             _dgv.Rows.Clear();

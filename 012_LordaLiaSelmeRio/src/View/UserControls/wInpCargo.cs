@@ -27,7 +27,7 @@ namespace LordaLia.SelmeRio.View.UserControls
         public wInpCargo()
         {
             var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
-            panel.Controls.Add(new Label { Text = "ETSNG", AutoSize = true, Margin = new Padding(3, 6, 3, 0) });
+            panel.Controls.Add(new Label { Text = CodeMsg.Common_ETSNG, AutoSize = true, Margin = new Padding(3, 6, 3, 0) });
             panel.Controls.Add(_txtEtsng);
             var btnEtsng = new Button { Text = "...", Width = 30 };
             var btnDanger = new Button { Text = CodeMsg.Cl_Consignment_CargoDangerous, AutoSize = true };

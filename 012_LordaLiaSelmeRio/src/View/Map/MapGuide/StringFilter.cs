@@ -27,13 +27,6 @@ namespace LordaLia.SelmeRio.View.Map.MapGuide
             }
         }
 
-        /// <summary> While off, changes raise no FilterChanged; turning it on raises one. </summary>
-        public bool EventsEnabled
-        {
-            get { return _eventsEnabled; }
-            set { SetEventsEnabled(value); }
-        }
-
         public virtual bool Filterring(ObjItemView obj)
         {
             return _text.Length == 0 || obj.SearchText.Contains(_text.ToUpper());
@@ -64,6 +57,7 @@ namespace LordaLia.SelmeRio.View.Map.MapGuide
             FilterChanged?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary> While off, changes raise no FilterChanged; turning it on raises one. </summary>
         protected virtual void SetEventsEnabled(bool value)
         {
             _eventsEnabled = value;
