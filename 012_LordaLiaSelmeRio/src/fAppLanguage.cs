@@ -39,6 +39,8 @@ namespace LordaLia.SelmeRio
                 DialogResult = DialogResult.OK,
                 Location = new Point(213, 45)
             };
+            // shown by Application.Run, not as a dialog: a DialogResult does not close it
+            btnOk.Click += (s, e) => Close();
             Controls.Add(_cmbLanguage);
             Controls.Add(btnOk);
             AcceptButton = btnOk;

@@ -44,6 +44,9 @@ namespace LordaLia.SelmeRio
                 Close();
             };
 
+            // at start it runs by Application.Run, where a DialogResult does not close it
+            btnCancel.Click += (s, e) => Close();
+
             Controls.Add(txtInfo);
             Controls.Add(btnInstall);
             Controls.Add(btnCancel);

@@ -137,7 +137,7 @@ namespace SelmeRio.Tests.SelmeRio
         }
 
         [Fact]
-        public void ConsignmentPropertiesShowItsTariffParameters()
+        public void ConsignmentPropertiesShowItsWagonsAndTariffParameters()
         {
             var cons = NewCons(Kyiv, Lviv, 2);
             using (var frm = AppView.ConsPropertiesShow(cons.GetLightObject(), System.Drawing.Point.Empty))
@@ -146,6 +146,7 @@ namespace SelmeRio.Tests.SelmeRio
                 grid.ExpandAllGridItems();
                 var root = grid.SelectedGridItem;
                 while (root.Parent != null) root = root.Parent;
+                Assert.Contains(GridItems(root), p => p.Label == ControlMsg.ConsPropertyView_WagonGroups);
                 var list = GridItems(root).Single(p => p.Label == ControlMsg.Common_CoeffList);
                 Assert.Equal(cons.CoeffCons.Codes, (IEnumerable<KeyValuePair<string, int>>)list.Value);
             }

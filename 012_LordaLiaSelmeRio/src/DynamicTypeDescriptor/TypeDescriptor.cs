@@ -43,7 +43,18 @@ namespace DynamicTypeDescriptor
 
         public override string DisplayName => GetAttribute<DisplayNameAttribute>()?.DisplayName ?? Name;
 
-        public override string Category => GetAttribute<CategoryAttribute>()?.Category ?? CategoryAttribute.Default.Category;
+        /// <summary>
+        /// Mono's PropertyGrid leaves out a category holding a property of the category's own name:
+        /// there such a category ends in a zero-width space, which shows nothing.
+        /// </summary>
+        public override string Category
+        {
+            get
+            {
+                var category = GetAttribute<CategoryAttribute>()?.Category ?? CategoryAttribute.Default.Category;
+                return category == DisplayName && Type.GetType("Mono.Runtime") != null ? category + "\u200B" : category;
+            }
+        }
 
         public override string Description => GetAttribute<DescriptionAttribute>()?.Description ?? string.Empty;
 
