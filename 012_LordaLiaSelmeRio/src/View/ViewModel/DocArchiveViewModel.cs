@@ -59,10 +59,16 @@ namespace LordaLia.SelmeRio.View.ViewModel
         {
             if (item == null || _module == null || !_module.Licensed) return false;
             var entry = DocArchives.FirstOrDefault(p => p.IdCons == item.IdCons);
-            var newDocs = entry == null ? null : item.Docs.Where(p => !entry.Docs.Any(d => d == p)).ToList();
-            if (entry == null ? !_repo.UserDocArchiveAdd(item) : newDocs.Count == 0 || !_repo.UserDocCalcTitleAdd(newDocs)) return false;
-            DocArchivesRefresh();
-            return true;
+            bool added;
+            if (entry == null)
+                added = _repo.UserDocArchiveAdd(item);
+            else
+            {
+                var newDocs = item.Docs.Where(p => !entry.Docs.Any(d => d == p)).ToList();
+                added = newDocs.Count > 0 && _repo.UserDocCalcTitleAdd(newDocs);
+            }
+            if (added) DocArchivesRefresh();
+            return added;
         }
 
         public void DocArchiveDelete(DocArchiveTitleElement item)
