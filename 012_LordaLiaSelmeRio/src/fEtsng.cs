@@ -68,7 +68,7 @@ namespace LordaLia.SelmeRio
 
             // Заполнение полей структур классификатора 
             _etsngClassifier.ConformityList = new List<EtsngElement>();
-            _etsngClassifier.ClassifierBinding = new Binding("Text", this.etsngElementBindingSource, "Name", true);
+            _etsngClassifier.ClassifierBinding = new Binding("Text", this.etsngElementBindingSource, "Name", true, DataSourceUpdateMode.Never);
 
 
             //Перед скрытием для корректного перерасчета необходимо сохранить высоту
@@ -487,7 +487,7 @@ namespace LordaLia.SelmeRio
                         return _filteringStartsWith ? p.TransformedName.StartsWith(_currentFilteringText) : p.TransformedName.Contains(_currentFilteringText);                     
                     }, TargetBindingSource = this.gngElementBindingSource};
 
-                _gngClassifier.ClassifierBinding = new Binding("Text", this.gngElementBindingSource, "Name", true);
+                _gngClassifier.ClassifierBinding = new Binding("Text", this.gngElementBindingSource, "Name", true, DataSourceUpdateMode.Never);
                 this.gngElementBindingSource.DataSource = this._gngClassifier.ClassifierList;
             }
 

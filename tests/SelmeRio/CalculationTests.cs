@@ -146,7 +146,8 @@ namespace SelmeRio.Tests.SelmeRio
                 grid.ExpandAllGridItems();
                 var root = grid.SelectedGridItem;
                 while (root.Parent != null) root = root.Parent;
-                Assert.Contains(GridItems(root), p => p.Label == ControlMsg.ConsPropertyView_WagonGroups);
+                var group = GridItems(root).Single(p => p.Label == CodeMsg.fwDocCalc_Group + " 1");
+                Assert.Equal(new[] { ControlMsg.Common_Wagon + " 1", ControlMsg.Common_Wagon + " 2" }, group.GridItems.Cast<System.Windows.Forms.GridItem>().Select(p => p.Label));
                 var list = GridItems(root).Single(p => p.Label == ControlMsg.Common_CoeffList);
                 Assert.Equal(cons.CoeffCons.Codes, (IEnumerable<KeyValuePair<string, int>>)list.Value);
             }

@@ -46,10 +46,22 @@ namespace SelmeRio.Tests.SelmeRio
         {
             var cargo = new Cargo();
             Predicate<int> etsngFilter = p => p != 161005;
+            Func<DataGridView, string> names = grid => string.Join("|", grid.Rows.Cast<DataGridViewRow>().Select(p => p.Cells.Cast<DataGridViewCell>().First(c => c.OwningColumn.DataPropertyName == "Name").Value));
+            string before;
+            using (var frm = new fEtsng { Tag = new object[] { true } })
+            {
+                frm.Show();
+                before = names(Field<DataGridView>(frm, "dgvEtsng"));
+                Field<ToolStripButton>(frm, "tbtnGng").PerformClick();
+                var gngGrid = Field<DataGridView>(frm, "dgvGng");
+                gngGrid.CurrentCell = gngGrid.Rows[1].Cells[0];
+                Field<Button>(frm, "btnCancel").PerformClick();
+            }
             using (var frm = new fEtsng { Tag = new object[] { true, cargo, null, etsngFilter, null } })
             {
                 frm.Show();
                 var grid = Field<DataGridView>(frm, "dgvEtsng");
+                Assert.Equal(before.Replace("|Anthracite", ""), names(grid));
                 grid.CurrentCell = grid.Rows[4].Cells[0];
                 Field<TextBox>(frm, "txtSearch").Text = "16";
                 var btnOk = Field<Button>(frm, "btnOk");

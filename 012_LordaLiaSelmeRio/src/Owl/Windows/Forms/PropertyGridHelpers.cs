@@ -32,11 +32,15 @@ namespace Owl.Windows.Forms
             return _items.GetValue(value, key =>
             {
                 var items = ((IEnumerable)key).Cast<object>().Select((item, i) =>
-                    (System.ComponentModel.PropertyDescriptor)new DynamicTypeDescriptor.PropertyDescriptor(key.GetType(), "[" + i + "]",
-                        item?.GetType() ?? typeof(object), item,
-                        System.ComponentModel.TypeDescriptor.GetAttributes(item ?? new object()).Cast<Attribute>()
-                            .Concat(new Attribute[] { new ReadOnlyAttribute(true), new TypeConverterAttribute(typeof(ExpandableObjectConverter)) }).ToArray()))
-                    .ToArray();
+                {
+                    // An item with a converter of its own (a wagon group) keeps it.
+                    var own = System.ComponentModel.TypeDescriptor.GetAttributes(item ?? new object()).Cast<Attribute>().ToList();
+                    own.Add(new ReadOnlyAttribute(true));
+                    if (!own.OfType<TypeConverterAttribute>().Any())
+                        own.Add(new TypeConverterAttribute(typeof(ExpandableObjectConverter)));
+                    return (System.ComponentModel.PropertyDescriptor)new DynamicTypeDescriptor.PropertyDescriptor(key.GetType(), "[" + i + "]",
+                        item?.GetType() ?? typeof(object), item, own.ToArray());
+                }).ToArray();
                 return new PropertyDescriptorCollection(items);
             });
         }
