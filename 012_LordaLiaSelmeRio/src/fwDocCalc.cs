@@ -41,7 +41,7 @@ namespace LordaLia.SelmeRio
         public fwDocCalc(Consignment cons, DocCalcLight doc)
         {
             Consignment = cons;
-            Name = nameof(fwDocCalc) + "_" + cons.ConsId;
+            Name = nameof(fwDocCalc) + "_" + Guid.NewGuid().ToString("N");
             Text = string.IsNullOrEmpty(cons.Name) ? CodeMsg.fwDocCalc_New : cons.Name;
             DockAreas = DockAreas.Document;
             ShowHint = DockState.Document;

@@ -23,7 +23,6 @@ namespace LordaLia.Map.GartaRa
         private Point _dragStart;
         private Point _dragOffset;
         private bool _dragging;
-        private bool _panned;
         private readonly Timer _hoverTimer = new Timer { Interval = SystemInformation.MouseHoverTime };
 
         public event MapZoomHandler MapZoomChanged;
@@ -176,8 +175,7 @@ namespace LordaLia.Map.GartaRa
                 _dragging = false;
                 var offset = new Point(e.X - _dragStart.X, e.Y - _dragStart.Y);
                 _dragOffset = Point.Empty;
-                _panned = offset != Point.Empty;
-                if (_panned)
+                if (offset != Point.Empty)
                 {
                     var center = _map.Center;
                     _map.Center = new Coordinate(center.X - offset.X * _map.PixelWidth, center.Y + offset.Y * _map.PixelHeight);
@@ -187,10 +185,10 @@ namespace LordaLia.Map.GartaRa
             base.OnMouseUp(e);
         }
 
-        // The click that ends a pan is no click on the map.
+        // The click that ends a pan (released away from the press) is no click on the map.
         protected override void OnMouseClick(MouseEventArgs e)
         {
-            if (_panned) { _panned = false; return; }
+            if (e.Button == MouseButtons.Left && e.Location != _dragStart) return;
             base.OnMouseClick(e);
         }
 

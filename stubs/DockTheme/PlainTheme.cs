@@ -130,7 +130,16 @@ namespace DockTheme
 
         protected override int MeasureHeight() => Font.Height + 8;
 
-        protected override void EnsureTabVisible(IDockContent content) { }
+        // Called when a content becomes the pane's active one (shown or activated by code). Mono gives the
+        // panel no focus hook: its focus tracking, resumed, takes that content as the active document.
+        protected override void EnsureTabVisible(IDockContent content)
+        {
+            if (DockPane.DockState == DockState.Document && DockPane.DockPanel.ActiveDocument != content)
+            {
+                DockPane.DockPanel.SuspendLayout(true);
+                DockPane.DockPanel.ResumeLayout(true, true);
+            }
+        }
 
         private void LayoutTabs()
         {

@@ -63,11 +63,12 @@ namespace SelmeRio.Tests.Map
             return ImagePoint(map, lonLat.X, lonLat.Y);
         }
 
-        /// <summary>A left click of the user on the map box.</summary>
+        /// <summary>A left click of the user on the map box: button down, click and up at one point.</summary>
         private static void Click(SharpControl map, PointF point)
         {
-            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(map.InnerControl, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(point.X), (int)Math.Round(point.Y), 0) });
+            var e = new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(point.X), (int)Math.Round(point.Y), 0);
+            foreach (var name in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map.InnerControl, new object[] { e });
         }
 
         private static FeatureDataRow Row(IProvider provider, Func<FeatureDataRow, bool> match) =>

@@ -59,7 +59,9 @@ namespace SelmeRio.Tests.SelmeRio
             finally
             {
                 App.MngSrv.AppUpdater.UpdateInfoReceived -= handler;
-                App.MngSrv.AppUpdater.ClearUpdateStorage();
+                var downloaded = Path.Combine(App.AppCnf.RootAppUpdateFolder, "Downloads", App.AppInfo.ProductKey, "Ver_" + version);
+                if (Directory.Exists(downloaded))
+                    Directory.Delete(downloaded, true);
                 host.Abort();
                 Directory.Delete(store, true);
             }

@@ -92,11 +92,15 @@ namespace SelmeRio.Tests.SelmeRio
             return ImagePoint(view, lonLat.X, lonLat.Y);
         }
 
-        /// <summary>A click of the user on the map: button down, up and click at one point.</summary>
-        private static void Click(MapView view, Point point, MouseButtons button = MouseButtons.Left)
+        /// <summary>
+        /// A click of the user on the map, or a drag when released elsewhere: button down, then click
+        /// and up at the release point, in the order Windows Forms raises them.
+        /// </summary>
+        private static void Click(MapView view, Point point, MouseButtons button = MouseButtons.Left, Point? release = null)
         {
-            var e = new MouseEventArgs(button, 1, point.X, point.Y, 0);
-            foreach (var name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+            var down = new MouseEventArgs(button, 1, point.X, point.Y, 0);
+            var up = release == null ? down : new MouseEventArgs(button, 1, release.Value.X, release.Value.Y, 0);
+            foreach (var (name, e) in new[] { ("OnMouseDown", down), ("OnMouseClick", up), ("OnMouseUp", up) })
                 typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view.Map.InnerControl, new object[] { e });
         }
 
@@ -211,6 +215,8 @@ namespace SelmeRio.Tests.SelmeRio
             var view = CreateView();
             view.Map.ShowLayout(new[] { _stations[Fastiv].GetLightObject(), _stations[Lviv].GetLightObject() });
             view.Map.RouteInputState = InputRouteStateEnum.RouteBegin;
+            // the map dragged first: only the drag's own release is no click
+            Click(view, new Point(40, 40), MouseButtons.Left, new Point(70, 60));
             Click(view, StationPoint(view, Fastiv));
             // the start taken, the builder waits for the end
             Assert.Equal(InputRouteStateEnum.RouteEnd, view.Map.RouteInputState);
