@@ -176,8 +176,6 @@ namespace LordaLia.SelmeRio
             IDockContent activateDock = FormsViewManager.DockPanel.ActiveDocument;
             AppView_ActiveDocumentChanged(activateDock, EventArgs.Empty);
             AppView.ActiveDocumentChanged += AppView_ActiveDocumentChanged;
-            // A view's add-in area is made in its Load, which can come after the view became active.
-            FormsViewManager.DockPanel.ContentAdded += (s, a) => a.Content.DockHandler.Form.Load += (s2, a2) => AppView_ActiveDocumentChanged(FormsViewManager.DockPanel.ActiveDocument, EventArgs.Empty);
             SetViewIfDemoMessage();
             // The form was hidden in the constructor and is shown only after menus, licence state
             // and modules are set up.

@@ -130,7 +130,7 @@ namespace DockTheme
 
         protected override int MeasureHeight() => Font.Height + 8;
 
-        // Called when a content becomes the pane's active one (shown or activated by code). Mono gives the
+        // Called when a content becomes the pane's active one (shown, or activated by code or its tab). Mono gives the
         // panel no focus hook: its focus tracking, resumed, takes that content as the active document.
         protected override void EnsureTabVisible(IDockContent content)
         {
@@ -181,13 +181,7 @@ namespace DockTheme
             base.OnMouseDown(e);
             int index = HitTest(e.Location);
             if (e.Button == MouseButtons.Left && index >= 0)
-            {
-                // Mono gives the panel no focus hook: its focus tracking, resumed, takes the content
-                // activated as the active document (ActiveDocumentChanged).
-                DockPane.DockPanel.SuspendLayout(true);
                 Tabs[index].Content.DockHandler.Activate();
-                DockPane.DockPanel.ResumeLayout(true, true);
-            }
         }
 
         protected override void OnPaint(PaintEventArgs e)
