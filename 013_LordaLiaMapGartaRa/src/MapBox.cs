@@ -160,7 +160,7 @@ namespace LordaLia.Map.GartaRa
             _hoverTimer.Stop();
             if (_dragging)
             {
-                _dragOffset = new Point(e.X - _dragStart.X, e.Y - _dragStart.Y);
+                _dragOffset = IsPan(e.Location) ? new Point(e.X - _dragStart.X, e.Y - _dragStart.Y) : Point.Empty;
                 Invalidate();
             }
             else
@@ -175,7 +175,7 @@ namespace LordaLia.Map.GartaRa
                 _dragging = false;
                 var offset = new Point(e.X - _dragStart.X, e.Y - _dragStart.Y);
                 _dragOffset = Point.Empty;
-                if (offset != Point.Empty)
+                if (IsPan(e.Location))
                 {
                     var center = _map.Center;
                     _map.Center = new Coordinate(center.X - offset.X * _map.PixelWidth, center.Y + offset.Y * _map.PixelHeight);
@@ -185,12 +185,16 @@ namespace LordaLia.Map.GartaRa
             base.OnMouseUp(e);
         }
 
-        // The click that ends a pan (released away from the press) is no click on the map.
+        // The click that ends a pan is no click on the map.
         protected override void OnMouseClick(MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left && e.Location != _dragStart) return;
+            if (e.Button == MouseButtons.Left && IsPan(e.Location)) return;
             base.OnMouseClick(e);
         }
+
+        // A release within the drag size about the press is a click, as a mouse often moves a pixel while clicking; beyond it, a pan.
+        private bool IsPan(Point location) =>
+            Math.Abs(location.X - _dragStart.X) > SystemInformation.DragSize.Width / 2 || Math.Abs(location.Y - _dragStart.Y) > SystemInformation.DragSize.Height / 2;
 
         protected override void Dispose(bool disposing)
         {

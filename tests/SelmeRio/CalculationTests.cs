@@ -125,6 +125,50 @@ namespace SelmeRio.Tests.SelmeRio
             }
         }
 
+        /// <summary>Each count typed into the document's wagon box is taken when the box is left, also after an earlier typed one.</summary>
+        [Fact]
+        public void TypedWagonCountsAreTakenOneAfterAnother()
+        {
+            using (var doc = AppView.ConsInputShow(NewCons(Kyiv, Lviv, 1).GetLightObject(), null))
+            {
+                doc.Show();
+                var input = doc.Controls.OfType<wInpCargoWeight>().Single();
+                var wagons = input.Controls[0].Controls.OfType<System.Windows.Forms.NumericUpDown>().First();
+                var text = wagons.Controls.OfType<System.Windows.Forms.TextBox>().Single();
+                foreach (var typed in new[] { 3, 2 })
+                {
+                    text.Focus();
+                    text.Text = typed.ToString();
+                    input.Controls[0].Controls.OfType<System.Windows.Forms.NumericUpDown>().Last().Focus();
+                    Assert.Equal(typed, doc.Consignment.Wagons.Count);
+                }
+            }
+        }
+
+        /// <summary>A document's commands stand in the File menu's add-in area while it is open, and a closed one leaves the menu as it was.</summary>
+        [Fact]
+        public void AClosedDocumentTakesItsCommandsOutOfTheFileMenu()
+        {
+            var begin = new System.Windows.Forms.ToolStripSeparator();
+            var end = new System.Windows.Forms.ToolStripSeparator();
+            var file = new System.Windows.Forms.ToolStripMenuItem("File", null, new System.Windows.Forms.ToolStripMenuItem("Open"), begin, end, new System.Windows.Forms.ToolStripMenuItem("Exit"));
+            var menuBefore = AppView.MainAddInMenu;
+            AppView.MainAddInMenu = new AddInMenuManager(begin, end);
+            try
+            {
+                var items = file.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().ToList();
+                var doc = AppView.ConsInputShow(null, null);
+                doc.Show();
+                Assert.Equal(items.Count + 8, file.DropDownItems.Count);
+                doc.Close();
+                Assert.Equal(items, file.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>());
+            }
+            finally
+            {
+                AppView.MainAddInMenu = menuBefore;
+            }
+        }
+
         [Fact]
         public void ContainerDispatchPutsTheCargoIntoAContainerOfItsKind()
         {

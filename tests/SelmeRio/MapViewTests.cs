@@ -217,7 +217,9 @@ namespace SelmeRio.Tests.SelmeRio
             view.Map.RouteInputState = InputRouteStateEnum.RouteBegin;
             // the map dragged first: only the drag's own release is no click
             Click(view, new Point(40, 40), MouseButtons.Left, new Point(70, 60));
-            Click(view, StationPoint(view, Fastiv));
+            // a click whose mouse moves a pixel is still a click
+            var fastiv = StationPoint(view, Fastiv);
+            Click(view, fastiv, MouseButtons.Left, new Point(fastiv.X + 1, fastiv.Y));
             // the start taken, the builder waits for the end
             Assert.Equal(InputRouteStateEnum.RouteEnd, view.Map.RouteInputState);
             Click(view, StationPoint(view, Lviv));

@@ -70,7 +70,7 @@ namespace LordaLia.SelmeRio.View
             }
             int indexBegin = Target.DropDownItems.IndexOf(ItemBegin);
             int indexEnd = Target.DropDownItems.IndexOf(ItemEnd);
-            // Walks backwards because each Add takes the item out of the host list, which would
+            // Walks backwards because each item is taken out of the host list, which would
             // shift later indexes.
             for (int i = indexEnd - 1; i > indexBegin; i--)
             {
@@ -78,7 +78,8 @@ namespace LordaLia.SelmeRio.View
                 if ((string)item.Tag == _name)
                 {
                     // Items come back in reverse order, so a later Create reverses the source
-                    // order.
+                    // order. Mono's Add leaves the item in the host list, so it is taken out first.
+                    Target.DropDownItems.RemoveAt(i);
                     _source.Items.Add(item);
                 }
             }

@@ -55,7 +55,7 @@ namespace LordaLia.SelmeRio.View.UserControls
             set
             {
                 _currentCargo = value;
-                _txtEtsng.Text = value == null || value.EtsngCode == 0 ? string.Empty : value.EtsngCode.ToString();
+                _txtEtsng.Text = value == null || value.EtsngCode == 0 ? string.Empty : value.EtsngCode.ToString("D6");
                 _lblName.Text = value?.EtsngName ?? string.Empty;
             }
         }

@@ -24,6 +24,9 @@ namespace LordaLia.SelmeRio.View.UserControls
             Height = 32;
             _numWagons.ValueChanged += (s, e) => { if (Consignment == null) return; Consignment.Wagons.Count = (int)_numWagons.Value; SetWeight(); };
             _numWeight.ValueChanged += (s, e) => SetWeight();
+            // Mono's UpDownBase does not take a one-character edit typed after an earlier typed one, so the text is taken when the box is left.
+            foreach (var num in new[] { _numWagons, _numWeight })
+                num.Leave += (s, e) => { if (decimal.TryParse(num.Text, out var value)) num.Value = Math.Max(num.Minimum, Math.Min(num.Maximum, value)); };
         }
 
         public Consignment Consignment { get; private set; }
