@@ -132,14 +132,14 @@ namespace SelmeRio.Tests.SelmeRio
             using (var doc = AppView.ConsInputShow(NewCons(Kyiv, Lviv, 1).GetLightObject(), null))
             {
                 doc.Show();
-                var input = doc.Controls.OfType<wInpCargoWeight>().Single();
-                var wagons = input.Controls[0].Controls.OfType<System.Windows.Forms.NumericUpDown>().First();
-                var text = wagons.Controls.OfType<System.Windows.Forms.TextBox>().Single();
+                // the wagon count and, after it, the total weight
+                var boxes = doc.Controls.OfType<wInpCargoWeight>().Single().Controls[0].Controls.OfType<System.Windows.Forms.NumericUpDown>().ToList();
+                var text = boxes[0].Controls.OfType<System.Windows.Forms.TextBox>().Single();
                 foreach (var typed in new[] { 3, 2 })
                 {
                     text.Focus();
                     text.Text = typed.ToString();
-                    input.Controls[0].Controls.OfType<System.Windows.Forms.NumericUpDown>().Last().Focus();
+                    boxes[1].Focus();
                     Assert.Equal(typed, doc.Consignment.Wagons.Count);
                 }
             }
