@@ -155,6 +155,18 @@ namespace SelmeRio.Tests.AppCopyUpdater
         }
 
         [Theory]
+        [InlineData("AppDirDeleteCmd")]
+        [InlineData("DataDirDeleteCmd")]
+        public void DirDeleteCommand_KeepsItsFolderItself(string name)
+        {
+            var cmd = CmdProcessor.GetCommand(name, ".", new List<Tuple<string, string>>());
+
+            Assert.ThrowsAny<Exception>(() => cmd.Execute(StartInfo()));
+            Assert.True(File.Exists(Path.Combine(App, "App.exe")));
+            Assert.True(Directory.Exists(Data));
+        }
+
+        [Theory]
         [InlineData("sub\\tool.exe", "WaitTime", "1000")]
         [InlineData("tool.exe", "WaitTime", "soon")]
         public void RunExecutableCmd_RejectsPathsAndBadSettings(string cmdLine, string setting, string value)

@@ -95,13 +95,14 @@ namespace AppCopyUpdater.Processor
 
     /// <summary>
     /// Case-insensitive prefix test against the base plus a separator. An exact match with the base
-    /// passes, so the program folder itself can be deleted.
+    /// fails, so the program folder itself is never deleted.
     /// </summary>
     private static bool IsWithinBase (string basePath, string fullPath)
     {
       var root = Path.GetFullPath (basePath).TrimEnd (Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-      return string.Equals (fullPath, root, StringComparison.OrdinalIgnoreCase)
-        || fullPath.StartsWith (root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
+      var target = fullPath.TrimEnd (Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+      return !string.Equals (target, root, StringComparison.OrdinalIgnoreCase)
+        && target.StartsWith (root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
     }
     #endregion
   }
