@@ -34,8 +34,11 @@ namespace LordaLia.Update.AppUpdateClient {
           binding.SendTimeout = TimeSpan.FromMinutes(10);
           binding.TransactionFlow = false;
           binding.HostNameComparisonMode = HostNameComparisonMode.StrongWildcard;
-          binding.MaxBufferPoolSize = 1000000L;
-          binding.MaxReceivedMessageSize = 1000000L;
+          binding.MaxBufferPoolSize = int.MaxValue;
+          binding.MaxReceivedMessageSize = int.MaxValue;
+          binding.ReaderQuotas = new XmlDictionaryReaderQuotas { //Need to accept long arrays
+            MaxArrayLength = 2000000000
+          };
           binding.MessageEncoding = WSMessageEncoding.Mtom;
           endpointAddress = new EndpointAddress(userUri);
           return new AppUpdateProvider_V2Client(binding, endpointAddress);
