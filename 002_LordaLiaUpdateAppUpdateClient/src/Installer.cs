@@ -220,22 +220,23 @@ namespace LordaLia.Update.AppUpdateClient
     protected virtual bool InstallUpdatePatch(DirectoryInfo source, AppUpdateInfo info, out string error)
     {
       error = string.Empty;
+      string patchParams = info.StartupFileParams == null ? string.Empty : string.Join(" ", info.StartupFileParams);
       if (!string.IsNullOrWhiteSpace(info.StartupFile) && File.Exists(Path.Combine(source.FullName, info.StartupFile)))
       {
-        // string.Join takes StartupFileParams as is here, unlike the null check in the full
-        // install.
-        Process.Start(Path.Combine(source.FullName, info.StartupFile), string.Join(" ", info.StartupFileParams));
+        // Missing StartupFileParams yield an empty argument string here, with no generated
+        // defaults as in the full install.
+        Process.Start(Path.Combine(source.FullName, info.StartupFile), patchParams);
       }
       else
       {
         FileInfo[] files;
         if ((files = source.GetFiles("*.bat")).Length == 1)
         {
-          Process.Start(files[0].FullName, string.Join(" ", info.StartupFileParams));
+          Process.Start(files[0].FullName, patchParams);
         }
         else if ((files = source.GetFiles("*.exe")).Length == 1)
         {
-          Process.Start(files[0].FullName, string.Join(" ", info.StartupFileParams));
+          Process.Start(files[0].FullName, patchParams);
         }
         else if ((files = source.GetFiles("*.msp")).Length == 1)
         {
