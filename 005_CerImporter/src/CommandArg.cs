@@ -136,7 +136,7 @@ class CommandArg
 
         FileName = null;
         Password = null;
-        StoreName = null;
+        StoreName = System.Security.Cryptography.X509Certificates.StoreName.My.ToString();
 
         IsClearBeforeAdd = false;
         IsAddCertificateAuthority = false;

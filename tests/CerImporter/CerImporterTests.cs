@@ -79,6 +79,8 @@ namespace SelmeRio.Tests.CerImporter
                 Assert.Equal(0, Run("-f=" + WinPath(pfx), "-w=pw1", "-n=My", "-k=" + TestKey, "-a", "-c", "-u"));
                 Assert.Single(FindInUserStore(thumb));
                 Assert.Single(FindInUserStore(thumb, StoreName.Root));
+                // without -n the personal store is the one
+                Assert.Equal(0, Run("-f=" + WinPath(pfx), "-w=pw1", "-k=" + TestKey, "-u"));
             }
             finally
             {
