@@ -23,9 +23,11 @@ namespace LordaLia.Map.GartaRa.Common
 
         public override int GetHashCode()
         {
-            // Reference-based hash differs for objects Equals treats as equal, so hashed
-            // collections will not match them.
-            return base.GetHashCode();
+            // Hash combines type and data, matching the fields Equals compares.
+            unchecked
+            {
+                return ((int)Type * 397) ^ (Data?.GetHashCode() ?? 0);
+            }
         }
     }
 }
