@@ -49,9 +49,8 @@ namespace LordaLia.Map.GartaRa.Common
 
         public override int GetHashCode()
         {
-            // Reference-based hash, so hashed collections will not find equal instances created
-            // separately.
-            return base.GetHashCode();
+            // Hashed on the layer name only, which Equals also compares, so equal instances hash alike.
+            return this.SelectedLayer?.LayerName?.GetHashCode() ?? 0;
         }
     }
 }
