@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 
 namespace LordaLia.Map.GartaRa.Common
 {
@@ -99,8 +100,9 @@ namespace LordaLia.Map.GartaRa.Common
         /// </summary>
         public float[] ZoomRange { get; }
         /// <summary>
-        /// Only Selectable and this array's reference hash distinguish complex styles; two arrays
-        /// with equal contents but different instances compare unequal.
+        /// Selectable, Font, ForeColor, the pen's colour, width and dash style, the contents of the
+        /// width and zoom ranges and this array's reference hash distinguish complex styles; two
+        /// compound arrays with equal contents but different instances compare unequal.
         /// </summary>
         public float[] CompoundArray { get; }
         /// <summary>
@@ -135,9 +137,12 @@ namespace LordaLia.Map.GartaRa.Common
             }
             else
             {
-                // Pen, WidthRange, ZoomRange, Font and ForeColor are ignored here; styles
-                // differing only in them are treated as equal.
-                if (Selectable != objStyle.Selectable || CompoundArray?.GetHashCode() != objStyle.CompoundArray?.GetHashCode())
+                // The pen and the ranges are compared by value, as a style rebuilt for removal
+                // holds new instances of them; Font is compared by hash code.
+                if (Selectable != objStyle.Selectable || CompoundArray?.GetHashCode() != objStyle.CompoundArray?.GetHashCode() ||
+                    Pen?.Color != objStyle.Pen?.Color || Pen?.Width != objStyle.Pen?.Width || Pen?.DashStyle != objStyle.Pen?.DashStyle ||
+                    !SameRange(WidthRange, objStyle.WidthRange) || !SameRange(ZoomRange, objStyle.ZoomRange) ||
+                    Font?.GetHashCode() != objStyle.Font?.GetHashCode() || ForeColor != objStyle.ForeColor)
                 {
                     return false;
                 }
@@ -156,9 +161,12 @@ namespace LordaLia.Map.GartaRa.Common
             if(_isSimpleStyle)
                 return ($"{Selectable}*{Image?.GetHashCode()}*{Font?.GetHashCode()}*{ForeColor.GetHashCode()}*" +
                        $"{BackColor.GetHashCode()}*{Offset.X}*{Offset.Y}*{AllowGrouping}").GetHashCode();
-            // Uses only Selectable and the array reference, mirroring the complex branch of
-            // Equals.
-            return $"{Selectable}*{CompoundArray?.GetHashCode()}".GetHashCode();
+            // Uses Selectable, the compound array reference, the pen's values, Font and ForeColor,
+            // mirroring the complex branch of Equals.
+            return ($"{Selectable}*{CompoundArray?.GetHashCode()}*{Pen?.Color.ToArgb()}*{Pen?.Width}*{Pen?.DashStyle}*" +
+                    $"{Font?.GetHashCode()}*{ForeColor.GetHashCode()}").GetHashCode();
         }
+
+        private static bool SameRange(float[] a, float[] b) => a == b || (a != null && b != null && a.SequenceEqual(b));
     }
 }

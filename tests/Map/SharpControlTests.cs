@@ -11,6 +11,7 @@ using LordaLia.Map.GartaRa;
 using LordaLia.Map.GartaRa.Common;
 using SharpMap.Data;
 using SharpMap.Data.Providers;
+using SharpMap.Layers;
 using SharpMap.Styles;
 using Xunit;
 
@@ -190,6 +191,13 @@ namespace SelmeRio.Tests.Map
             Assert.Empty(((GeometryFeatureProvider)layer.MapObjectVectorLayer.DataSource).Features.Rows);
             Assert.Empty(((GeometryFeatureProvider)layer.MapObjectLabelsLayer.DataSource).Features.Rows);
             Assert.Null(_selected.Last());
+
+            // lines of two colours are drawn each in its own
+            ComplexObjData Line(string id, Color colour) => new ComplexObjData(id, new StyleData(true, null, Color.Black, Point.Empty, new Pen(colour), new[] { 0f }, new[] { float.MaxValue }, null),
+                new PointF(26.0f, 49.0f), id, new List<List<PointF>> { new List<PointF> { new PointF(26.0f, 49.0f), new PointF(27.0f, 50.0f) } });
+            map.MapObjControl.MapObjsAdd(null, new List<ComplexObjData> { Line("21", Color.Red), Line("22", Color.Blue) }, false);
+            Assert.Equal(new[] { Color.Blue, Color.Red }, Root(map, StaticTypeEnum.ComplexMapObject).Layers.Cast<TmLayers.MapObjectLayer>()
+                .Select(p => ((VectorLayer)p.MapObjectVectorLayer).Style.Line.Color).OrderBy(p => p.Name));
         }
 
         [Fact]

@@ -307,6 +307,13 @@ namespace SelmeRio.Tests.SelmeRio
             var corridor = view.MapLayers.Single(p => p.LayerId == "L_CORR").ChildLayers.SelectMany(p => p.MapObjects).OfType<MapPathline>().Single();
             Assert.True(corridor.IsVisible());
             Assert.Equal(new[] { 201L, 202L, 203L }, corridor.Polylines.Single().Select(p => p.Id));
+
+            // the toolbar's Layers off takes the corridor's lines off the map
+            view.LayersVisibleCntrl.Visible = false;
+            var lines = MapControl(view).InnerControl.Map.Layers.Concat(MapControl(view).InnerControl.Map.BackgroundLayer).OfType<TmLayers.TmLayerGroup>()
+                .Where(p => p.StaticType == StaticTypeEnum.ComplexMapObject || p.StaticType == StaticTypeEnum.BackgroundComplexMapObject)
+                .SelectMany(p => p.Layers).OfType<TmLayers.MapObjectLayer>().Select(p => (GeometryFeatureProvider)((VectorLayer)p.MapObjectVectorLayer).DataSource);
+            Assert.Empty(lines.SelectMany(p => p.Features.Rows.Cast<object>()));
         }
 
         [Fact]
