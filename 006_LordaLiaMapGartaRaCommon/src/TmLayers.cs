@@ -387,7 +387,7 @@ namespace LordaLia.Map.GartaRa.Common
                         // Label size comes from TextRenderer in screen pixels and is scaled by
                         // pixel size into map units. Example: a caption 40 px wide with offset X 0
                         // spans ±20 px around the anchor.
-                        var metrics = TextRenderer.MeasureText(featureDataRow[_CaptionColumn].ToString(), font);
+                        var metrics = TextRenderer.MeasureText(featureDataRow[LabelColumn].ToString(), font);
 
                         // this is not cool, we have label size in pixels (for 96dpi display) only
                         var lblMercMin = new Coordinate(labelCoordMerc.CoordinateValue.X + (offset.X - metrics.Width / 2) * pixelWidth,
@@ -460,9 +460,9 @@ namespace LordaLia.Map.GartaRa.Common
 
                 newLayerName = LayerName + "_SelBack";
 
-                // The caption is read by column ordinal from the selected row's values, then
+                // The label column is read by ordinal from the selected row's values, then
                 // measured in pixels with this layer's font.
-                var textSize = TextRenderer.MeasureText(FDRow.ItemArray[features.Columns[_CaptionColumn].Ordinal].ToString(), Style.Font);
+                var textSize = TextRenderer.MeasureText(FDRow.ItemArray[features.Columns[LabelColumn].Ordinal].ToString(), Style.Font);
 
                 // The plate is 10 px larger than the text on each axis. Example: 60x14 text gives
                 // a 70x24 plate.
