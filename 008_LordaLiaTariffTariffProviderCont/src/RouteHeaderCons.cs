@@ -47,7 +47,7 @@ namespace LordaLia.Tariff.TariffProviderContracts
                     };
                     break;
                 // The direct leg keeps the original countries and adds the same Station objects
-                // from ViaStations. A null ViaStations list makes AddRange throw.
+                // from ViaStations. A null ViaStations list adds no via stations.
                 case ReasonCalculationEnum.DirectRoute when StationFrom != null && StationTo != null:
                     header = new RouteHeader
                     {
@@ -57,7 +57,8 @@ namespace LordaLia.Tariff.TariffProviderContracts
                         CountryTarget = CountryTarget,
                         TypeFormation = TypeFormation
                     };
-                    header.ViaStations.AddRange(ViaStations);
+                    if (ViaStations != null)
+                        header.ViaStations.AddRange(ViaStations);
                     break;
                 // Return leg from the destination back to StationToBack: source and target
                 // countries are swapped, and via stations are left out.
