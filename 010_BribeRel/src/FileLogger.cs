@@ -157,6 +157,10 @@ namespace BribeRel
                     CreateFile(_pathFileName);
                     _fs = new StreamWriter(new FileStream(_pathFileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite, 1024));
                 }
+                else if (_fs?.BaseStream == null)
+                {
+                    _fs = new StreamWriter(new FileStream(_pathFileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite, 1024));
+                }
 
                 _fs.Write(message);
                 _fs.Flush();
@@ -208,7 +212,11 @@ namespace BribeRel
                     }
                     fileInfo.MoveTo(_pathFileName + "_" + DateTime.Now.ToString("yyyy.MM.dd_HH-mm-ss") + ".bak");
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    _lastErrorMessage = ex.Message;
+                    return false;
+                }
 
                 return true;
             }
