@@ -63,7 +63,7 @@ namespace LordaLia.SelmeRio.Common
             if (State > state)
                 return;
 
-            if (Name != name || Description != description )
+            if (State != state || Name != name || Description != description )
             {
                 State = state;
                 Name = name;
