@@ -67,9 +67,9 @@ namespace LordaLia.SelmeRio.Common.Helper
 
 				wst.Append(new SheetData());
 				wst.Append(new PageMargins { Left = 0.7D, Right = 0.7D, Top = 0.75D, Bottom = 0.75D, Header = 0.511805555555555D, Footer = 0.511805555555555D });
-				// The page setup points at the same relationship id as the sheet entry in the
-				// workbook.
-				wst.Append(new PageSetup { PaperSize = 9U, Orientation = OrientationValues.Portrait, HorizontalDpi = 300U, VerticalDpi = 300U, Id = _wbPart.GetIdOfPart(wstPart) });
+				// The page setup carries no relationship id, as the worksheet part has no
+				// printer settings part.
+				wst.Append(new PageSetup { PaperSize = 9U, Orientation = OrientationValues.Portrait, HorizontalDpi = 300U, VerticalDpi = 300U });
 				return wstPart;
 			}
 
