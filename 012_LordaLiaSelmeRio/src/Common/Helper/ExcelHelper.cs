@@ -343,7 +343,8 @@ namespace LordaLia.SelmeRio.Common.Helper
                 // The count attributes are rewritten from the real child counts after every call
                 // so they stay in step with the lists. The LogResult case appends nothing, so for
                 // it they are only re-set.
-                stylesheet.Fills.Count = (uint)stylesheet.Fills.Count();
+                if (stylesheet.Fills != null)
+                    stylesheet.Fills.Count = (uint)stylesheet.Fills.Count();
                 stylesheet.Fonts.Count = (uint)stylesheet.Fonts.Count();
                 stylesheet.CellFormats.Count = (uint)stylesheet.CellFormats.Count();
             }
