@@ -210,12 +210,11 @@ namespace LordaLia.SelmeRio.Data.DataRepository
 					{
 						continue;
 					}
-					// The stream stays open only for the call to Image.FromStream.
-					using (var stream = new MemoryStream(lb, 0, lb.Length))
-					{
-						stream.Write(lb, 0, lb.Length);
-						item.CountryFlag = Image.FromStream(stream);
-					}
+					// The stream stays open for the lifetime of the image, as Image.FromStream requires.
+					var stream = new MemoryStream(lb, 0, lb.Length);
+					stream.Write(lb, 0, lb.Length);
+					stream.Position = 0;
+					item.CountryFlag = Image.FromStream(stream);
 				}
 			}
 		}
@@ -889,11 +888,10 @@ namespace LordaLia.SelmeRio.Data.DataRepository
 						var lb = (byte[])dr["Image"];
 						if (lb.Length != 0)
 						{
-							using (var stream = new MemoryStream(lb, 0, lb.Length))
-							{
-								stream.Write(lb, 0, lb.Length);
-								term.Image = Image.FromStream(stream);
-							}
+							var stream = new MemoryStream(lb, 0, lb.Length);
+							stream.Write(lb, 0, lb.Length);
+							stream.Position = 0;
+							term.Image = Image.FromStream(stream);
 						}
 						else
 						{
