@@ -68,12 +68,11 @@ namespace LordaLia.SelmeRio.Data.DataRepository
 							byte[] imageBlob = (byte[])reader["Image"];
 							// The stream is built on the blob and is then rewritten with the same
 							// bytes; the position is reset so reading starts at byte 0.
-							using (var ms = new MemoryStream(imageBlob, 0, imageBlob.Length))
-							{
-								ms.Write(imageBlob, 0, imageBlob.Length);
-								ms.Position = 0;
-								image = Image.FromStream(ms);
-							}
+							// The stream stays open for the life of the image, as Image.FromStream requires.
+							var ms = new MemoryStream(imageBlob, 0, imageBlob.Length);
+							ms.Write(imageBlob, 0, imageBlob.Length);
+							ms.Position = 0;
+							image = Image.FromStream(ms);
 						}
 						var layer = new MapLayer((MapObjectOwnerEnum)((int)reader["Owner"]), (string)reader["LayerId"])
 						{
