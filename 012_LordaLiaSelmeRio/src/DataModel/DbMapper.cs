@@ -73,7 +73,7 @@ namespace LordaLia.SelmeRio.DataModel
                 // ФОРМИРУЕМ соответствия столбца таблицы и XML
                 foreach (XElement xColumn in xTb.Elements())
                 {
-                    // The element name is the key used by GetColumnName and the element text is
+                    // The element text is the key used by GetColumnName and the element name is
                     // the stored result; only the text is checked against the schema columns.
                     var columnName = xColumn.Name.LocalName;
                     var columnValue = xColumn.Value;
@@ -126,7 +126,7 @@ namespace LordaLia.SelmeRio.DataModel
             if (_tables.TryGetValue(tableName, out var dic))
             {
                 // Only the first entry with a matching key is used if keys repeat.
-                var map = dic.FirstOrDefault(p => p.Item1 == columnName);
+                var map = dic.FirstOrDefault(p => p.Item2 == columnName);
 
                 // A default tuple has both items null, which marks no match; a found entry never
                 // has a null value because XElement.Value is never null.
@@ -138,7 +138,7 @@ namespace LordaLia.SelmeRio.DataModel
                 else
                 {
                     // найдено и возвращаем
-                    return map.Item2;
+                    return map.Item1;
                 }
             }
             else
