@@ -105,13 +105,13 @@ namespace DynamicTypeDescriptor
         public String AssemblyFullName { get; set; }
 
         /// <summary>
-        /// Requires BaseName, KeyPrefix and AssemblyFullName to be set; Match calls this on both
-        /// attributes.
+        /// An unset BaseName, KeyPrefix or AssemblyFullName contributes zero; Match calls this on
+        /// both attributes.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.BaseName.GetHashCode() ^
-                this.KeyPrefix.GetHashCode() ^ this.AssemblyFullName.GetHashCode();
+            return (this.BaseName?.GetHashCode() ?? 0) ^
+                (this.KeyPrefix?.GetHashCode() ?? 0) ^ (this.AssemblyFullName?.GetHashCode() ?? 0);
         }
 
         /// <summary>
@@ -385,6 +385,7 @@ namespace DynamicTypeDescriptor
             this.DisplayName = displayName;
             this.m_Value = value;
             this.Enabled = true;
+            this.Visible = true;
         }
 
         public StandardValue(object value, string displayName, string description)
