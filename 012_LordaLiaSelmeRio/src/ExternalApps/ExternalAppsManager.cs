@@ -61,8 +61,14 @@ namespace LordaLia.SelmeRio.ExternalApps
             // nothing.
             if ((Interlocked.Exchange(ref _locked, 1) == 0))
             {
-                result = RunInner(appInfo, args, wStyle);
-                Interlocked.Exchange(ref _locked, 0);
+                try
+                {
+                    result = RunInner(appInfo, args, wStyle);
+                }
+                finally
+                {
+                    Interlocked.Exchange(ref _locked, 0);
+                }
             }
 
             return result;
