@@ -425,12 +425,16 @@ namespace LordaLia.SelmeRio
             // Text after "*" lets several instances have distinct lookup names while the part
             // before it names the type; a "*" at index 0 is kept as is.
             int delim = nameForm.IndexOf("*");
+            string lookupName = nameForm;
             if (0 < delim)
             {
                 nameForm = nameForm.Substring(0, delim);
             }
 
-            return DockableFormShowNew(nameForm, formSizable, showParameters);
+            DockContent created = DockableFormShowNew(nameForm, formSizable, showParameters);
+            if (created != null && 0 < delim)
+                created.Name = lookupName;
+            return created;
         }
 
         public static void DockableFormClose(string nameForm) => DockableFormFind(nameForm)?.DockHandler.Close();
@@ -452,12 +456,15 @@ namespace LordaLia.SelmeRio
             }
 
             int delim = nameForm.IndexOf("*");
+            string lookupName = nameForm;
             if (0 < delim)
             {
                 nameForm = nameForm.Substring(0, delim);
             }
 
             dockContent = (DockContent)Activator.CreateInstance(Type.GetType(typeof(fMain).Namespace + "." + nameForm));
+            if (0 < delim)
+                dockContent.Name = lookupName;
             dockContent.Tag = showParameters;
             dockContent.DockAreas = dockContent.DockAreas | DockAreas.Document;
 
