@@ -236,7 +236,7 @@ namespace LordaLia.SelmeRio.Model
         /// <summary>
         /// There is no null guard here, so an unknown country id throws when the flag is read.
         /// </summary>
-        public static Image GetCountryFlag(int countryId) => _appModel.DbModel.Countries.FirstOrDefault(p => p.CountryId == countryId).CountryFlag;
+        public static Image GetCountryFlag(int countryId) => _appModel.DbModel.Countries.FirstOrDefault(p => p.CountryId == countryId)?.CountryFlag;
         #endregion Stations, Roads, RwAdmins, Countries
 
         #region BorderCountries
@@ -389,7 +389,7 @@ namespace LordaLia.SelmeRio.Model
 
         internal static bool IsReasonExist(long ReasonId) => DatabaseModelManager.IsReasonExist(ReasonId);
 
-        public static bool IsTariffClassAllowable(string tariff) => _tariffClassValidatedString.Contains(tariff);
+        public static bool IsTariffClassAllowable(string tariff) => _tariffClassValidatedString.Split('*').Contains(tariff);
 
         /// <summary>
         /// Object type 0 marks station notes and 1 marks map object notes. The same numbers must be
@@ -458,12 +458,11 @@ namespace LordaLia.SelmeRio.Model
                     // The collection is fully built and its flags set before it is published, so a
                     // reader that skips the lock on the outer null check never sees a half-filled
                     // list.
+                    temp.CollectionChanged += UerRouteHeaderTemplates_CollectionChanged;
                     System.Threading.Interlocked.Exchange<ObservableCollection<RouteHeaderTitleElement>>(ref _userRouteHeaderTemplates, temp);
                 }
-                // The handler is attached while the lock is held, so a caller that saw null and a
-                // caller that filled the collection both reach this line, once per pass through
-                // the locked block.
-                _userRouteHeaderTemplates.CollectionChanged += UerRouteHeaderTemplates_CollectionChanged;
+                // The handler is attached while the lock is held, only by the caller that fills
+                // the collection, so it is attached once.
                 Monitor.Exit(s_lock);
             }
             return _userRouteHeaderTemplates;
@@ -501,9 +500,9 @@ namespace LordaLia.SelmeRio.Model
                     // Titles are localized before publishing, so readers always get localized
                     // text.
                     AppView.Localizer.LocalConsTitles(temp);
+                    temp.CollectionChanged += UerConsTemplates_CollectionChanged;
                     System.Threading.Interlocked.Exchange<ObservableCollection<ConsTitleElement>>(ref _userConsTemplates, temp);
                 }
-                _userConsTemplates.CollectionChanged += UerConsTemplates_CollectionChanged;
                 Monitor.Exit(s_lock);
             }
             return _userConsTemplates;
