@@ -123,6 +123,10 @@ namespace SelmeRio.Tests.SelmeRio
         public void CoeffInputPutsTheChosenParametersOnTheConsignment()
         {
             var cons = App.DsApp.GetNewConsignmentFromProfile();
+            // a dispatch chosen again brings default coefficients, whose input is still a change of the consignment
+            cons.Dispatch = DispatchViewGroup.GetDefaultDispatch();
+            cons.ConsChangedTracking = true;
+            cons.ConsChanged = false;
             Assert.True(cons.CoeffCons.IsByDefault);
             using (var frm = new fCoeffClassifier(cons, false))
             {
@@ -140,6 +144,7 @@ namespace SelmeRio.Tests.SelmeRio
             }
             Assert.False(cons.CoeffCons.IsByDefault);
             Assert.Equal(new[] { 101, 201 }, cons.CoeffCons.Codes.Select(p => p.Value).OrderBy(p => p));
+            Assert.True(cons.ConsChanged);
         }
 
         [Fact]

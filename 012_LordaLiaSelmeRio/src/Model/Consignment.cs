@@ -306,7 +306,9 @@ namespace LordaLia.SelmeRio.Model
 				if (_dispatch.DispatchBaseType == DispatchBaseTypeEnum.Containerload)
 				{
 					SetTypeFormation();
+					_coeffCons.PropertyChanged -= CoeffConsPropertyChanged;
 					_coeffCons = App.DsApp.CoeffClassifier.GetDefaultCoeff();
+					_coeffCons.PropertyChanged += CoeffConsPropertyChanged;
 				}
 			}
 			ConsChanged = true;
@@ -354,9 +356,8 @@ namespace LordaLia.SelmeRio.Model
 				{
 					if (sender is RS.Container c)
 					{
-						// Only the first wagon's containers are set to the same type; containers
-						// on other wagons keep their own types.
-						_wagons.Items[0].Containers.SetAllRsTypeAs(c.RsType);
+						// The containers of every wagon are set to the same type.
+						_wagons.Items.ForEach(p => p.Containers.SetAllRsTypeAs(c.RsType));
 					}
 				}
 				else if (_dispatch.DispatchBaseType != DispatchBaseTypeEnum.Containerload)
@@ -591,9 +592,11 @@ namespace LordaLia.SelmeRio.Model
 				}
 
 				_specialRate.Clear();
-				// A new default coefficient object is assigned here without the
+				// A new default coefficient object is assigned here with the same
 				// CoeffConsPropertyChanged subscription that PostConstructor adds.
+				_coeffCons.PropertyChanged -= CoeffConsPropertyChanged;
 				_coeffCons = App.DsApp.CoeffClassifier.GetDefaultCoeff();
+				_coeffCons.PropertyChanged += CoeffConsPropertyChanged;
 				// перераспределили вагоны, подогнали тип формирования, _specialRate = null; - обнуляем
 				OnDispatchChanged(EventArgs.Empty);
 			}
