@@ -584,14 +584,20 @@ namespace LordaLia.SelmeRio.Model.Dispatches
                 var rollingStockid = cargo.RollingStockId;
                 var cargoFilter = GetFilterRsForCargo(cargo);
 
-                // With no stock id on the cargo, rs stays null, while the container lookup below
-                // still runs.
+                // With no stock id on the cargo, the own-stock step is skipped and the remaining
+                // fallbacks apply; the container lookup below still runs.
                 if (rollingStockid != 0)
                 {
                     // Fallback order: the cargo's own stock, then the filtered default, then any
                     // stock the filter accepts, then the default whatever the filter says.
                     rs = App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && p.RollingStockId == rollingStockid) ??
                         App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p) && p.RollingStockId == RsIdDefault) ??
+                        App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p)) ??
+                        App.DsApp.RollingStockTypes.FirstOrDefault(p => p.RollingStockId == RsIdDefault);
+                }
+                else
+                {
+                    rs = App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p) && p.RollingStockId == RsIdDefault) ??
                         App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p)) ??
                         App.DsApp.RollingStockTypes.FirstOrDefault(p => p.RollingStockId == RsIdDefault);
                 }
