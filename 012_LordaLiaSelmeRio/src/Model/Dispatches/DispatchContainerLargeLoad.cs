@@ -269,7 +269,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
             containers.SetDefault(rollingStockType, ownership, regRwAdminId);
             containers.Add(new Container(rollingStockType, ownership, regRwAdminId));
             containers.Items[0].Cargoes.Add(new Cargo(cargo));
-            cargo.RealWeight = containers.Items[0].RealFreightCapacity;
+            containers.Items[0].Cargoes.Items[0].RealWeight = containers.Items[0].RealFreightCapacity;
             return wagon;
         }
 
@@ -340,7 +340,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
                     else
                     {
                         // Assumes the first container holds at least one cargo.
-                        Cargo cargo = new Cargo(wagon.Containers.Items[0].Cargoes.Items[0]);
+                        Cargo cargo = wagon.Containers.Items[0].Cargoes.Items[0];
                         if (cargo != null && !cargo.IsEmpty())
                         {
                             if (cargo.CargoPreсooling)
@@ -357,8 +357,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
                             }
                         }
 
-                        // The cleared copy is used only to choose default types; the stored cargo
-                        // itself is not changed on this path.
+                        // The cleared stored cargo is also used to choose default types.
                         defItem = GetDefaultForCargo(cargo);
                         wagon.Containers.Count = 1;
                         wagon.Containers.Items[0].RsType = defItem.Item2;
