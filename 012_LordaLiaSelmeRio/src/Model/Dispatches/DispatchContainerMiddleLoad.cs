@@ -354,9 +354,9 @@ namespace LordaLia.SelmeRio.Model.Dispatches
             containers.SetDefault(containerType, ownership, regRwAdminId);
             containers.Add(new Container(containerType, ownership, regRwAdminId));
             containers.Items[0].Cargoes.Add(new Cargo(cargo));
-            // The capacity is written to the caller's cargo, not to the copy added on the line
-            // above.
-            cargo.RealWeight = containers.Items[0].RealFreightCapacity;
+            // The capacity is written to the copy added on the line above, not to the caller's
+            // cargo.
+            containers.Items[0].Cargoes.Items[0].RealWeight = containers.Items[0].RealFreightCapacity;
 
             return wagon;
         }
@@ -437,9 +437,9 @@ namespace LordaLia.SelmeRio.Model.Dispatches
                     }
                     else
                     {
-                        // Flags are cleared here on a copy only. The copy serves to choose the
+                        // Flags are cleared on the stored cargo, which also serves to choose the
                         // default wagon and container types.
-                        var cargo = new Cargo(wagon.Containers.Items[0].Cargoes.Items[0]);
+                        var cargo = wagon.Containers.Items[0].Cargoes.Items[0];
                         if (cargo != null && !cargo.IsEmpty())
                         {
                             if (cargo.CargoBulk)
