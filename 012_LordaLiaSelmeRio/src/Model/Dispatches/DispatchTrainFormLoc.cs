@@ -31,11 +31,11 @@ namespace LordaLia.SelmeRio.Model.Dispatches
                                                             || (422030 <= code && code < 423000);
 
         /// <summary>
-        /// The first range accepts GNG codes 86000000 to 86029999.
+        /// GNG codes accepted are 86000000 to 86029999 and 99300000 to 99309999.
         /// </summary>
         private readonly Predicate<int> _filterGngCargo = code =>
                                                           (86000000 <= code && code < 86030000)
-                                                          || (99900000 <= code && code < 99310000);
+                                                          || (99300000 <= code && code < 99310000);
 
         /// <summary>
         /// Конструктор
