@@ -190,18 +190,18 @@ namespace LordaLia.SelmeRio.Model.Map
 
     private static bool VerifyWidthZooms(Tuple<float, float, float, float>[] values)
     {
-      // Only the outer ends must be open to all zooms; the per-band check below stops at the first
-      // bad band but the result is still true.
+      // Only the outer ends must be open to all zooms; the per-band check below rejects the first
+      // bad band.
       if (values == null || values.Count() <= 0 || values[0].Item2 != float.MinValue || values[values.Count() - 1].Item4 != float.MaxValue)
       {
         return false;
       }
       Tuple<float, float, float, float> prew = null;
-      for (int i = 0; i < values.Count() - 1; i++)
+      for (int i = 0; i < values.Count(); i++)
       {
         var cur = values[i];
         if (!VerifyWidth(cur.Item1) || !VerifyWidth(cur.Item3) || cur.Item1 > cur.Item3 || cur.Item2 >= cur.Item4
-          || (prew != null && (prew.Item3 != cur.Item1 || prew.Item4 != cur.Item2))) { break; }
+          || (prew != null && (prew.Item3 != cur.Item1 || prew.Item4 != cur.Item2))) { return false; }
         prew = cur;
       }
       return true;
