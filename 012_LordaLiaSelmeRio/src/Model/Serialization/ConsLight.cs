@@ -71,8 +71,8 @@ namespace LordaLia.SelmeRio.Model.Serialization
             if (Dispatch.DispatchBaseType != 2 /*by cont*/)
             {
                 // The reference cargo is the first cargo of the first wagon in the first group.
-                // This indexing throws if that group is empty.
-                CargoLight cg = (_wagonsSet.Count > 0 && _wagonsSet[0][0].Cargoes.Count > 0) ? _wagonsSet[0][0].Cargoes[0] : null;
+                // If that group is empty there is no reference cargo.
+                CargoLight cg = (_wagonsSet.Count > 0 && _wagonsSet[0].Count > 0 && _wagonsSet[0][0].Cargoes.Count > 0) ? _wagonsSet[0][0].Cargoes[0] : null;
                 if (cg == null)
                     return GetWagons().FirstOrDefault(p => p.WagonAdditional == false && p.Cargoes.Count > 0) == null;
                 else
@@ -80,9 +80,9 @@ namespace LordaLia.SelmeRio.Model.Serialization
             }
             else
             {
-                // Reads the first container of the first wagon, so it needs at least one wagon and
-                // one container, and a non-null Containers list.
-                CargoLight cgC = (_wagonsSet.Count > 0 && _wagonsSet[0][0].Containers[0].Cargoes.Count > 0) ? _wagonsSet[0][0].Containers[0].Cargoes[0] : null;
+                // Reads the first container of the first wagon when there is one, so it needs a
+                // non-null Containers list.
+                CargoLight cgC = (_wagonsSet.Count > 0 && _wagonsSet[0].Count > 0 && _wagonsSet[0][0].Containers.Count > 0 && _wagonsSet[0][0].Containers[0].Cargoes.Count > 0) ? _wagonsSet[0][0].Containers[0].Cargoes[0] : null;
                 if (cgC == null)
                     return GetContainers().FirstOrDefault(p => p.Cargoes.Count > 0) == null;
                 else
