@@ -58,6 +58,7 @@ namespace LordaLia.SelmeRio.Model.Serialization
 			// Id.
 			Id = Guid.NewGuid().ToString();
 
+			OnDate = onDate;
 			StnFromEsr = header.StationFrom.Id;
 			StnFromName = header.StationFrom.Name;
 			StnToEsr = header.StationTo.Id;
