@@ -76,7 +76,7 @@ public class NumericTextBox : TextBox
         }
     }
 
-    [DefaultValue("0")]
+    [DefaultValue("")]
     [Category("Appearance")]
     [Browsable(true)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
