@@ -260,9 +260,13 @@ namespace Owl.Windows.Forms
         private void RepaintCell(DataGridViewCellPaintingEventArgs e, int mergePntX, int mergePntY)
         {
             DataGridViewCell cell = Rows[e.RowIndex].Cells[mergePntX];
-            DataGridViewCellStyle style = cell.Style;
-            Rectangle startRect = GetCellDisplayRectangle(mergePntX, e.RowIndex, false);
-            Rectangle endRect = GetCellDisplayRectangle(mergePntY, e.RowIndex, false);
+            DataGridViewCellStyle style = cell.InheritedStyle;
+            Rectangle startRect = e.CellBounds;
+            for (int i = mergePntX; i < e.ColumnIndex; i++)
+                if (Columns[i].Visible) startRect.X -= Columns[i].Width;
+            Rectangle endRect = e.CellBounds;
+            for (int i = e.ColumnIndex + 1; i <= mergePntY; i++)
+                if (Columns[i].Visible) endRect.X += Columns[i].Width;
             // Selection colours apply only when the cell is selected and SelectionHide is off.
             bool selected = ((e.State & DataGridViewElementStates.Selected) > 0 && _selectionHide == false);
             // The span runs from the start cell's left edge to the end cell's right edge. Example:
