@@ -42,14 +42,24 @@ namespace Owl.Windows.Forms
             base.OnHandleCreated(e);
             // Handlers are attached here rather than in the constructor because Redraw sizes a
             // bitmap from the help panel, which needs real dimensions.
-            SystemColorsChanged += (sender, ea) => Redraw();
-            // This is a static event, so the handler keeps this control reachable for as long as
-            // the manager lives.
-            ToolStripManager.RendererChanged += (sender, ea) => Redraw();
-            m_snap.Resize += (sender, ea) => Redraw();
+            SystemColorsChanged += OnRedrawNeeded;
+            // This is a static event, so the handler keeps this control reachable until it is
+            // detached when the handle is destroyed.
+            ToolStripManager.RendererChanged += OnRedrawNeeded;
+            m_snap.Resize += OnRedrawNeeded;
             Redraw();
             SetReadOnlyColor();
         }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            SystemColorsChanged -= OnRedrawNeeded;
+            ToolStripManager.RendererChanged -= OnRedrawNeeded;
+            m_snap.Resize -= OnRedrawNeeded;
+            base.OnHandleDestroyed(e);
+        }
+
+        private void OnRedrawNeeded(object sender, EventArgs e) => Redraw();
 
         protected override void OnSelectedObjectsChanged(EventArgs e)
         {
@@ -127,12 +137,16 @@ namespace Owl.Windows.Forms
                 var c2 = professionalRenderer.ColorTable.ToolStripGradientEnd;
                 // The gradient is baked into a bitmap the size of the help panel, which is why the
                 // panel's Resize event triggers a redraw.
-                var bm = new Bitmap(m_snap.Width, m_snap.Height);
-                using (var g = Graphics.FromImage(bm))
+                Bitmap bm = null;
+                if (m_snap.Width > 0 && m_snap.Height > 0)
                 {
-                    using (var b = new LinearGradientBrush(m_snap.ClientRectangle, c1, c2, LinearGradientMode.Vertical))
+                    bm = new Bitmap(m_snap.Width, m_snap.Height);
+                    using (var g = Graphics.FromImage(bm))
                     {
-                        g.FillRectangle(b, m_snap.ClientRectangle);
+                        using (var b = new LinearGradientBrush(m_snap.ClientRectangle, c1, c2, LinearGradientMode.Vertical))
+                        {
+                            g.FillRectangle(b, m_snap.ClientRectangle);
+                        }
                     }
                 }
                 LineColor = professionalRenderer.ColorTable.ToolStripGradientMiddle;
