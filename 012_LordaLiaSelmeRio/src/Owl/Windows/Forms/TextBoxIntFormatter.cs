@@ -85,6 +85,9 @@ namespace Owl.Windows.Forms {
                 if( value >= _min && value <= _max ) _prev = _box.Text;
                 else _box.Text = _prev;
             }
+            else if( _min < 0 && _box.Text == "-" ) {
+                // A lone minus is kept as the start of a negative number.
+            }
             else if( int.TryParse( _box.Text, out value ) ) {
                 if( value >= _min && value <= _max ) _prev = _box.Text;
                 else _box.Text = _prev;
