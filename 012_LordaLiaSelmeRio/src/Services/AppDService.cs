@@ -138,7 +138,7 @@ namespace LordaLia.SelmeRio.Services
 
         public Image GetCountryFlag(int countryId)
         {
-            return _repoAppData.GetCountry(countryId).CountryFlag;
+            return _repoAppData.GetCountry(countryId)?.CountryFlag;
         }
 
         public Country GetBorderCountry(string expStnId)
@@ -221,8 +221,8 @@ namespace LordaLia.SelmeRio.Services
 
         public bool IsTariffClassAllowable(string tariff)
         {
-            // This is a substring test on the joined string, not a match against the split list.
-            return _tariffClassValidatedString.Contains(tariff);
+            // This is an exact match against the split list, not a substring test on the joined string.
+            return _tariffClassValidatedString.Split('*').Contains(tariff);
         }
 
         public DangerClassifierElement GetDangerClassifierElement(EtsngElement etsngElement)
