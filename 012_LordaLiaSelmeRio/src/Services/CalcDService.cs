@@ -23,6 +23,7 @@ namespace LordaLia.SelmeRio.Services
         private static readonly string _className = nameof(CalcDService);
         // В текущий момент только клиент предоставляет различные ресурсы для отмены синхронных операций, поэтому static.                                                          
         private static readonly ConcurrentBag<Proxy.TariffProviderClient> _proxies = [];
+        private static readonly object _proxiesLock = new();
 
         private readonly AppConfigurator _conf;
         private readonly Action<AppLoggingEnum, string, string> _logSave;
@@ -70,9 +71,12 @@ namespace LordaLia.SelmeRio.Services
         /// </summary>
         public void CancelAsync()
         {
-            foreach (var p in _proxies)
+            lock (_proxiesLock)
             {
-                p.Canceled = true;
+                foreach (var p in _proxies)
+                {
+                    p.Canceled = true;
+                }
             }
             OnAsyncOperationCountChanged();
         }
@@ -84,11 +88,14 @@ namespace LordaLia.SelmeRio.Services
         /// </summary>
         public void Exit()
         {
-            foreach (var p in _proxies)
+            lock (_proxiesLock)
             {
-                if (p.State == CommunicationState.Opened)
+                foreach (var p in _proxies)
                 {
-                    p.Abort();
+                    if (p.State == CommunicationState.Opened)
+                    {
+                        p.Abort();
+                    }
                 }
             }
         }
@@ -144,11 +151,9 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    // TryTake removes an arbitrary proxy from the bag, not necessarily this one,
-                    // so with several requests in flight another request's proxy can leave the set
-                    // while this one stays. Only the count is kept balanced, one take for each
-                    // add.
-                    _proxies.TryTake(out _);
+                    // RemoveProxy removes exactly this proxy from the bag, leaving the proxies of
+                    // other requests in flight in place.
+                    RemoveProxy(proxy);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -211,7 +216,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    _proxies.TryTake(out _);
+                    RemoveProxy(proxy);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -266,7 +271,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    _proxies.TryTake(out _);
+                    RemoveProxy(proxy);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -343,7 +348,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    _proxies.TryTake(out _);
+                    RemoveProxy(proxy);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -413,7 +418,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    _proxies.TryTake(out _);
+                    RemoveProxy(proxy);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -480,7 +485,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    _proxies.TryTake(out _);
+                    RemoveProxy(proxy);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -515,6 +520,22 @@ namespace LordaLia.SelmeRio.Services
         #endregion
 
         #region ** private methods **
+
+        private static void RemoveProxy(Proxy.TariffProviderClient proxy)
+        {
+            lock (_proxiesLock)
+            {
+                var others = new System.Collections.Generic.List<Proxy.TariffProviderClient>();
+                while (_proxies.TryTake(out var taken) && !ReferenceEquals(taken, proxy))
+                {
+                    others.Add(taken);
+                }
+                foreach (var other in others)
+                {
+                    _proxies.Add(other);
+                }
+            }
+        }
 
         /// <summary>
         /// With no captured UI context the action runs at once on the calling thread. Otherwise it
