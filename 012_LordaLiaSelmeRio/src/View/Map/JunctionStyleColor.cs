@@ -37,7 +37,7 @@ namespace LordaLia.SelmeRio.View.Map
         }
         public JunctionStyleColor Clone()
         {
-            return new JunctionStyleColor(Style, Code, Color);
+            return new JunctionStyleColor(Style, Code, Color, _whidwRatio);
         }
     }
 }
