@@ -175,8 +175,10 @@ namespace LordaLia.SelmeRio.View.Map
 
         private void OnLayoutselected(object sender, EventArgs e)
         {
-            _currentMenu = (ToolStripMenuItem)sender;
-            Current = (MapLayout)_currentMenu.Tag;
+            var menu = (ToolStripMenuItem)sender;
+            Current = (MapLayout)menu.Tag;
+            if (ReferenceEquals(_current, menu.Tag))
+                _currentMenu = menu;
         }
 
         //현재 레이아웃 재 저장
