@@ -196,7 +196,7 @@ namespace LordaLia.SelmeRio.View.Report
             if (isContainer)
             {
                 ContainerLightIEquality contEqualiti = new ContainerLightIEquality();
-                lstCons.Add(new TextRow() { N1 = CodeMsg.Cl_Excel_RsType + ":", N2 = string.Join("; ", _cons.GetContainers().Distinct(contEqualiti).Select(p => $"{p.RsType.Name} ({p.Ownership.Value})")) });
+                lstCons.Add(new TextRow() { N1 = CodeMsg.Cl_Excel_RsType + ":", N2 = string.Join("; ", _cons.GetContainers().Distinct(contEqualiti).Select(p => $"{p.RsType.Name} ({p.Ownership.Key})")) });
             }
             else
             {
