@@ -68,6 +68,7 @@ namespace LordaLia.SelmeRio.View.UserControls
                     // Clearing the session descriptors drops all attributes from the previous
                     // consignment before the new one is built.
                     _sesTd.Clear();
+                    _firstCargo = null;
                     _difImage = imlL.Images[(int)OwlImages.Difference];
                     _attImage = imlL.Images[(int)OwlImages.Attention];
 
@@ -343,9 +344,8 @@ namespace LordaLia.SelmeRio.View.UserControls
             }
             else
             {
-                // This looks up the consignment descriptor, not the station one, so the attribute
-                // change lands on _td.
-                _pd = _td.GetProperties().Find("RwIdminId", true) as PropertyDescriptor;
+                // This looks up the station descriptor, so the attribute change lands on td.
+                _pd = td.GetProperties().Find("RwAdminId", true) as PropertyDescriptor;
                 _pd.Attributes.Add(new DisplayNameAttribute(ControlMsg.Common_RwAdminCode), true);
                 _pd.Attributes.Add(new BrowsableAttribute(true), typeof(BrowsableAttribute));
                 _pd.Attributes.Add(new DefaultValueAttribute(stn.RwAdminId));
@@ -1134,10 +1134,9 @@ namespace LordaLia.SelmeRio.View.UserControls
                 StateImageItemClicked, ControlMsg.ConsPropertyView_ContainerPropDifferent);
 
             Type t = container.GetType();
-            // Every container is compared with the first container of the first wagon, so that
-            // wagon is expected to hold at least one container when the dispatch is
-            // container-based.
-            ContainerLight fc = _firstWagon.Containers[0];
+            // Every container is compared with the first container of the first wagon; when that
+            // wagon holds no containers, the container is compared with itself.
+            ContainerLight fc = (_firstWagon.Containers.Count > 0) ? _firstWagon.Containers[0] : container;
 
             TypeDescriptor td = _sesTd.GetTypeDescriptor(container);
             foreach (System.ComponentModel.PropertyDescriptor pd in td.GetProperties())
@@ -1234,9 +1233,9 @@ namespace LordaLia.SelmeRio.View.UserControls
 
                 foreach (CargoLight cg in box.Cargoes)
                 {
-                    // _firstCargo is set once per consignment and reset only when null is passed
-                    // to SetConsignment, so every cargo in every wagon and container is compared
-                    // against the very first cargo met during the walk.
+                    // _firstCargo is set once per consignment and reset whenever a new consignment
+                    // or null is passed to SetConsignment, so every cargo in every wagon and
+                    // container is compared against the very first cargo met during the walk.
                     if (_firstCargo == null)
                         _firstCargo = cg;
 
