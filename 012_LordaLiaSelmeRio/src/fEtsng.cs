@@ -87,7 +87,8 @@ namespace LordaLia.SelmeRio
 
             // The loaded admin is read from the first element, since every element of one list
             // comes from a single admin load. Choosing the admin already loaded does nothing.
-            if (admin == null || admin.RwAdminId == _etsngClassifier.ClassifierList.OriginalList[0].EtsngRwAdmin.RwAdminId)
+            if (admin == null || (_etsngClassifier.ClassifierList.OriginalList.Count > 0 &&
+                admin.RwAdminId == _etsngClassifier.ClassifierList.OriginalList[0].EtsngRwAdmin.RwAdminId))
                 return;
 
             LoadEtsngClassifier(GetEtsngElements(admin));
@@ -547,12 +548,14 @@ namespace LordaLia.SelmeRio
                 {
                     if (elGng == null)
                     {
+                        etsngElementBindingSource.Position = etsngElementBindingSource.IndexOf(elEtsng);
                         this.tbtnEtsng.Checked = true;
                         this.tbtnTranslation.Checked = true;
                     }
                 }
                 else if (elGng != null)
                 {
+                    gngElementBindingSource.Position = gngElementBindingSource.IndexOf(elGng);
                     this.tbtnGng.Checked = true;
                     this.tbtnTranslation.Checked = true;
                 }
