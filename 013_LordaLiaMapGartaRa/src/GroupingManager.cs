@@ -143,6 +143,7 @@ namespace LordaLia.Map.GartaRa
 			}
 
 			private readonly List<Coordinate> _groupPointsCoord = new List<Coordinate>();
+			private readonly Dictionary<Coordinate, Coordinate> _groupKeys = new Dictionary<Coordinate, Coordinate>();
 
 			public void AddSimpleObjData(List<(MapObjectLayer Layer, List<SingleObjData> Data)> uniqLayers)
 			{
@@ -150,6 +151,7 @@ namespace LordaLia.Map.GartaRa
 				// never merged with new ones here; existing groups are only reached by equal
 				// coordinates in AddGroupData.
 				_groupPointsCoord.Clear();
+				_groupKeys.Clear();
 
 				Dictionary<Coordinate, List<SingleObjPointData>> grData = new Dictionary<Coordinate, List<SingleObjPointData>>();
 
@@ -190,17 +192,20 @@ namespace LordaLia.Map.GartaRa
 
 					foreach (var objData in objDataList)
 					{
-						// The symbol offset is added to the source coordinate before projecting,
+						// The symbol offset, in pixels, is added in map units after projecting,
 						// so grouping works on where the marker is drawn, not on the raw object
 						// position.
-						var coordInMercator = mercatorTrans.Transform(new Coordinate(objData.Coord.X + symbolOffset.X, objData.Coord.Y + symbolOffset.Y));
+						var rawInMercator = mercatorTrans.Transform(new Coordinate(objData.Coord.X, objData.Coord.Y));
+						var coordInMercator = new Coordinate(rawInMercator.X + symbolOffset.X * _pixelWidth, rawInMercator.Y - symbolOffset.Y * _pixelHeight);
 						// On a miss grCoord stays equal to this object's own coordinate, so the
-						// object opens a new group keyed by it and becomes a candidate centre for
-						// later objects.
+						// object opens a new group keyed by its unshifted position and becomes a
+						// candidate centre for later objects.
 						if (!TryIntersectWithGroup(coordInMercator, out var grCoord))
 						{
 							_groupPointsCoord.Add(coordInMercator);
+							_groupKeys[coordInMercator] = rawInMercator;
 						}
+						grCoord = _groupKeys[grCoord];
 						if (!grData.TryGetValue(grCoord, out var innerData))
 						{
 							innerData = new List<SingleObjPointData>();
