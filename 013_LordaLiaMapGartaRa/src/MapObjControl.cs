@@ -258,14 +258,20 @@ namespace LordaLia.Map.GartaRa
                     if ((o = group.FirstOrDefault(x => x.ObjId == rowObjId)) != null) {
                         // Удаляем
                         ftVect.Rows[i].Delete();
-                        // Label row i is taken to belong to vector row i. SingleObjsAdd keeps this
-                        // true by adding exactly one vector row and one label row per object, in
-                        // the same order.
-                        ftCapt.Rows[i].Delete();
                         // Если требуется, добавляем в список для удаления из "групповалок"
                         if (sKey.AllowGrouping) {
                             removeFromGroups.Add((lay, o));
                         }
+                    }
+                }
+
+                // Label rows are matched by their own key, since an object may have several
+                // vector rows but only one label row.
+                int laKeyCol = ftCapt.Columns["MapObjKey"].Ordinal;
+                for (int j = 0; j < ftCapt.Rows.Count; j++) {
+                    string capObjId = ftCapt.Rows[j][laKeyCol].ToString();
+                    if (group.Any(x => x.ObjId == capObjId)) {
+                        ftCapt.Rows[j].Delete();
                     }
                 }
 
