@@ -272,14 +272,15 @@ namespace LordaLia.Map.GartaRa
                             filter = 2;
                         }
 
-                        // Alignment and VisibilityUnits are not written here. Items made by Save
-                        // keep the defaults Center, Bottom and the zero VisibilityUnits value, and
-                        // Restore applies those.
+                        // Alignment and VisibilityUnits are written here, and Restore applies them.
                         _layers.Add(new LabelSharpItem
                         {
                             LayerName = layer.LayerName,
                             LayerMaxVisible = layer.MaxVisible,
                             LayerMinVisible = layer.MinVisible,
+                            VisibilityUnits = layer.VisibilityUnits,
+                            HorizontalAlignment = labellayer.Style.HorizontalAlignment,
+                            VerticalAlignment = labellayer.Style.VerticalAlignment,
                             Path = labellayer.DataSource is IFileBasedProvider ? ((IFileBasedProvider)labellayer.DataSource).Filename : string.Empty,
                             LayerType = "LabelLayer",
                             LabelColumn = labellayer.LabelColumn,
@@ -512,20 +513,18 @@ namespace LordaLia.Map.GartaRa
             }
 
             /// <summary>
-            /// A null array gives a null symbol. The stream is disposed when the using block ends,
-            /// right after the image is created from it.
+            /// A null array gives a null symbol. The stream is left open because the image needs it
+            /// for its whole lifetime.
             /// </summary>
             private Image ByteArrToImage(byte[] arr)
             {
                 Image img = null;
                 if (arr != null)
                 {
-                    using (MemoryStream ms = new MemoryStream(arr))
-                    {
-                        // The two true arguments turn on embedded colour management and image data
-                        // validation.
-                        img = Image.FromStream(ms, true, true);
-                    }
+                    MemoryStream ms = new MemoryStream(arr);
+                    // The two true arguments turn on embedded colour management and image data
+                    // validation.
+                    img = Image.FromStream(ms, true, true);
                 }
                 return img;
             }
@@ -832,7 +831,7 @@ namespace LordaLia.Map.GartaRa
                 set { _labelFont = value; }
             }
             /// <summary>
-            /// Default used when the item was built by Save, which does not write alignment.
+            /// Default used when the stored data holds no alignment.
             /// </summary>
             [DataMember]
             private LabelStyle.HorizontalAlignmentEnum _horizontalAlignment = LabelStyle.HorizontalAlignmentEnum.Center;
