@@ -95,14 +95,15 @@ namespace AppCopyUpdater.Processor
 
     /// <summary>
     /// Compares case-insensitively. The trailing separator in the prefix stops "Data2" from
-    /// matching "Data". An exact match with the base is allowed, so the base folder itself can be
+    /// matching "Data". An exact match with the base fails, so the base folder itself is never
     /// deleted.
     /// </summary>
     private static bool IsWithinBase (string basePath, string fullPath)
     {
       var root = Path.GetFullPath (basePath).TrimEnd (Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-      return string.Equals (fullPath, root, StringComparison.OrdinalIgnoreCase)
-        || fullPath.StartsWith (root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
+      var target = fullPath.TrimEnd (Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+      return !string.Equals (target, root, StringComparison.OrdinalIgnoreCase)
+        && target.StartsWith (root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
     }
     #endregion
   }
