@@ -165,7 +165,8 @@ namespace LordaLia.SelmeRio.Data.DataRepository
         }
         public string GetDateTimeString(DateTime dateTostring)
         {
-            // The ".999" suffix writes milliseconds, e.g. 2024-01-02 13:04:05.120.
+            // The ".999" suffix is literal: every value ends in the last millisecond of its second,
+            // e.g. 2024-01-02 13:04:05.999, so a "<=" bound takes in the whole second.
             return dateTostring.ToString(GetDateFormat() + ".999");
         }
         public long GetLastInsertRowid(SQLiteCommand cmd, string tableName)
