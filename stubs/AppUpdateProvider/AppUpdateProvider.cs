@@ -1,4 +1,4 @@
-// Stand-in for the application update server (its code is not in the repo): answers 003's
+// Stand-in for the application update server (its code is not in the repo): answers LordaLia.Update.AppUpdateProviderContracts'
 // IAppUpdateProvider_V2 from what it finds in a folder:
 //   Apps\<AppId>\<any name>\   one application version: AppUpdateInfo.dat and the update's files
 //   Files\<group>\             a file group (e.g. CurrencyRate): its newest file, dated by its write time

@@ -1,4 +1,4 @@
-// Stand-in for the GeoAPI geometry and coordinate-system interfaces that 004/006/013 call; not the library.
+// Stand-in for the GeoAPI geometry and coordinate-system interfaces that the map projects call; not the library.
 // Written from the callers: coordinates, envelopes, point/line geometries, their factory and the transform contract.
 using System;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Stand-in for the old NetTopologySuite members that 013 calls (NtsGeometryServices) and the geometries behind
+// Stand-in for the old NetTopologySuite members that LordaLia.Map.GartaRa calls (NtsGeometryServices) and the geometries behind
 // GeoAPI's interfaces; not the library. Points, lines, multi-lines and polygon rings, each with its envelope.
 using System;
 using System.Linq;

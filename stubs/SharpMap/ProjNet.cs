@@ -1,4 +1,4 @@
-// Stand-in for the old ProjNet (GeoAPI-era) factories that 013 calls; not the library. It hands the WKT parsing and
+// Stand-in for the old ProjNet (GeoAPI-era) factories that LordaLia.Map.GartaRa calls; not the library. It hands the WKT parsing and
 // the transforms on to the ProjNET 2.0.0 package (aliased ProjNet2) and wraps them in the GeoAPI interfaces.
 extern alias ProjNet2;
 

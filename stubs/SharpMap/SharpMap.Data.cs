@@ -1,4 +1,4 @@
-// Stand-in for SharpMap.Data and SharpMap.Data.Providers as 006/013 use them; not the library.
+// Stand-in for SharpMap.Data and SharpMap.Data.Providers as the map projects use them; not the library.
 // Feature rows are DataRows with a geometry; the in-memory provider answers box queries for real, and the shapefile
 // provider hands the reading of .shp/.dbf on to NetTopologySuite.IO.Esri.Shapefile 1.2.0 (aliased Nts2).
 extern alias Nts2;

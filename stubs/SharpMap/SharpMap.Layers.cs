@@ -1,4 +1,4 @@
-// Stand-in for SharpMap.Layers (Layer, VectorLayer, LabelLayer, LayerGroup, LayerCollection) as 004/006/013 use them;
+// Stand-in for SharpMap.Layers (Layer, VectorLayer, LabelLayer, LayerGroup, LayerCollection) as the map projects use them;
 // not the library. Data sit in data coordinates and go through CoordinateTransformation into map units for extents,
 // queries and drawing; drawing is plain System.Drawing (points, symbols, lines, polygons, text).
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for SharpMap.Rendering (label collision filters, themes, symbolizers) as 004/006/013 use them; not the
+// Stand-in for SharpMap.Rendering (label collision filters, themes, symbolizers) as the map projects use them; not the
 // library. Themes pick a style per row for real; symbolizers draw plainly with System.Drawing.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for SharpMap.Styles (the styles 004/006/013 set and read); not the library.
+// Stand-in for SharpMap.Styles (the styles the map projects set and read); not the library.
 // Plain holders of pens, brushes, fonts, symbols and visibility ranges; Clone copies the pens and brushes.
 using System;
 using System.Drawing;

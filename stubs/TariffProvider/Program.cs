@@ -1,4 +1,4 @@
-// Stand-in tariff provider server (not the real service): hosts 008's ITariffProvider unchanged over WCF
+// Stand-in tariff provider server (not the real service): hosts LordaLia.Tariff.TariffProviderContracts' ITariffProvider unchanged over WCF
 // WSHttpBinding without transport security on a loopback address, for SelmeRio's TariffProviderUri.
 // Usage: mono TariffProvider.exe [uri]   (default http://127.0.0.1:8731/TariffProvider)
 using System;

@@ -1,4 +1,4 @@
-// Stand-in ticket server (not the real server): hosts 011's ITicketServer over WCF WSHttpBinding without
+// Stand-in ticket server (not the real server): hosts LordaLia.TicketServer's ITicketServer over WCF WSHttpBinding without
 // transport security on a loopback address, for SelmeRio's TicketServerUri. Tickets hand out module
 // licences, so this stand-in always refuses them; it only answers the connection check.
 // Usage: mono TicketServerStandIn.exe [uri]   (default http://127.0.0.1:8733/TicketServer)

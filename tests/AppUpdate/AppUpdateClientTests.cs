@@ -16,7 +16,7 @@ using Xunit;
 namespace SelmeRio.Tests.AppUpdate
 {
     /// <summary>
-    /// The update client (002) against the update-provider stand-in (stubs/AppUpdateProvider), which
+    /// The update client against the update-provider stand-in (stubs/AppUpdateProvider), which
     /// each test opens on a free loopback port over a folder it fills.
     /// </summary>
     public class AppUpdateClientTests : IDisposable
@@ -158,8 +158,8 @@ namespace SelmeRio.Tests.AppUpdate
         }
 
         /// <summary>
-        /// The Copy update carries AppCopyUpdater (001) as its StartupFile. A program (compiled here,
-        /// as 012 does at start) installs the saved update: AppCopyUpdater copies the files into the app
+        /// The Copy update carries AppCopyUpdater as its StartupFile. A program (compiled here,
+        /// as SelmeRio does at start) installs the saved update: AppCopyUpdater copies the files into the app
         /// and data folders and restarts the program (a window: needs a display).
         /// </summary>
         [Fact]

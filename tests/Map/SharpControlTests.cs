@@ -18,7 +18,7 @@ using Xunit;
 namespace SelmeRio.Tests.Map
 {
     /// <summary>
-    /// The map control on the shipped GartaRaData, driven as 012's SharpMapAdapter drives it. One class, so
+    /// The map control on the shipped GartaRaData, driven as SelmeRio's SharpMapAdapter drives it. One class, so
     /// the tests never run side by side (the layers share their static transforms).
     /// </summary>
     public class SharpControlTests
@@ -33,7 +33,7 @@ namespace SelmeRio.Tests.Map
         {
             for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
             {
-                var path = Path.Combine(dir.FullName, "012_LordaLiaSelmeRio", "Data", "GartaRaData");
+                var path = Path.Combine(dir.FullName, "LordaLia.SelmeRio", "Data", "GartaRaData");
                 if (Directory.Exists(path))
                     return path;
             }

@@ -6,7 +6,7 @@ using Xunit;
 namespace SelmeRio.Tests.SelmeRio
 {
     /// <summary>
-    /// Starts the program once for the tests of 012, through its own start path (App.StartApp,
+    /// Starts the program once for the tests of SelmeRio, through its own start path (App.StartApp,
     /// App.StartAppContinue), with the user's folders in a temporary home where the user data file
     /// is installed, as the installer does.
     /// </summary>

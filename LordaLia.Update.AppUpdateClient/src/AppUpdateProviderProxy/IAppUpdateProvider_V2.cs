@@ -1,4 +1,4 @@
-// The client side of 003's IAppUpdateProvider_V2 in the shape the generated proxy
+// The client side of LordaLia.Update.AppUpdateProviderContracts' IAppUpdateProvider_V2 in the shape the generated proxy
 // (AppUpdateProvider_V2Client.cs) uses: each operation sync and as a Begin/End pair, with the same
 // names, parameters, actions and data contracts as the service, so both meet on the wire.
 namespace LordaLia.Update.AppUpdateClient.AppUpdateProviderProxy {

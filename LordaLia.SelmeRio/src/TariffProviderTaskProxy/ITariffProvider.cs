@@ -1,6 +1,6 @@
-// The generated-proxy contract of TariffProviderClient (Task style). It meets 008's ITariffProvider on the
+// The generated-proxy contract of TariffProviderClient (Task style). It meets LordaLia.Tariff.TariffProviderContracts' ITariffProvider on the
 // wire: contract name ITariffProvider in http://tempuri.org/, so actions, message parts and faults are the
-// same as the service's. CheckConnection is this client's own extra and not in 008.
+// same as the service's. CheckConnection is this client's own extra and not in the contracts.
 // The XxxAsync members the proxy calls on its channel are the extension methods below: each runs the
 // operation on a pool thread, as Mono's WCF client cannot carry Task-returning operations.
 namespace LordaLia.SelmeRio.TariffProviderTaskProxy {

@@ -10,8 +10,8 @@ using System.Security.Cryptography;
 namespace LordaLia.Update.Client
 {
     /// <summary>
-    /// The info file AppUpdateInfo.dat of an update: written by the update client (002) beside the
-    /// downloaded files, read back by it and by AppCopyUpdater (001), which compiles this same file.
+    /// The info file AppUpdateInfo.dat of an update: written by the update client (LordaLia.Update.AppUpdateClient) beside the
+    /// downloaded files, read back by it and by AppCopyUpdater, which compiles this same file.
     /// </summary>
     public class AppUpdateInfo
     {

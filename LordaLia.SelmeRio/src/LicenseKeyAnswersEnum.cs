@@ -2,7 +2,7 @@ namespace LordaLia.SelmeRio
 {
 	/// <summary>
 	/// Answers of the licence installers as AppLicenseProvider reads them: 0 is success, a negative
-	/// value a failure (the codes of 007 LKProvider and 005 CerImporter), a positive one ends with no
+	/// value a failure (the codes of ClientLKProvider and CerImporter), a positive one ends with no
 	/// message (fAboutLicense).
 	/// </summary>
 	public enum LicenseKeyAnswersEnum
@@ -13,7 +13,7 @@ namespace LordaLia.SelmeRio
 		/// </summary>
 		SucceededExecutionWithError = 1,
 		/// <summary>
-		/// "The source file does not exist" / "The license key does not exist" (-3 in 007).
+		/// "The source file does not exist" / "The license key does not exist" (-3 in ClientLKProvider).
 		/// </summary>
 		LicenseKeyFileNotFound = -3,
 		/// <summary>
