@@ -11,14 +11,14 @@ namespace LordaLia.SelmeRio.View.Map
     /// </summary>
     class MapLayersVisibleCntrl : ILayersVisibleCntrl
     {
-        private readonly MapLayers tl;
-        private readonly ITMSoftMap tm;
+        private readonly MapLayers _layers;
+        private readonly ITMSoftMap _map;
         private bool _visible;
 
         public MapLayersVisibleCntrl(MapLayers layers, ITMSoftMap map)
         {
-            tl = layers;
-            tm = map;
+            _layers = layers;
+            _map = map;
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace LordaLia.SelmeRio.View.Map
             List<KeyValuePair<MapLayer, IEnumerable<MapObject>>> hideList = new List<KeyValuePair<MapLayer, IEnumerable<MapObject>>>();
             List<KeyValuePair<MapLayer, IEnumerable<MapObject>>> showList = new List<KeyValuePair<MapLayer, IEnumerable<MapObject>>>(); ;
             // Plain root layers are synced object by object against each object's VisibleAllowed.
-            foreach (var l in tl.RootLayers.Where(p => p.GuideGroup != MapLayer.MapGuideGroupEnum.Complex))
+            foreach (var l in _layers.RootLayers.Where(p => p.GuideGroup != MapLayer.MapGuideGroupEnum.Complex))
             {
                 List<MapObject> showObj = new List<MapObject>();
                 List<MapObject> hideObj = new List<MapObject>();
@@ -69,7 +69,7 @@ namespace LordaLia.SelmeRio.View.Map
             }
             // Complex layers are synced as whole trees by each layer's VisibleAllowed. Objects
             // marked Hidden are never shown.
-            foreach(var l in tl.RootLayers.Where(p => p.GuideGroup == MapLayer.MapGuideGroupEnum.Complex))
+            foreach(var l in _layers.RootLayers.Where(p => p.GuideGroup == MapLayer.MapGuideGroupEnum.Complex))
             {
                 if (l.VisibleAllowed)
                 {
@@ -113,9 +113,9 @@ namespace LordaLia.SelmeRio.View.Map
             }
             // Hides are sent before shows, and an empty list sends no call.
             if (hideList.Count > 0)
-                tm.HideMapObjects(hideList);
+                _map.HideMapObjects(hideList);
             if (showList.Count > 0)
-                tm.ShowMapObjects(showList, false);
+                _map.ShowMapObjects(showList, false);
         }
 
         public void Hide()
@@ -125,7 +125,7 @@ namespace LordaLia.SelmeRio.View.Map
             List<KeyValuePair<MapLayer, IEnumerable<MapObject>>> hideList = new List<KeyValuePair<MapLayer, IEnumerable<MapObject>>>();
             // Only root layers marked visible are visited. Complex descendants under a root not
             // marked visible are left as they are.
-            foreach (var l in tl.RootLayers.Where(p => p.Visible))
+            foreach (var l in _layers.RootLayers.Where(p => p.Visible))
             {
                 List<MapObject> lMapObjects = l.MapObjects.Where(p => p.IsVisible()).ToList();
                 // A root entry is added even when it has no visible objects. Child entries are
@@ -144,13 +144,13 @@ namespace LordaLia.SelmeRio.View.Map
                 }
             }
             if (hideList.Count > 0)
-                tm.HideMapObjects(hideList);
+                _map.HideMapObjects(hideList);
         }
 
         private bool Validate()
         {
             // A null map counts as not ready.
-            return tm?.State == MapControlStateEnum.OK;
+            return _map?.State == MapControlStateEnum.OK;
         }
 
         /// <summary>
