@@ -155,9 +155,9 @@ namespace BribeRel
                 if (CreateBackupAsNeeded(_pathFileName, _fs))
                 {
                     CreateFile(_pathFileName);
-                    _fs = new StreamWriter(new FileStream(_pathFileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite, 1024));
                 }
-                else if (_fs?.BaseStream == null)
+                // A writer closed by the rotation or by an earlier failure is opened again.
+                if (_fs?.BaseStream == null)
                 {
                     _fs = new StreamWriter(new FileStream(_pathFileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite, 1024));
                 }

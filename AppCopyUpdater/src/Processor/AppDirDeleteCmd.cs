@@ -101,8 +101,7 @@ namespace AppCopyUpdater.Processor
     {
       var root = Path.GetFullPath (basePath).TrimEnd (Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
       var target = fullPath.TrimEnd (Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-      return !string.Equals (target, root, StringComparison.OrdinalIgnoreCase)
-        && target.StartsWith (root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
+      return target.StartsWith (root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
     }
     #endregion
   }

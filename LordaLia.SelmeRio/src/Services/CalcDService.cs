@@ -22,8 +22,7 @@ namespace LordaLia.SelmeRio.Services
 
         private static readonly string _className = nameof(CalcDService);
         // В текущий момент только клиент предоставляет различные ресурсы для отмены синхронных операций, поэтому static.                                                          
-        private static readonly ConcurrentBag<Proxy.TariffProviderClient> _proxies = [];
-        private static readonly object _proxiesLock = new();
+        private static readonly ConcurrentDictionary<Proxy.TariffProviderClient, byte> _proxies = new();
 
         private readonly AppConfigurator _conf;
         private readonly Action<AppLoggingEnum, string, string> _logSave;
@@ -55,10 +54,10 @@ namespace LordaLia.SelmeRio.Services
 
         /// <summary>
         /// Counts only proxies not flagged as canceled. The event raised by
-        /// OnAsyncOperationCountChanged passes the raw bag count instead, so after CancelAsync the
+        /// OnAsyncOperationCountChanged passes the raw count instead, so after CancelAsync the
         /// two numbers differ until the pending calls return.
         /// </summary>
-        public int AsyncOperationCount => _proxies.Sum(p => p.Canceled ? 0 : 1);
+        public int AsyncOperationCount => _proxies.Keys.Sum(p => p.Canceled ? 0 : 1);
 
         #endregion
         #region ** public methods **
@@ -71,12 +70,9 @@ namespace LordaLia.SelmeRio.Services
         /// </summary>
         public void CancelAsync()
         {
-            lock (_proxiesLock)
+            foreach (var p in _proxies.Keys)
             {
-                foreach (var p in _proxies)
-                {
-                    p.Canceled = true;
-                }
+                p.Canceled = true;
             }
             OnAsyncOperationCountChanged();
         }
@@ -88,14 +84,11 @@ namespace LordaLia.SelmeRio.Services
         /// </summary>
         public void Exit()
         {
-            lock (_proxiesLock)
+            foreach (var p in _proxies.Keys)
             {
-                foreach (var p in _proxies)
+                if (p.State == CommunicationState.Opened)
                 {
-                    if (p.State == CommunicationState.Opened)
-                    {
-                        p.Abort();
-                    }
+                    p.Abort();
                 }
             }
         }
@@ -108,19 +101,19 @@ namespace LordaLia.SelmeRio.Services
             try
             {
                 // A blank client id is rejected before any proxy is created. Because proxy is
-                // still null, the finally block takes nothing from the bag and raises no event.
+                // still null, the finally block removes nothing from the set and raises no event.
                 if (string.IsNullOrWhiteSpace(clientId))
                 {
                     return new CalcResult<int>(ResultCalculationEnum.ErrorInParameters, 0, null);
                 }
 
                 int count;
-                // The proxy is assigned before it is added to the bag. If the factory throws,
-                // proxy stays null and the finally block skips the take, which keeps adds and
-                // takes paired.
+                // The proxy is assigned before it is added to the set. If the factory throws,
+                // proxy stays null and the finally block skips the removal, which keeps adds and
+                // removals paired.
                 using (proxy = App.MngSrv.TariffClientFactory(_conf.TariffProviderUri))
                 {
-                    _proxies.Add(proxy);
+                    _proxies.TryAdd(proxy, 0);
                     OnAsyncOperationCountChanged();
 
                     // ConfigureAwait(false) lets the continuation run on a pool thread. UI-facing
@@ -151,9 +144,9 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    // RemoveProxy removes exactly this proxy from the bag, leaving the proxies of
-                    // other requests in flight in place.
-                    RemoveProxy(proxy);
+                    // Exactly this proxy leaves the set; the proxies of other requests in flight
+                    // stay.
+                    _proxies.TryRemove(proxy, out _);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -184,7 +177,7 @@ namespace LordaLia.SelmeRio.Services
                 Tt.RouteCalcResult calculationResult;
                 using (proxy = App.MngSrv.TariffClientFactory(_conf.TariffProviderUri))
                 {
-                    _proxies.Add(proxy);
+                    _proxies.TryAdd(proxy, 0);
                     OnAsyncOperationCountChanged();
 
                     calculationResult = await proxy.CalculateRouteAsync(onDate, headerPr, cultureName).ConfigureAwait(false);
@@ -216,7 +209,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    RemoveProxy(proxy);
+                    _proxies.TryRemove(proxy, out _);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -243,7 +236,7 @@ namespace LordaLia.SelmeRio.Services
                 Tt.RouteConsCalcResult calculationResult;
                 using (proxy = App.MngSrv.TariffClientFactory(_conf.TariffProviderUri))
                 {
-                    _proxies.Add(proxy);
+                    _proxies.TryAdd(proxy, 0);
                     OnAsyncOperationCountChanged();
 
                     calculationResult = await proxy.CalculateRouteConsAsync(onDate, headerConsPr, cultureName).ConfigureAwait(false);
@@ -271,7 +264,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    RemoveProxy(proxy);
+                    _proxies.TryRemove(proxy, out _);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -305,7 +298,7 @@ namespace LordaLia.SelmeRio.Services
                 Tt.RouteConsListCalcResult calculationResult;
                 using (proxy = App.MngSrv.TariffClientFactory(_conf.TariffProviderUri))
                 {
-                    _proxies.Add(proxy);
+                    _proxies.TryAdd(proxy, 0);
                     OnAsyncOperationCountChanged();
 
                     calculationResult = await proxy.CalculateRouteConsListAsync(onDate, headersPr, cultureName).ConfigureAwait(false);
@@ -348,7 +341,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    RemoveProxy(proxy);
+                    _proxies.TryRemove(proxy, out _);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -376,7 +369,7 @@ namespace LordaLia.SelmeRio.Services
                 Tt.ConsCalcResult calculationResult;
                 using (proxy = App.MngSrv.TariffClientFactory(_conf.TariffProviderUri))
                 {
-                    _proxies.Add(proxy);
+                    _proxies.TryAdd(proxy, 0);
                     OnAsyncOperationCountChanged();
 
                     // The third argument is always passed as null from this client.
@@ -418,7 +411,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    RemoveProxy(proxy);
+                    _proxies.TryRemove(proxy, out _);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -449,7 +442,7 @@ namespace LordaLia.SelmeRio.Services
                 Tt.ConsCalcResult calculationResult;
                 using (proxy = App.MngSrv.TariffClientFactory(_conf.TariffProviderUri))
                 {
-                    _proxies.Add(proxy);
+                    _proxies.TryAdd(proxy, 0);
                     OnAsyncOperationCountChanged();
 
                     calculationResult = await proxy.CalculateConsWithRouteAsync(onDate, tCons, tRoute, null, cultureName).ConfigureAwait(false);
@@ -485,7 +478,7 @@ namespace LordaLia.SelmeRio.Services
             {
                 if (proxy != null)
                 {
-                    RemoveProxy(proxy);
+                    _proxies.TryRemove(proxy, out _);
                     OnAsyncOperationCountChanged();
                 }
             }
@@ -520,22 +513,6 @@ namespace LordaLia.SelmeRio.Services
         #endregion
 
         #region ** private methods **
-
-        private static void RemoveProxy(Proxy.TariffProviderClient proxy)
-        {
-            lock (_proxiesLock)
-            {
-                var others = new System.Collections.Generic.List<Proxy.TariffProviderClient>();
-                while (_proxies.TryTake(out var taken) && !ReferenceEquals(taken, proxy))
-                {
-                    others.Add(taken);
-                }
-                foreach (var other in others)
-                {
-                    _proxies.Add(other);
-                }
-            }
-        }
 
         /// <summary>
         /// With no captured UI context the action runs at once on the calling thread. Otherwise it

@@ -584,23 +584,13 @@ namespace LordaLia.SelmeRio.Model.Dispatches
                 var rollingStockid = cargo.RollingStockId;
                 var cargoFilter = GetFilterRsForCargo(cargo);
 
-                // With no stock id on the cargo, the own-stock step is skipped and the remaining
-                // fallbacks apply; the container lookup below still runs.
-                if (rollingStockid != 0)
-                {
-                    // Fallback order: the cargo's own stock, then the filtered default, then any
-                    // stock the filter accepts, then the default whatever the filter says.
-                    rs = App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && p.RollingStockId == rollingStockid) ??
-                        App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p) && p.RollingStockId == RsIdDefault) ??
-                        App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p)) ??
-                        App.DsApp.RollingStockTypes.FirstOrDefault(p => p.RollingStockId == RsIdDefault);
-                }
-                else
-                {
-                    rs = App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p) && p.RollingStockId == RsIdDefault) ??
-                        App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p)) ??
-                        App.DsApp.RollingStockTypes.FirstOrDefault(p => p.RollingStockId == RsIdDefault);
-                }
+                // Fallback order: the cargo's own stock (skipped when the cargo has no stock id),
+                // then the filtered default, then any stock the filter accepts, then the default
+                // whatever the filter says.
+                rs = (rollingStockid != 0 ? App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && p.RollingStockId == rollingStockid) : null) ??
+                    App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p) && p.RollingStockId == RsIdDefault) ??
+                    App.DsApp.RollingStockTypes.FirstOrDefault(p => FilterRollingStock(p) && cargoFilter(p)) ??
+                    App.DsApp.RollingStockTypes.FirstOrDefault(p => p.RollingStockId == RsIdDefault);
 
                 if (DispatchBaseType == DispatchBaseTypeEnum.Containerload)
                 {
