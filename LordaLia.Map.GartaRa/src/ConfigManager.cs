@@ -489,7 +489,7 @@ namespace LordaLia.Map.GartaRa
                 var imagePath = Path.Combine(configFolder, node.Attributes["ImageDiskPath"].Value);
                 if (!File.Exists(imagePath))
                     throw new Exception("Grouping icon file missing on disk, path: " + imagePath);
-                if (double.TryParse(node.Attributes["zoomValue"].Value, out double zoomValue)
+                if (double.TryParse(node.Attributes["zoomValue"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double zoomValue)
                     && int.TryParse(node.Attributes["groupValue"].Value, out int groupValue))
                 {
                     Image image;
@@ -511,7 +511,7 @@ namespace LordaLia.Map.GartaRa
                 var stream = storageManager.GetFile(imagePath);
                 if (stream is null)
                     throw new Exception("Grouping icon file missing in storage, path: " + imagePath);
-                if (double.TryParse(node.Attributes["zoomValue"].Value, out double zoomValue)
+                if (double.TryParse(node.Attributes["zoomValue"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double zoomValue)
                     && int.TryParse(node.Attributes["groupValue"].Value, out int groupValue))
                 {
                     Image image;
@@ -543,7 +543,7 @@ namespace LordaLia.Map.GartaRa
                 var imagePath = Path.Combine(configFolder, node.Attributes["ImageDiskPath"].Value);
                 if (!File.Exists(imagePath))
                     throw new Exception("Highlight icon file missing on disk, path: " + imagePath);
-                if (!double.TryParse(node.Attributes["zoomValue"].Value, out double zoomValue))
+                if (!double.TryParse(node.Attributes["zoomValue"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double zoomValue))
                     return null;
 
                 Image image;
@@ -564,7 +564,7 @@ namespace LordaLia.Map.GartaRa
                 var stream = storageManager.GetFile(imagePath);
                 if (stream is null)
                     throw new Exception("Highlight icon file missing in storage, path: " + imagePath);
-                if (!double.TryParse(node.Attributes["zoomValue"].Value, out double zoomValue))
+                if (!double.TryParse(node.Attributes["zoomValue"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double zoomValue))
                     return null;
 
                 Image image;

@@ -7,7 +7,7 @@ namespace LordaLia.Map.TMSymbolizers
 {
     /// <summary>
     /// Maps an integer junction attribute to a style. With AttributeIsMask set and a non-None
-    /// junction type, the attribute packs 4-bit fields and only the field for that type is looked
+    /// junction type, the attribute packs 2-bit fields and only the field for that type is looked
     /// up.
     /// </summary>
     public class JunctionTheme : SharpMap.Rendering.Thematics.ITheme, ICloneable
@@ -101,9 +101,9 @@ namespace LordaLia.Map.TMSymbolizers
             if (_attributeIsMask && _currentJunctionType != JunctionEnum.None)
             {
                 var shiftCount = GetBitShiftCountByJunctionType(_currentJunctionType);
-                // Takes four bits at the type's offset. Example: value 0x35 (0b110101) with
-                // ByTraction (shift 4) gives 0b0011 = 3.
-                attribute_value = (attribute_value >> shiftCount) & 0b1111;
+                // Takes the two bits at the type's offset. Example: value 0x35 (0b110101) with
+                // ByType (shift 2) gives 0b01 = 1.
+                attribute_value = (attribute_value >> shiftCount) & 0b11;
             }
             // Keys that are not in the map, including mask fields with no style, get the default
             // style.

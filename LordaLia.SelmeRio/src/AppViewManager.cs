@@ -158,21 +158,26 @@ namespace LordaLia.SelmeRio
         public static bool TryConsTemplateReplace(string sourceIdCons, ConsTitleElement target)
         {
             var model = App.VmDocArchive;
+            ConsTitleElement replacingTempate = null;
+            int index = -1;
             if (!string.IsNullOrWhiteSpace(sourceIdCons))
             {
                 // Removal runs before the add, so a target that keeps sourceIdCons is not rejected
                 // as a duplicate of the template it replaces.
-                var replacingTempate = model.ConsTemplates.FirstOrDefault(p => p.IdCons == sourceIdCons);
+                replacingTempate = model.ConsTemplates.FirstOrDefault(p => p.IdCons == sourceIdCons);
                 if (replacingTempate != null)
                 {
                     // Only the first template with that id is removed.
+                    index = model.ConsTemplates.IndexOf(replacingTempate);
                     model.ConsTemplates.Remove(replacingTempate);
                 }
             }
 
             // A blank or unknown sourceIdCons removes nothing, and the call behaves as a plain
-            // add.
-            return TryConsTemplateAdd(target);
+            // add. A target refused as a duplicate of another template puts the removed one back.
+            if (TryConsTemplateAdd(target)) return true;
+            if (replacingTempate != null) model.ConsTemplates.Insert(index, replacingTempate);
+            return false;
         }
 
         public static bool TryConsTemplateReplaceName(ConsTitleElement template)

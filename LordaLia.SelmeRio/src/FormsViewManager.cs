@@ -468,9 +468,13 @@ namespace LordaLia.SelmeRio
             dockContent.Tag = showParameters;
             dockContent.DockAreas = dockContent.DockAreas | DockAreas.Document;
 
-            // Needs at least one open document, because the new content is split off that
-            // document's pane at 40 per cent of its size.
-            dockContent.Show(_dockPanel.Documents.First().DockHandler.Pane, dockAlignment, 0.4);
+            // The new content is split off the first open document's pane at 40 per cent of its
+            // size; with no document open it becomes the first document.
+            var document = _dockPanel.Documents.FirstOrDefault();
+            if (document == null)
+                dockContent.Show(_dockPanel, DockState.Document);
+            else
+                dockContent.Show(document.DockHandler.Pane, dockAlignment, 0.4);
 
             return dockContent;
         }

@@ -159,8 +159,8 @@ namespace SelmeRio.Tests.Map
         [Fact]
         public void ColoursJunctionsByType()
         {
-            // by type: the 4-bit field at bit 2 of junctionty
-            var map = CreateMap(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByType, 0x14 >> 2, Color.Red, 1f) });
+            // by type: the 2-bit field at bit 2 of junctionty, the traction bits above it left out
+            var map = CreateMap(new List<JunctionColor> { new JunctionColor(JunctionEnum.ByType, (0x14 >> 2) & 0b11, Color.Red, 1f) });
             var lines = (TmLayers.TmVectorLayer)Assert.Single(Root(map, StaticTypeEnum.StationConnections).Layers);
             var kyivFastiv = Row(lines.DataSource, r => Convert.ToInt32(r["junctionty"]) == 0x14);
             var lvivIzov = Row(lines.DataSource, r => Convert.ToInt32(r["junctionty"]) == 0x28);
@@ -169,6 +169,30 @@ namespace SelmeRio.Tests.Map
             map.CurrentJunction = JunctionEnum.ByType;
             Assert.Equal(Color.Red.ToArgb(), ((VectorStyle)lines.Theme.GetStyle(kyivFastiv)).Line.Color.ToArgb());
             Assert.Same(template, lines.Theme.GetStyle(lvivIzov));
+        }
+
+        [Fact]
+        public void ZoomValuesWithADotAreReadUnderACommaCulture()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "gartara_" + Guid.NewGuid().ToString("N"))).FullName;
+            var culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                var image = Path.Combine(DataFolder, "Images", "group.png");
+                File.WriteAllText(Path.Combine(folder, "Config.dat"), "<root><GroupingSettings type=\"Pixel\"><item zoomValue=\"1200000.5\" groupValue=\"30\" ImageDiskPath=\"" + image +
+                    "\" /></GroupingSettings><HighlightSettings><item zoomValue=\"0.5\" ImageDiskPath=\"" + image + "\" /></HighlightSettings></root>");
+                Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
+                object Parse(string name) => typeof(ConfigManager).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(string), typeof(global::FileStorage.FileStorageManager) }, null)
+                    .Invoke(null, new object[] { folder, null });
+
+                Assert.Equal(1200000.5, Assert.Single(((GroupingSettingsData)Parse("ParseGroupingSettings")).Zoom));
+                Assert.NotNull(Parse("ParseHighlightSettings"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Directory.Delete(folder, true);
+            }
         }
 
         private static StyleData ObjectStyle(bool allowGrouping) =>

@@ -325,6 +325,8 @@ namespace SelmeRio.Tests.SelmeRio
             var template = guide.TemplateCreate("Kyiv only");
             terminals.SelectedTmp = true;
             terminals.ObjItems.ObjItemViews.OriginalList.Single(p => p.Source.Id == 101).SelectedTmp = true;
+            // the corridor layer keeps its chosen objects but is left unchecked
+            guide.ComplexLayers.LayerItemViews.Single().ObjItems.ObjItemViews.OriginalList.First().SelectedTmp = true;
             guide.TemplateSave(template);
             view.CloseView();
 
@@ -332,6 +334,7 @@ namespace SelmeRio.Tests.SelmeRio
             var restored = again.Templates.Single();
             Assert.Equal("KYIV ONLY", restored.Name);
             again.TemplateApply(restored);
+            Assert.False(again.ComplexLayers.LayerItemViews.Single().SelectedTmp);
             again.ApplySelectedItems();
             var objects = again.SimpleLayers.LayerItemViews.Single().ObjItems.ObjItemViews.OriginalList;
             Assert.Equal(new long[] { 101 }, objects.Where(p => p.Source.VisibleAllowed).Select(p => p.Source.Id));

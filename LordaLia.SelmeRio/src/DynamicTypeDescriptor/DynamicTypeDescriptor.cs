@@ -247,9 +247,9 @@ namespace DynamicTypeDescriptor
         public static void Clear(this AttributeCollection ac)
         {
             var attributesField = ac.GetType().GetField("_attributes", BindingFlags.NonPublic | BindingFlags.Instance);
-            // Stores null rather than an empty array: later Add and Remove start from an empty
-            // list, while Get and ToArray return null.
-            attributesField.SetValue(ac, null);
+            // Stores an empty array, so the collection's own Count, indexer and enumeration keep
+            // working.
+            attributesField.SetValue(ac, new Attribute[0]);
         }
 
         public static void Remove(this AttributeCollection ac, Attribute attribute)
@@ -299,7 +299,6 @@ namespace DynamicTypeDescriptor
             var attributesField = ac.GetType().GetField("_attributes", BindingFlags.NonPublic | BindingFlags.Instance);
             var currentAttribs = (Attribute[])attributesField.GetValue(ac);
 
-            // Null, not an empty list, after Clear.
             if (currentAttribs == null)
                 return null;
 
@@ -358,8 +357,7 @@ namespace DynamicTypeDescriptor
         public static Attribute[] ToArray(this AttributeCollection ac)
         {
             var attributesField = ac.GetType().GetField("_attributes", BindingFlags.NonPublic | BindingFlags.Instance);
-            // Returns the stored array itself, so writing to it changes the collection; null after
-            // Clear.
+            // Returns the stored array itself, so writing to it changes the collection.
             return (Attribute[])attributesField.GetValue(ac);
         }
     }

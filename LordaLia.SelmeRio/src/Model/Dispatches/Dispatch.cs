@@ -634,7 +634,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
             }
             Func<Wagon, double> getWeight;
 
-            if (GroupedDispatchEnabled)
+            if (GroupedDispatchEnabled && _parameters.IsGroupedDispatch)
             {
                 // Additional wagons carry no counted cargo in a grouped dispatch.
                 getWeight = p => p.WagonAdditional ? 0 : p.Cargoes.GetTotalWeight();
@@ -650,7 +650,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
 
             // Grouped dispatch replaces the first-wagon value with a sum over all non-additional
             // wagons.
-            if (GroupedDispatchEnabled)
+            if (GroupedDispatchEnabled && _parameters.IsGroupedDispatch)
             {
                 res = 0;
                 _parent.Wagons.Items.ForEach(p => res += p.WagonAdditional ? 0 : p.Cargoes.GetTotalWeight());
@@ -689,7 +689,7 @@ namespace LordaLia.SelmeRio.Model.Dispatches
             if (_parent == null) { return 0; }
             Func<Wagon, double> getWeight;
 
-            // Unlike the cargo total, summing also requires the parameter flag, not only the
+            // As for the cargo total, summing requires the parameter flag, not only the
             // capability.
             if (GroupedDispatchEnabled && _parameters.IsGroupedDispatch)
                 getWeight = p => p.WagonAdditional ? 0 : p.WagonEquipment.Weight;

@@ -208,7 +208,7 @@ namespace Owl.Windows.Forms
                 int curColIndex = e.ColumnIndex;
                 int maxColIndex = Columns.Count - 1;
                 //Searching for merges exactly to the row, then for the all
-                if (rowPainting != null)
+                if (rowPainting != null && rowPainting.MergedCells.Count > 0)
                     mergesPainting = rowPainting.MergedCells;
                 else
                     mergesPainting = MergedCells;

@@ -337,8 +337,8 @@ namespace LordaLia.SelmeRio.View.Map.MapGuide
 
         /// <summary>
         /// Only staged marks change here; nothing becomes visible until ApplySelectedItems runs. A
-        /// layer listed in the template is staged on, and one not listed is staged off with all its
-        /// objects. OriginalList is used so objects hidden by a filter are set too.
+        /// layer listed in the template is staged as it was saved (a simple layer is listed only
+        /// when on), and one not listed is staged off with all its objects. OriginalList is used so objects hidden by a filter are set too.
         /// </summary>
         public void TemplateApply(MapGuideTemplate template)
         {
@@ -349,7 +349,7 @@ namespace LordaLia.SelmeRio.View.Map.MapGuide
                 var la = template.ComplexTemplateItems.FirstOrDefault(x => x.Id == lv.Source.LayerId);
                 if (la != null)
                 {
-                    lv.SelectedTmp = true;
+                    lv.SelectedTmp = la.Selected;
                     if (la.SelectedObjItems == null) continue;
                     // An empty id list in a template means every object of the layer. A null list
                     // leaves the objects' staged marks as they are.
