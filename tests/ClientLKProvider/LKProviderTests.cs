@@ -7,6 +7,8 @@ using Xunit;
 
 namespace SelmeRio.Tests.ClientLKProvider
 {
+    // In the App collection: its fixture moves XDG_CONFIG_HOME, and with it ApplicationData, when it starts.
+    [Collection("App")]
     public class LKProviderTests
     {
         static string TempFile(byte[] data)
