@@ -338,7 +338,8 @@ namespace LordaLia.SelmeRio.View.Map.MapGuide
         /// <summary>
         /// Only staged marks change here; nothing becomes visible until ApplySelectedItems runs. A
         /// layer listed in the template is staged as it was saved (a simple layer is listed only
-        /// when on), and one not listed is staged off with all its objects. OriginalList is used so objects hidden by a filter are set too.
+        /// when on), and one not listed is staged off with all its objects. OriginalList is used
+        /// so objects hidden by a filter are set too.
         /// </summary>
         public void TemplateApply(MapGuideTemplate template)
         {
